@@ -1,0 +1,67 @@
+using System;
+using System.Collections;
+namespace SpeedDial.DataValue
+{
+	public class AbstractTreeItemList:ICloneable
+	{
+		protected ArrayList container;
+
+		public AbstractTreeItemList()
+		{
+			container = new ArrayList();
+		}
+		
+		public int Count
+		{
+			get { return container.Count; }
+		}
+
+		public void Add(AbstractTreeItem item)
+		{
+			container.Add(item);
+		}
+
+		public AbstractTreeItem this[int indx]
+		{
+			get
+			{
+				// An element that is not an AbstractTreeItem comes back as null instead of
+				// throwing.
+				return container[indx] as AbstractTreeItem;
+			}
+			set
+			{
+				container[indx] = value;
+			}
+		}
+
+		/// <summary>
+		/// Returns the first match despite the name, or -1 when the item is absent.
+		/// </summary>
+		public int LastIndexOf(AbstractTreeItem item)
+		{
+			return container.IndexOf(item);
+		}
+
+		public void Clear()
+		{
+			container.Clear();
+		}
+
+		internal void Remove(AbstractTreeItem appInf)
+		{
+			container.Remove(appInf);
+		}
+
+		/// <summary>
+		/// Deep copy: each item is cloned, so the new list shares no items with this one.
+		/// </summary>
+		public object Clone()
+		{
+			AbstractTreeItemList c = new AbstractTreeItemList();
+			for (int i = 0; i < Count; i++)
+				c.Add((AbstractTreeItem)this[i].Clone());
+			return c;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+namespace SpeedDial
+{
+	/// <summary>
+	/// The constructor takes column before row, and SetSizeHandler is invoked with column first
+	/// too.
+	/// </summary>
+	internal class Resizer
+	{
+		public int Row;
+		public int Col;
+		
+		public delegate void SetSizeHandler(int r, int c);
+		
+		public SetSizeHandler SizeHandler;
+		
+		public Resizer(int col, int row, SetSizeHandler sizeHandler)
+		{
+			Row =row;
+			Col = col;
+			SizeHandler = sizeHandler;
+		}
+		
+		public void Size()
+		{
+			SizeHandler(Col, Row);
+		}
+	}
+}

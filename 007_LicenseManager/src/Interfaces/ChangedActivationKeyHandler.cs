@@ -1,0 +1,6 @@
+using System;
+
+namespace LicenseManager.Interfaces
+{
+    public delegate void ChangedActivationKeyHandler(String activationKey);
+}

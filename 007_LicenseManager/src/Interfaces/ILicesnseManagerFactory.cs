@@ -1,0 +1,9 @@
+using System;
+
+namespace LicenseManager.Interfaces
+{
+    public interface ILicesnseManagerFactory
+    {
+        ILicenseManager CreateLicenseManager(String applicationName, KeyInfo internalKeyInfo, KeyInfo externalKeyInfo, String registryDestKey, int trailDayCount);
+    }
+}
