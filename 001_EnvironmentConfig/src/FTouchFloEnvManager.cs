@@ -18,7 +18,7 @@ namespace EnvironmentConfig
 	/// </summary>
 	public class FTouchFloEnvManager
 	{
-		protected static readonly string regDefualtKey = @"\Software\JalnoVex\MivaTro\Sweep";
+		protected static readonly string regDefualtKey = @"Software\JalnoVex\MivaTro\Sweep";
 		protected static readonly string regAppPathVName = "AppPath";
 		protected static readonly string regCgfPathVName = "CgfPath";
 		protected static readonly string regTouchCommCgfPathVName = "CgfTCPath";
