@@ -14,6 +14,9 @@ namespace SpeedDial
 		/// </summary>
 		public class CallTreeItemAppearanceForm : Form
 		{
+			/// <summary>
+			/// Marked for translation so localization can replace the default label text.
+			/// </summary>
 			[TranslatableItem]
 			protected string ByDefaultValue = "By Default";
         
@@ -47,6 +50,10 @@ namespace SpeedDial
 			{
 			}
             
+            /// <summary>
+            /// Localization is created before InitializeComponent; controls are translated later in
+            /// OnLoad.
+            /// </summary>
             public CallTreeItemAppearanceForm(AppearanceAbstractTreeItem appearanceAbstractItem)
 			{
                 localization = new Localization("CurrentPagePropertiesForm", MivaTroEnviromentConfig.MivaTroSuiteEnviroments.CreateSuiteInfo());
@@ -57,6 +64,10 @@ namespace SpeedDial
 				InitializeComponent();
             }
 			#endregion
+            /// <summary>
+            /// Values are copied into the controls before translation so translated text is not
+            /// overwritten; ByDefaultString is set after the base load handlers run.
+            /// </summary>
             protected override void OnLoad(EventArgs e)
             {
                 // Controls are filled before translation and before base.OnLoad raises Load, where
@@ -68,6 +79,10 @@ namespace SpeedDial
                 // Set after translation so the control gets the localized ByDefaultValue.
                 textAppearanceEditControl.ByDefaultString = ByDefaultValue;
             }
+            /// <summary>
+            /// Reads the Target* values of the item into the controls. UpdateAppearanceInfByControls
+            /// writes to the plain properties.
+            /// </summary>
             public void AssignToApearance(AppearanceAbstractTreeItem item)
             {
                 // Calling this again switches the form to a different item, and later writes go to
@@ -127,6 +142,9 @@ namespace SpeedDial
             }
 
 
+			/// <summary>
+			/// Always reports a change, so callers apply the settings every time.
+			/// </summary>
 			public bool HasChangedAppearance
 			{
                 get { return true;}
@@ -235,6 +253,9 @@ namespace SpeedDial
         {
             UpdatePageLabel();
         }
+        /// <summary>
+        /// Shows the selected tab's text as the page heading; called on load and on tab change.
+        /// </summary>
         protected virtual void UpdatePageLabel()
         {
             labelPageTitle.Text = 

@@ -50,6 +50,8 @@ namespace SpeedDial.Controls {
             textAppearanceEditControl.SelectedTextDock = item.TargetTextDock;
             textAppearanceEditControl.SelectedTextOption = item.TargetTextOption;
             textAppearanceEditControl.SelectedTextInnerSpace = item.TextInnerSpace;
+            // The font goes last. AssignToFontInfo also sets the default-font box from whether the
+            // font is empty.
             textAppearanceEditControl.AssignToFontInfo(item.FontInfo);
         }
 

@@ -18,11 +18,14 @@ namespace SpeedDial.Controls
             editContactLocalization = new Localization("EditContactForm", MivaTroEnviromentConfig.MivaTroSuiteEnviroments.CreateSuiteInfo());
 
 
+            // Page for control of Contact edit
             contactEditTabPage = new TabPage();
             contactEditTabPage.Text = "Contact";
             contactEditTabPage.AutoScroll = true;
 
             contactEditControl = new ContactEditControl();
+            // Docked to the top rather than filling, so the editor keeps its own height and the
+            // AutoScroll page scrolls when it is taller.
             contactEditControl.Dock = DockStyle.Top;
             contactEditControl.Parent = contactEditTabPage;
             tabControl.TabPages.Add(contactEditTabPage);

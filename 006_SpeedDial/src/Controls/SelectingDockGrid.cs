@@ -40,6 +40,8 @@ namespace SpeedDial.Controls
     /// <summary> 
     /// Erforderliche Methode für die Designerunterstützung. 
     /// Der Inhalt der Methode darf nicht mit dem Code-Editor geändert werden.
+    /// Images are loaded from resources keyed by the button name, such as "cbTopLeft.Image", so
+    /// name must match the resource keys.
     /// </summary>
     private void InitializeComponent()
     {
@@ -233,7 +235,8 @@ namespace SpeedDial.Controls
     /// </summary>
     protected void UpdateControls()
     {
-      
+      // A button is checked only when ByParent is false and both axes match, so with
+      // ByParent true every button shows unchecked.
 
       cbTopLeft.Checked = ! SelectedDock.ByParent &&
           SelectedDock.Vertical == DataValue.DockVertical.Top &&
@@ -284,6 +287,8 @@ namespace SpeedDial.Controls
     {
       SelectedDock.Vertical = DataValue.DockVertical.Top;
       SelectedDock.Horizontal = DataValue.DockHorizontal.Left;
+      // The Dock is changed directly rather than through the setter, so the buttons must be
+      // refreshed here.
       UpdateControls();
 
     }

@@ -34,7 +34,7 @@ namespace SpeedDial.Controls
             this.cbShow = new System.Windows.Forms.CheckBox();
             this.cbDefaultFont = new System.Windows.Forms.CheckBox();
             this.fontEditControl = new SpeedDial.Controls.FontEditControl();
-            this.selectingDockControl = new SpeedDial.Controls.SelectingDockControl();
+            this.selectingDockControl = new SpeedDial.Controls.SelectingDockGrid();
             this.SuspendLayout();
             // 
             // label1
@@ -118,7 +118,7 @@ namespace SpeedDial.Controls
         #endregion
 
         private System.Windows.Forms.Label labelAlign;
-        private SelectingDockControl selectingDockControl;
+        private SelectingDockGrid selectingDockControl;
         private System.Windows.Forms.CheckBox cbShow;
         private System.Windows.Forms.CheckBox cbDefaultFont;
         protected FontEditControl fontEditControl;

@@ -92,6 +92,7 @@ namespace SpeedDial.Controls
             // Changing Checked raises CheckStateChanged, which enables or disables the font
             // editor.
             cbDefaultFont.Checked = fontInfo.IsEmpty;
+            // The editor is still filled, so unchecking the box shows these values.
             _selectedFontInfo.AssignTo(fontInfo);
             // The editor is filled from _selectedFontInfo, so the AssignTo call above must come
             // first.

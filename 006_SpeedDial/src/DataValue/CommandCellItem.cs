@@ -1,9 +1,13 @@
 using SmartControls;
 using SpeedDial.Interfaces;
+using SmartControls.Interfaces;
 using SpeedDial.QuickCommand;
 
 namespace SpeedDial.DataValue
 {
+    /// <summary>
+    /// Grid tile that runs a command when tapped and shows its active-state image and text.
+    /// </summary>
     public class CommandCellItem : ExecutableCellGrid
     {
         protected IUICommand command;
@@ -18,8 +22,9 @@ namespace SpeedDial.DataValue
             command = cmd;
             UpImageKey = cmd.ImageKeyActiveState;
             Title = cmd.Text;
-            TextAlign = Align.Bottom_Center;
+            TextAlign = Align.MiddleLeft;
             ImageDisablingText = false;
+            // Keeps the command itself as the tile value so handlers can get back to it.
             Value = cmd;
         }
     }

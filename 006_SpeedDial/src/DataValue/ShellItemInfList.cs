@@ -1,35 +1,51 @@
 using System;
 using System.Collections;
 
-namespace SpeedDial.DataValue
+namespace SpeedDial.DataValue 
 {
-	public class ShellItemInfList:ICloneable
-	{
+    /// <summary>
+    /// container for shell elements
+    /// </summary>
+    public class ShellItemInfList : ICloneable
+    {
         protected ArrayList container;
-        public ShellItemInfList()
-		{
-            container = new ArrayList();
-		}
 
-        public int Count
+        public ShellItemInfList()
         {
-            get{ return container.Count;}
+            container = new ArrayList();
         }
+
         /// <summary>
-        /// Add application information
+        /// return count of items in container
         /// </summary>
-        /// <param name="item">instance of ShellItemInf</param>
+        public int Count { get { return container.Count; } }
+
+        /// <summary>
+        /// add new application register information in container
+        /// </summary>
+        /// <param name="item">application register info</param>
         public void Add(ShellItemInf item)
         {
             container.Add(item);
         }
+
+
+        /// <summary>
+        /// return application info for getting index
+        /// </summary>
+        /// <param name="indx">getted index</param>
+        /// <returns>application info for indx</returns>
         public ShellItemInf this[int indx]
         {
-            // An entry that is not a ShellItemInf reads as null. An out-of-range index throws.
-            get{ return container[indx] as ShellItemInf;}
-            set{ container[indx] = value; }
+            // The as cast yields null for an entry of another type. An index outside 0..Count-1
+            // throws ArgumentOutOfRangeException.
+            get { return (container[indx] as ShellItemInf); }
+            set { container[indx] = value; }
         }
 
+        /// <summary>
+        /// clear all application regester informations
+        /// </summary>
         public void Clear()
         {
             container.Clear();
@@ -39,23 +55,21 @@ namespace SpeedDial.DataValue
 
         public object Clone()
         {
-            ShellItemInfList cloneList = new ShellItemInfList();
+            ShellItemInfList shellItemInfList = new ShellItemInfList();
+            // Deep copy: every item is cloned, so the copy shares no item objects with this list.
             for (int i = 0; i < Count; i++)
             {
-                // Each entry is cloned, so the copy shares no items with this list. A null entry
-                // would throw here.
-                cloneList.Add((ShellItemInf)this[i].Clone());
+                shellItemInfList.Add((ShellItemInf)this[i].Clone());
             }
-            return cloneList;
+            return shellItemInfList;
         }
 
         #endregion
 
-    
-
         internal void Remove(ShellItemInf appInf)
         {
-            // Removes only the first matching entry. If appInf is absent, nothing changes.
+            // ArrayList.Remove drops only the first entry that Equals appInf, and does nothing
+            // when there is no match.
             container.Remove(appInf);
         }
     }

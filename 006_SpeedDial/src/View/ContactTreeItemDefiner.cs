@@ -9,6 +9,7 @@ namespace SpeedDial.View
     protected PlanarInfo planarInfo;
     protected string emptyImageKey;
 
+    /// <param name="planarInfo">PlanarInfo is neccessary, because we only need image docking center so we can not use defaul constructor.</param>
     public ContactTreeItemDefiner(PlanarInfo planarInfo, string emptyImageKey)
     {
       this.planarInfo = planarInfo;

@@ -1,53 +1,56 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
+
+using SpeedDial.Controls;
+using SpeedDial.QuickCommand;
+using SpeedDial.Model.Setting;
+using SpeedDial.Model.Storage;
+using SpeedDial.Shell;
 using SpeedDial.Shell.DataValue;
 using SpeedDial.MivaTroException;
 using Microsoft.WindowsMobile.PocketOutlook;
-using Microsoft.WindowsMobile.Forms;
 using System.Windows.Forms;
-using SpeedDial.Model.Storage;
+using Microsoft.WindowsMobile.Forms;
 using SpeedDial.Interfaces;
+
 
 namespace SpeedDial.Model.ContactCallInf
 {
     /// <summary>
-    /// Keeps the application's own contact list, whose ids come from id_counter, linked to device
-    /// address book entries by ExternalId. Every change hands a snapshot to the save executor.
+    /// Keeps the launcher's own contact list, links entries to address book contacts by ExternalId,
+    /// and pushes every change to a background auto-save.
     /// </summary>
-    public class ContactInfProvider : IContactInfDataSource
+    public class ContactInfProvider : IContactInfDataSource, System.IDisposable
     {
-        protected ContactItemInfList _contactList;
 
-        protected int id_counter;
-
-        private OutlookSession outlookSession;
-
+        protected ContactItemInfList _contactList = null;
+        protected int id_counter = 0;
+        private OutlookSession outlookSession = null;
         protected string _fileName;
-
-
         protected IThumbnailRegister thumbRegister;
 
 
-        protected AutoSaveManager autoSaveManger;
+        protected AutoSaveManager autoSaveManger = null;
+        protected ContactInfSaveExecutor contactInfSaveExecutor = null;
 
-        protected ContactInfSaveExecutor contactInfSaveExecutor;
-
-        public ContactInfProvider(string fileName, IThumbnailRegister thumbRegister)
+        public ContactInfProvider(string fileName,
+            IThumbnailRegister thumbRegister)
         {
             _fileName = fileName;
-            _contactList = new ContactItemInfList();
+            this._contactList = new ContactItemInfList();
             this.thumbRegister = thumbRegister;
-            // The provider owns this session and disposes it in Dispose.
             OpenOutlookSession();
+
+            // The auto-save manager subscribes to this executor, so every Update call below may
+            // start a save.
             contactInfSaveExecutor = new ContactInfSaveExecutor(fileName);
             autoSaveManger = new AutoSaveManager(contactInfSaveExecutor);
+
         }
 
         protected void OpenOutlookSession()
         {
             outlookSession = new OutlookSession();
-
         }
 
         protected void SaveContactsInf(string fileName)
@@ -55,36 +58,40 @@ namespace SpeedDial.Model.ContactCallInf
             Update();
         }
 
+        /// <summary>
+        /// Hands a fresh snapshot of the list and id counter to the executor; this is the only path
+        /// to disk.
+        /// </summary>
         protected void Update()
         {
-            // The list and the counter are passed together, so a saved file also restores the next
-            // free id.
-            this.contactInfSaveExecutor.SetData(new ContactSaveInf(_contactList, id_counter));
-
+            contactInfSaveExecutor.SetData(new ContactSaveInf(_contactList, id_counter));
         }
 
-        public void SaveContactsInf()
+        public void  SaveContactsInf()
         {
             Update();
         }
 
         /// <summary>
-        /// On any parse error it retries with the backup file if one exists, otherwise it starts an
-        /// empty list. Results come back through the ref arguments.
+        /// A parse failure falls back to the backup file, and with no backup to an empty list; the
+        /// default does not reset id_counter.
         /// </summary>
         protected void LoadContactsInf(string fileName)
         {
             try
             {
-                ContractInfXmlParser.LoadContactsInf(fileName, ref _contactList, ref id_counter);
+              
+                ContractInfXmlParser.LoadContactsInf(fileName,
+                    ref _contactList, ref id_counter);
             }
             catch (Exception)
             {
                 if (FileBacker.IsHasBackFile(fileName))
                 {
-                    LoadContactsInf(FileBacker.GetBackFileName(fileName));                    
+                    LoadContactsInf(FileBacker.GetBackFileName(fileName));
                 }
-                else {
+                else
+                {
                     LoadDefault();
                 }
             }
@@ -92,179 +99,188 @@ namespace SpeedDial.Model.ContactCallInf
 
         public void LoadDefault()
         {
-            // Only the list is replaced; id_counter keeps its value, so new ids carry on after the
-            // earlier ones.
             _contactList = new ContactItemInfList();
         }
 
         public void RestoreDefault()
         {
             LoadDefault();
-            this.Update();
-           
+            Update();
         }
 
+
+
+        /// <summary>
+        /// Errors are wrapped so callers see one settings-loading exception type.
+        /// </summary>
         public void LoadContactsInf()
         {
             try
             {
                 LoadContactsInf(_fileName);
+               
             }
-            catch (Exception exp)
+            catch (Exception ex)
             {
-                // Failures that get past the fallback are wrapped in
-                // ErrorLoadingSettingsException.
-                throw new ErrorLoadingSettingsException(exp);
+                throw new ErrorLoadingSettingsException(ex);
             }
-
-
         }
 
-
         /// <summary>
-        /// Returns null when the user cancels the picker. Nothing is added to the list here.
+        /// Returns null when the user cancels the picker.
         /// </summary>
         public ContactInf SelectContactByStdContact()
         {
-            ContactInf result = null;
-            Contact outlookContact = null;
-            outlookContact = SelectStdContact();
-            if (outlookContact != null)
+            ContactInf contactInf = null;
+            Microsoft.WindowsMobile.PocketOutlook.Contact cnt = null;
+            cnt = SelectStdContact();
+            if (cnt != null)
             {
-                result = CreateContactInfByOutlookContact(outlookContact);
+                contactInf = CreateContactInfByOutlookContact(cnt);
             }
-            return result;
 
+            return contactInf;
         }
 
-        private static Contact SelectStdContact()
+        /// <summary>
+        /// The dialog is disposed even if showing it throws.
+        /// </summary>
+        private static Microsoft.WindowsMobile.PocketOutlook.Contact SelectStdContact()
         {
-            ChooseContactDialog chooseDlg = null;
-            Contact outlookContact = null;
+            ChooseContactDialog chooseContactDialog = null;
+            Microsoft.WindowsMobile.PocketOutlook.Contact cnt = null;
             try
             {
-                // SelectedContact is read before the dialog is disposed in finally, which also
-                // runs if ShowDialog throws.
-                chooseDlg = new ChooseContactDialog();
-                if (chooseDlg.ShowDialog() == DialogResult.OK)
+                chooseContactDialog = new ChooseContactDialog();
+                if (chooseContactDialog.ShowDialog() == DialogResult.OK)
                 {
-                    outlookContact = chooseDlg.SelectedContact;
+                    cnt = chooseContactDialog.SelectedContact;
                 }
             }
             finally
             {
                 // clean up
-                if (chooseDlg != null)
+                if (chooseContactDialog != null)
                 {
-                    chooseDlg.Dispose();
+                    chooseContactDialog.Dispose();
                 }
             }
-            return outlookContact;
+            return cnt;
         }
 
+        /// <summary>
+        /// Returns null when the user cancels the picker. Nothing is added to the list then.
+        /// </summary>
         public ContactInf SelectContactByStdContactAndAdd()
         {
             ContactInf contactInf = SelectContactByStdContact();
             if (contactInf != null) AddContactInf(contactInf);
-            return contactInf;
 
-
+            return contactInf;            
         }
 
+        /// <summary>
+        /// Opens the address book editor for the linked contact, then reloads fields from it.
+        /// Returns true and saves only when address data changed.
+        /// </summary>
         public bool EditContactByStdContact(ContactInf contactInf)
         {
-
-            // The clone taken before the edit is compared afterwards. The data is saved and true
-            // is returned only when the address data changed.
-            ContactInf current = (ContactInf)contactInf.Clone();
-            Contact outlookContact = GetStdContactByContactInf(contactInf.ExternalId);
+            ContactInf oldContactInf = (ContactInf)contactInf.Clone();            
+            Microsoft.WindowsMobile.PocketOutlook.Contact cnt = GetStdContactByContactInf(contactInf.ExternalId);
 
             // Modify the contact
-            outlookContact.ShowDialog();
-
-            UpdateContactInfByStdContact(outlookContact, contactInf);
-            bool result = current.IsEqualContactAdressInf(contactInf);
-            if (!result) Update();
-            return !result;
-
+            ((Microsoft.WindowsMobile.PocketOutlook.PimItem)cnt).ShowDialog();
+            UpdateContactInfByStdContact(cnt, contactInf);
+            bool res = oldContactInf.IsEqualContactAdressInf(contactInf);
+            if (!res)
+            {
+                Update();
+            }
+            return !res;            
         }
 
+        /// <summary>
+        /// Same as EditContactByStdContact without showing the editor, used to pull fresh address
+        /// book data.
+        /// </summary>
         public bool UpdateContactByStdContact(ContactInf contactInf)
         {
-
-            ContactInf current = (ContactInf)contactInf.Clone();
-            Contact outlookContact = GetStdContactByContactInf(contactInf.ExternalId);
-            UpdateContactInfByStdContact(outlookContact, contactInf);
-            bool result = current.IsEqualContactAdressInf(contactInf);
-            if (!result) Update();
-            return !result;
-
+            ContactInf oldContactInf = (ContactInf)contactInf.Clone();
+            Microsoft.WindowsMobile.PocketOutlook.Contact cnt = GetStdContactByContactInf(contactInf.ExternalId);
+            UpdateContactInfByStdContact(cnt, contactInf);
+            bool res = oldContactInf.IsEqualContactAdressInf(contactInf);
+            if (!res)
+            {
+                Update();
+            }
+            return !res;
         }
 
-        protected Contact GetStdContactByContactInf(int externalId)
+        /// <summary>
+        /// Binds to the address book item by id; no lookup happens here.
+        /// </summary>
+        protected Microsoft.WindowsMobile.PocketOutlook.Contact GetStdContactByContactInf(int externalId)
         {
-            // Builds the device contact straight from the stored id, so that contact must still
-            // exist.
             ItemId itemId = new ItemId(externalId);
-            Contact cont = new Contact(itemId);
-            return cont;
-
+            Microsoft.WindowsMobile.PocketOutlook.Contact cnt = new Microsoft.WindowsMobile.PocketOutlook.Contact(itemId);
+            return cnt;
         }
 
         public void StdContactImage(ContactInf contactInf, string fileName)
         {
-            Contact cont = GetStdContactByContactInf(contactInf.ExternalId);
-            cont.SetPicture(fileName);
-            cont.Update();
+            Microsoft.WindowsMobile.PocketOutlook.Contact cnt = GetStdContactByContactInf(contactInf.ExternalId);
+            cnt.SetPicture(fileName);
+            cnt.Update();
         }
 
-        protected ContactInf CreateContactInfByOutlookContact(Contact contact)
+        /// <summary>
+        /// A contact picture is registered as a thumbnail and its key stored; without a picture
+        /// AvatarKey stays null.
+        /// </summary>
+        protected ContactInf CreateContactInfByOutlookContact(Microsoft.WindowsMobile.PocketOutlook.Contact  contact)
         {
-            ContactInf result = new ContactInf();
-
+            ContactInf  res = new ContactInf();
+            string key = null;
             // CreateThumb from Outlook contact
-
-
-            string avatar = null;
-            // A thumbnail is registered only when the contact has a picture; otherwise AvatarKey
-            // is null.
             if (contact.Picture != null)
             {
-                avatar = thumbRegister.RegisterThumb(contact.Picture, true);
+                key = thumbRegister.RegisterThumb(contact.Picture, true);
             }
-            result.AvatarKey = avatar;
-
-            UpdateContactInfByStdContact(contact, result);
-
-            return result;
+            res.AvatarKey = key;
+            UpdateContactInfByStdContact(contact, res);
+            return res;
         }
 
-        private static void UpdateContactInfByStdContact(Contact contact, ContactInf contactInf)
+        /// <summary>
+        /// With no personal names, company name and then department fill Surname so the tile still
+        /// has a label.
+        /// </summary>
+        private static void UpdateContactInfByStdContact(Microsoft.WindowsMobile.PocketOutlook.Contact contact, ContactInf contactInf)
         {
             contactInf.Nick = contact.Nickname;
             contactInf.Surname = contact.LastName;
             contactInf.Name = contact.FirstName;
             contactInf.Patronim = contact.MiddleName;
             // If default contact name (empty contact) then set company name
-            if (string.IsNullOrEmpty(contactInf.Surname) && string.IsNullOrEmpty(contactInf.Name) &&
-               string.IsNullOrEmpty(contactInf.Patronim))
+            if (string.IsNullOrEmpty(contactInf.Surname) &&
+                 string.IsNullOrEmpty(contactInf.Name) &&
+                 string.IsNullOrEmpty(contactInf.Patronim))
             {
                 contactInf.Surname = contact.CompanyName;
+
                 if (string.IsNullOrEmpty(contactInf.Surname))
                 {
                     contactInf.Surname = contact.Department;
                 }
             }
 
+
             contactInf.HomePhoneNumber = contact.HomeTelephoneNumber;
             contactInf.WorkPhoneNumber = contact.BusinessTelephoneNumber;
             contactInf.MobilePhoneNumber = contact.MobileTelephoneNumber;
-
-            int externalId;
-            // The ItemId text is parsed as an int, and a non-numeric id throws FormatException.
-            externalId = Int32.Parse(contact.ItemId.ToString());
-            contactInf.ExternalId = externalId;
-            
+            // ExternalId is parsed from the item id's string form, so it must be numeric text.
+            int extId = int.Parse(contact.ItemId.ToString());
+            contactInf.ExternalId = extId;
         }
 
         protected void CloseOutlookSession()
@@ -276,28 +292,37 @@ namespace SpeedDial.Model.ContactCallInf
         {
             for (int i = 0; i < _contactList.Count; i++)
             {
-                // The first entry with a matching Id wins; null when none match.
-                if (_contactList[i].Id == key) return _contactList[i];
+                if (_contactList[i].Id ==key)
+                {
+                    return _contactList[i];
+                }
             }
-
             return null;
         }
 
+
+        /// <summary>
+        /// Post-increment: returns the current counter, then advances it, so ids are not reused
+        /// while the counter keeps growing.
+        /// </summary>
         public int GeneraterNewContactInfId()
         {
-            // Post-increment: with id_counter at 5 this returns 5 and leaves 6.
             return id_counter++;
         }
 
+        /// <summary>
+        /// Assigns a new Id even if the contact already had one.
+        /// </summary>
         public void AddContactInf(ContactInf contactInf)
         {
-            // Any Id already set on contactInf is overwritten.
             contactInf.Id = GeneraterNewContactInfId();
             _contactList.Add(contactInf);
             Update();
-            
         }
 
+        /// <summary>
+        /// The contact is edited in place by the caller; this only schedules a save.
+        /// </summary>
         public void UpdateContactInf(ContactInf contactInf)
         {
             Update();
@@ -311,8 +336,8 @@ namespace SpeedDial.Model.ContactCallInf
 
         private event ContactInfoChangedHandler ContactInfoChanged;
 
-        #region IContactInfDataSource Members
 
+        #region IContactInfDataSource Members
 
         public ContactInf Current
         {
@@ -323,15 +348,14 @@ namespace SpeedDial.Model.ContactCallInf
 
         #region IDisposable Members
 
+        /// <summary>
+        /// Closes the address book session; pending saves are not awaited.
+        /// </summary>
         public void Dispose()
         {
-
             CloseOutlookSession();
         }
 
         #endregion
     }
-
-
-
 }

@@ -1,23 +1,37 @@
 using System;
+using System.Xml.Serialization;
+using SpeedDial.DataValue;
 
 namespace SpeedDial.Model.ContactCallInf
 {
+    /// <summary>
+    /// Pairs a contact list with a generator value so both can be stored and restored together.
+    /// </summary>
+    public class ContactSaveInf : ICloneable
+    {   public ContactItemInfList contactItemInfList;
+        public int GenratorValue;
 
-	public class ContactSaveInf: ICloneable
-	{
-		public ContactItemInfList contactItemInfList;
-		public int GenratorValue;
-		public ContactSaveInf(ContactItemInfList contactItemInfList, int genratorValue)
-		{
-			this.contactItemInfList = contactItemInfList;
-			this.GenratorValue = genratorValue;	
-		}
-		public Object Clone()
-		{
-			// Deep copy through the list's own Clone, so contactItemInfList must not be null.
-			// GenratorValue is an int and is copied by value.
-			ContactSaveInf infList = new ContactSaveInf((ContactItemInfList)this.contactItemInfList.Clone(),this.GenratorValue);
-			return infList;
-		}
-	}
+        public ContactSaveInf(
+            ContactItemInfList contactItemInfList,
+            int genratorValue)
+        {
+            this.contactItemInfList = contactItemInfList;
+            GenratorValue = genratorValue;
+        }
+        #region ICloneable Members
+
+        /// <summary>
+        /// Clones the list through its own Clone, so the copy does not share the list instance;
+        /// throws if the list is null.
+        /// </summary>
+        public object Clone()
+        {
+            ContactSaveInf ret = new ContactSaveInf(
+                ((ContactItemInfList)contactItemInfList.Clone()),
+                GenratorValue);
+            return ret;
+        }
+
+        #endregion
+    }
 }

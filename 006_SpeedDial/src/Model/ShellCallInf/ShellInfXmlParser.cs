@@ -1,9 +1,4 @@
-using System;
 using System.Xml;
-using SpeedDial.Model.ContactCallInf;
-using SpeedDial.MivaTroException;
-using System.IO;
-using SpeedDial.Model.Storage;
 using SpeedDial.DataValue;
 
 namespace SpeedDial.Model.ShellCallInf
@@ -14,9 +9,15 @@ namespace SpeedDial.Model.ShellCallInf
     /// </summary>
     public class ShellInfXmlParser
     {
+        /// <summary>
+        /// These element names form the file format; changing one makes previously saved files
+        /// unreadable.
+        /// </summary>
         protected static string XML_ROOT_TAG = "QuickCallAppInf";
+
         protected static string XML_ITEMS_TAG = "AppInfItems";
         protected static string XML_ITEM_TAG = "AppInf";
+
         protected static string XML_ITEM_NAME_TAG = "Name";
         protected static string XML_ITEM_PATH_TAG = "Path";
         protected static string XML_ITEM_PARAMS_TAG = "Params";
@@ -26,129 +27,144 @@ namespace SpeedDial.Model.ShellCallInf
         protected static string XML_GENERTATOR_TAG = "GENERATOR";
         protected static string XML_GENETATOR_CURRENT_VALUE = "GENVALUE";
 
+        #region Load
         /// <summary>
-        /// Items are appended to list, not replacing it, and gen_value is set before any item is
-        /// read. XML and parse errors propagate, and the reader is closed in finally.
+        /// Загрузка контактов из файла 
         /// </summary>
+        /// <param name="fileName">Имя файла, с которого производим 
+        /// загрузка контактов</param>
         public static void Load(string fileName, ref ShellItemInfList list, ref int gen_value)
         {
-            XmlReader reader = null;
-
+            XmlReader xmlReader = null;
             try
             {
-                XmlReaderSettings setting = new XmlReaderSettings();
+                XmlReaderSettings xmlReaderSettings = new XmlReaderSettings();
                 // Save indents its output, and without this ReadStartElement would land on
                 // whitespace nodes.
-                setting.IgnoreWhitespace = true;
-                reader = XmlReader.Create(fileName, setting);
-                reader.ReadStartElement(XML_ROOT_TAG);
-                gen_value = ReadGeneratorValue(reader);
-                reader.ReadStartElement(XML_ITEMS_TAG);
-                // With no items the next node is already an end tag, so only the generator value
-                // is loaded.
-                if (reader.NodeType == XmlNodeType.EndElement)
-                {
-                    reader.Close();
-                    return;
-                }
+                xmlReaderSettings.IgnoreWhitespace = true;
 
+                xmlReader = XmlReader.Create(fileName, xmlReaderSettings);
 
-                while (!reader.EOF)
-                {
-                    if (
-                        (reader.Name == ShellInfXmlParser.XML_ITEM_TAG)
-                       )
+                // Elements are read strictly in the order Save writes them: the generator block
+                // comes before the item list.
+                xmlReader.ReadStartElement(XML_ROOT_TAG);
+                    gen_value = ReadGeneratorValue(xmlReader);
+
+                    xmlReader.ReadStartElement(XML_ITEMS_TAG);
+                        // An empty item list is read as an EndElement at this point, and the
+                        // method returns with the list unchanged.
+                        if (xmlReader.NodeType == XmlNodeType.EndElement)
+                        {
+                            xmlReader.Close();
+                            return;
+                        }
+
+                    // Items are appended to the list the caller passed in, so existing entries are
+                    // kept. Each item read moves the reader forward; the loop ends on the closing
+                    // AppInfItems tag or at end of file.
+                    while (!xmlReader.EOF)
                     {
-                        // Each call consumes one whole AppInf element and moves the reader past
-                        // it.
-                        list.Add(ReadAppliactionInf(reader));
-                    }
-                    else if (
-                        (reader.Name == ShellInfXmlParser.XML_ITEMS_TAG)
-                       )
-                        break;
-
-
-                }
-
+                        if (xmlReader.Name == XML_ITEM_TAG)
+                        {
+                            list.Add(ReadAppliactionInf(xmlReader));
+                        }
+                        else if (xmlReader.Name == XML_ITEMS_TAG)
+                        {
+                            break;
+                        }
+                    };
             }
             finally
             {
-                if (reader != null)
+                if (xmlReader != null)
                 {
-                    reader.Close();
-                    reader = null;
+                    xmlReader.Close();
+                    xmlReader = null;
                 }
-
             }
-
         }
-
+        #endregion
+        #region Save
+        /// <summary>
+        /// Сохранение контактов в XML формат
+        /// </summary>
+        /// <param name="fileName">Файл, в который сохраняем контакты</param>
+        /// <param name="contects">Список контактов</param>
         public static void Save(string fileName, ShellItemInfList contects, int currentGenValue)
         {
-            // The folder is created first so the writer can create the file.
-            string dirName = System.IO.Path.GetDirectoryName(fileName);
-            if (!System.IO.Directory.Exists(dirName))
+            string sDir = System.IO.Path.GetDirectoryName(fileName);
+            if (!System.IO.Directory.Exists(sDir))
             {
-                System.IO.Directory.CreateDirectory(dirName);
+                System.IO.Directory.CreateDirectory(sDir);
             }
 
-            XmlWriterSettings setting = new XmlWriterSettings();
-            setting.Indent = true;
-            setting.NewLineHandling = NewLineHandling.Entitize;
-            XmlWriter writer = XmlWriter.Create(fileName,setting);
+            XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
+            xmlWriterSettings.Indent = true;
+            // Newlines inside values are written as character entities, so Name and Path
+            // round-trip even across lines.
+            xmlWriterSettings.NewLineHandling = NewLineHandling.Entitize;
 
-            writer.WriteStartElement(XML_ROOT_TAG);
-            // The write order must match the read order in Load and ReadAppliactionInf.
-            WriteGeneratorValue(currentGenValue, writer);
-            writer.WriteStartElement(XML_ITEMS_TAG);
-            for (int i = 0; i < contects.Count; i++)
-            {
-                WriteApplicationInf(writer, contects[i]);
-            }
-            writer.WriteEndElement();// End XML_ITEMS_TAG
-            writer.WriteEndElement();// End XML_ROOT_TAG
+            // Creating the writer replaces any existing file; an exception before Close can leave
+            // the file partly written.
+            XmlWriter xmlWriter = XmlWriter.Create(fileName, xmlWriterSettings);
 
-            writer.Close();
-            writer = null;
+            xmlWriter.WriteStartElement(XML_ROOT_TAG);
+                 WriteGeneratorValue(currentGenValue, xmlWriter);
+                
+                 xmlWriter.WriteStartElement(XML_ITEMS_TAG);
+                     for (int i = 0; i < contects.Count; i++)
+                     {
+                         WriteApplicationInf(xmlWriter, contects[i]);
+                     }
+                 xmlWriter.WriteEndElement();
+            xmlWriter.WriteEndElement();
+
+            xmlWriter.Close();
+            xmlWriter = null;
         }
+        #endregion
 
-        private static void WriteGeneratorValue(int currentGenValue, XmlWriter xmlWriter)
+
+        static void WriteGeneratorValue(int currentGenValue, XmlWriter xmlWriter)
         {
             xmlWriter.WriteStartElement(XML_GENERTATOR_TAG);
-            xmlWriter.WriteStartElement(XML_GENETATOR_CURRENT_VALUE);
-            xmlWriter.WriteString(currentGenValue.ToString());
-            xmlWriter.WriteEndElement();
+                xmlWriter.WriteStartElement(XML_GENETATOR_CURRENT_VALUE);
+                     xmlWriter.WriteString(currentGenValue.ToString()); 
+                xmlWriter.WriteEndElement();
             xmlWriter.WriteEndElement();
         }
 
-        private static int ReadGeneratorValue(XmlReader xmlReader)
+        static int ReadGeneratorValue(XmlReader xmlReader)
         {
             xmlReader.ReadStartElement(XML_GENERTATOR_TAG);
-            xmlReader.ReadStartElement(XML_GENETATOR_CURRENT_VALUE);
-            // The value is parsed as an int, and non-numeric text throws FormatException.
-            int result =Int32.Parse(xmlReader.ReadString());
+                xmlReader.ReadStartElement(XML_GENETATOR_CURRENT_VALUE);
+                    // A missing or non-numeric value throws FormatException, which escapes Load
+                    // after the reader is closed.
+                    int value = int.Parse(xmlReader.ReadString());
+                xmlReader.ReadEndElement();
             xmlReader.ReadEndElement();
-            xmlReader.ReadEndElement();
-            return result;
-           
+
+            return value;
         }
 
-
-
+        /// <summary>
+        /// Запись мгового контакта
+        /// </summary>
+        /// <param name="xmlWriter">Объект Xml Писателя</param>
+        /// <param name="appInf">Быстрый контакт для записи в Xml</param>
         public static void WriteApplicationInf(XmlWriter xmlWriter, ShellItemInf appInf)
         {
             xmlWriter.WriteStartElement(XML_ITEM_TAG);
-
             xmlWriter.WriteStartElement(XML_ITEM_NAME_TAG);
-            // Text is written as CDATA, so names and paths containing markup characters are stored
-            // without escaping.
+            // CDATA keeps markup characters in names and paths from being parsed as XML.
             xmlWriter.WriteCData(appInf.Name);
             xmlWriter.WriteEndElement();
+
 
             xmlWriter.WriteStartElement(XML_ITEM_IMAGEKEY_TAG);
             xmlWriter.WriteCData(appInf.ImageKey);
             xmlWriter.WriteEndElement();
+
 
             xmlWriter.WriteStartElement(XML_ITEM_PATH_TAG);
             xmlWriter.WriteCData(appInf.ExecPath);
@@ -159,56 +175,52 @@ namespace SpeedDial.Model.ShellCallInf
             xmlWriter.WriteEndElement();
 
             xmlWriter.WriteStartElement(XML_ITEM_ID_TAG);
-            // The number is written as text and read back with Int32.Parse.
-            xmlWriter.WriteValue(appInf.Id);
-            xmlWriter.WriteEndElement();           
+                xmlWriter.WriteValue(appInf.Id);
+            xmlWriter.WriteEndElement();
 
-            xmlWriter.WriteEndElement();//XML_ITEM_TAG
+            xmlWriter.WriteEndElement();
 
         }
-
+        /// <summary>
+        /// Чтение контакта с Xml
+        /// </summary>
+        /// <param name="xmlReader">Объект Xml читателя</param>
         public static ShellItemInf ReadAppliactionInf(XmlReader xmlReader)
         {
             ShellItemInf appInf = new ShellItemInf();
+
             xmlReader.ReadStartElement(XML_ITEM_TAG);
 
-            xmlReader.ReadStartElement(XML_ITEM_NAME_TAG);
-            appInf.Name = xmlReader.ReadString();
-            xmlReader.ReadEndElement();
-
-            xmlReader.ReadStartElement(XML_ITEM_IMAGEKEY_TAG);
-            appInf.ImageKey = xmlReader.ReadString();
-            xmlReader.ReadEndElement();
-
-            xmlReader.ReadStartElement(XML_ITEM_PATH_TAG);
-            appInf.ExecPath = xmlReader.ReadString();
-            xmlReader.ReadEndElement();
-
-
-            // Params is optional on read, so items without it still load with ExecParams left as
-            // it was. Save always writes it.
-            if (xmlReader.Name == XML_ITEM_PARAMS_TAG)
-            {
-                xmlReader.ReadStartElement(XML_ITEM_PARAMS_TAG);
-                appInf.ExecParams = xmlReader.ReadString();
+                xmlReader.ReadStartElement(XML_ITEM_NAME_TAG);
+                    appInf.Name = xmlReader.ReadString();
                 xmlReader.ReadEndElement();
 
-            }
+                xmlReader.ReadStartElement(XML_ITEM_IMAGEKEY_TAG);
+                    appInf.ImageKey = xmlReader.ReadString();
+                xmlReader.ReadEndElement();
 
-            // ID is required and must follow Path and the optional Params.
-            xmlReader.ReadStartElement(XML_ITEM_ID_TAG);
-            appInf.Id = Int32.Parse(xmlReader.ReadString());
+                xmlReader.ReadStartElement(XML_ITEM_PATH_TAG);
+                    appInf.ExecPath = xmlReader.ReadString();
+                xmlReader.ReadEndElement();
+
+                // Params is optional on read, so files without it still load; ExecParams then
+                // keeps its default.
+                if (xmlReader.Name == XML_ITEM_PARAMS_TAG)
+                {
+                    xmlReader.ReadStartElement(XML_ITEM_PARAMS_TAG);
+                    appInf.ExecParams = xmlReader.ReadString();
+                    xmlReader.ReadEndElement();
+                }
+
+                xmlReader.ReadStartElement(XML_ITEM_ID_TAG);
+                    // Id is required and must be an integer; anything else throws.
+                    appInf.Id = int.Parse(xmlReader.ReadString());
+                xmlReader.ReadEndElement();
+
             xmlReader.ReadEndElement();
 
-            
-
-            xmlReader.ReadEndElement();//XML_ITEM_TAG
-
-
             return appInf;
-
         }
-
-        
+    
     }
 }

@@ -1,25 +1,25 @@
 namespace SpeedDial.Model.Storage
-{ 
+{
     /// <summary>
-    /// Saves as soon as the executor reports a change. After each save it checks again for changes
-    /// that arrived in the meantime.
+    /// Starts a save whenever data changes or a previous save finishes, so edits made mid-save are
+    /// written on the next pass.
     /// </summary>
     public class AutoSaveManager
     {
-        protected ISaveExecutor saveExecutor;
-        protected bool _enable;
 
+        protected ISaveExecutor saveExecutor;
         public AutoSaveManager(ISaveExecutor saveExecutor)
         {
             this.saveExecutor = saveExecutor;
-            this.saveExecutor.Saved += OnSavedHandler;
-            this.saveExecutor.Changed += OnChangedHandler;
-            // Setting Enable here runs a check at once, so changes already pending are saved
-            // immediately.
+            this.saveExecutor.Saved += new SavedHandler(OnSavedHandler);
+            this.saveExecutor.Changed += new ChangedHandler(OnChangedHandler);
             Enable = true;
-
         }
 
+        protected bool _enable;
+        /// <summary>
+        /// Re-enabling runs a check at once so changes made while disabled still get saved.
+        /// </summary>
         public bool Enable
         {
             get { return _enable; }
@@ -35,24 +35,41 @@ namespace SpeedDial.Model.Storage
 
         protected void OnSavedHandler()
         {
-            if (!Enable) return;
+            if (!Enable)
+            {
+                return;
+            }
             CheckUpdate();
         }
 
-        private void CheckUpdate()
+        /// <summary>
+        /// Saves only when something is pending and no save is running.
+        /// </summary>
+        void CheckUpdate()
         {
-            // A change raised during a save is skipped by OnChangedHandler. This check, run after
-            // Saved, picks it up through HasChanged.
-            if (saveExecutor.HasChanged && !saveExecutor.IsSaving)
+            if (saveExecutor.HasChanged &&
+                !saveExecutor.IsSaving)
             {
                 saveExecutor.Save();
             }
         }
 
+        /// <summary>
+        /// A change during a running save is left to the Saved callback, which re-checks
+        /// HasChanged.
+        /// </summary>
         protected void OnChangedHandler()
         {
-            if (!Enable) return;
-            if (!saveExecutor.IsSaving) saveExecutor.Save();
+            if (!Enable)
+            {
+                return;
+            }
+            if (!saveExecutor.IsSaving)
+            {
+                saveExecutor.Save();
+            }
         }
+
+     
     }
 }

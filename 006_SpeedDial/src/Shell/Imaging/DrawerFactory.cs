@@ -39,6 +39,7 @@ namespace SpeedDial.Shell.Imaging
             else
                 if (fileExt == ".jp" || fileExt == ".gif" || fileExt == ".png" || fileExt == ".bmp")
                 {
+                    // Files ending .gif or .png are decoded through the native imaging factory.
                     IImage image = null;
                     factory.CreateImageFromFile(sourceFileName, ref image);
                     drawer = new NativeImageDrawer(image);

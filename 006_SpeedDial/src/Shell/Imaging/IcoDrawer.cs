@@ -24,6 +24,10 @@ namespace SpeedDial.Shell.Imaging
             Draw(graphics, destX, destY, destWidht, destHeigth, Rectangle.Empty);
         }
 
+        /// <summary>
+        /// The source rectangle is ignored. Example: a 32 by 32 icon in a 100 by 60 cell at (0,0)
+        /// is drawn at (34,14).
+        /// </summary>
         public void Draw(System.Drawing.Graphics graphics, int destX, int destY, int destWidht, int destHeigth, System.Drawing.Rectangle scrRect)
         {
             // Integer halves: a 32-pixel icon in a 100-wide area lands at destX + 50 - 16 = destX
@@ -37,6 +41,10 @@ namespace SpeedDial.Shell.Imaging
         }
 
 
+        /// <summary>
+        /// The Graphics made from the handle is disposed here; the device context itself stays with
+        /// the caller.
+        /// </summary>
         public void Draw(IntPtr handleDeviceContext, int destX, int destY, int destWidht, int destHeigth, System.Drawing.Rectangle scrRect)
         {
             // A Graphics over the caller's handle is made for one draw and disposed afterwards.
