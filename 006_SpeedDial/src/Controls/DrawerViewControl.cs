@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using SmartControls.Interfaces;
-using SmartControls.View;
 
 namespace SpeedDial.Controls
 {

@@ -4,7 +4,6 @@ using SelectDialog;
 using System.Drawing;
 using PInvokeCS;
 using System.IO;
-using PInvoke.IconExtraction;
 using SelectDialog.Interface;
 
 namespace SpeedDial.Controls

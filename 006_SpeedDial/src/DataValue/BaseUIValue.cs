@@ -1,7 +1,8 @@
-using SpeedDial.Configurations;
 using SpeedDial;
 using SpeedDial.Interfaces;
 
+namespace SpeedDial.Controls
+{
 /// <summary>
 /// How an image is fitted into its cell.
 /// </summary>
@@ -10,6 +11,7 @@ public enum ImagePosition
     Center,
     Streich,
     
+}
 }
 
 namespace SpeedDial.DataValue

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 namespace SpeedDial.DataValue
 {
-    public delegate void SmartCellItemChangedHandler(Object sender);
 
     public class SmartCellItem : CellItem, IDisposable
     {

@@ -47,7 +47,7 @@ namespace SpeedDial.QuickCommand
             execHandler();
         }
 
-        public string Name
+        public string Text
         {
             get { return _name; }
             set { _name = value; }

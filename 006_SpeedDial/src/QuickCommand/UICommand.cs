@@ -1,4 +1,3 @@
-using SpeedDial.UI;
 
 namespace SpeedDial.QuickCommand
 {

@@ -4,11 +4,9 @@ using SpeedDial.DataValue;
 using SpeedDial.Interfaces;
 using SpeedDial.Model.ContactCallInf;
 using SpeedDial.Shell.DataValue;
-using SpeedDial.ConfigureItems;
 
 namespace SpeedDial.Shell
 {
-    public delegate void ImageLoadedHandler(IDrawer img,string key);
     public delegate void ImageUnLoadedHandler(object sender, string key);
 
     public enum ThumbState { Loaded,UnLoad,Loading}

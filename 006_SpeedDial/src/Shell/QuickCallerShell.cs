@@ -4,7 +4,6 @@ using SpeedDial.MivaTroException;
 using SpeedDial.Interfaces;
 using SpeedDial.DataValue;
 using Microsoft.WindowsCE.Forms;
-using SpeedDial.QuickCall.Contacts;
 using System.Windows.Forms;
 using SpeedDial.Shell.DataValue;
 using SmartControls.Interfaces;

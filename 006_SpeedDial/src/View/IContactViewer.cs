@@ -1,5 +1,4 @@
 using SpeedDial.Interfaces;
-using SpeedDial.PhoneService;
 using SpeedDial.Model.ContactCallInf;
 using SpeedDial.Shell.DataValue;
 using SpeedDial.Shell;
@@ -8,7 +7,6 @@ using Microsoft.WindowsCE.Forms;
 
 using SmartControls.Interfaces;
 using System.Drawing;
-using SpeedDial.Configurations;
 using SpeedDial.DataValue;
 using SmartControls;
 

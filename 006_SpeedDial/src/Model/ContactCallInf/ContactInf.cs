@@ -7,7 +7,6 @@ using OpenNETCF.WindowsCE;
 
 
 using SpeedDial.DataValue;
-using SpeedDial.ConfigureItems;
 using SpeedDial.Model.ShellCallInf;
 using SpeedDial.Shell.DataValue;
 

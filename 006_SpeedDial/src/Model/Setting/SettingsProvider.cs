@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using SpeedDial.Shell;
 using SpeedDial.MivaTroException;
+using SpeedDial.Model.Storage;
 using PInvokeLibrary;
 using System.Windows.Forms;
 using System.Reflection;

@@ -3,8 +3,6 @@ namespace SpeedDial.Model.Setting
     using System.IO;
     using System.Xml;
     using SpeedDial.Model.CallStruct;
-    using SpeedDial.Model.ItemManagment;
-    using SpeedDial.Model.Structs;
     using System;
 
     /// <summary>

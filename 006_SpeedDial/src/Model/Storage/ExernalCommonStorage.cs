@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using SpeedDial.ConfigureItems;
 
 
 namespace SpeedDial.Model.Storage

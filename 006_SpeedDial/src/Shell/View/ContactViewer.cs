@@ -1,21 +1,14 @@
 using SpeedDial.Interfaces;
 using SmartControls.Interfaces;
 using System.Resources;
-using SpeedDial.Resources;
 using SpeedDial.View;
-using SpeedDial.View.ContextMenu;
 using System.Windows.Forms;
 using System.Drawing;
 using SpeedDial.DataValue;
-using SpeedDial.ContextMenu;
-using SpeedDial.PageSettings;
 using SpeedDial.Properties;
 using SpeedDial.View.Effect;
-using SpeedDial.View.Drawing;
-using SpeedDial.View.Properties;
 using SpeedDial.Shell.DataValue;
 using SpeedDial.QuickCommand;
-using SpeedDial.Shell.QuickCommand;
 
 namespace SpeedDial.Shell.View
 {
