@@ -103,16 +103,19 @@ namespace SpeedDial.Shell
             _currentThread.Start();
         }
 
+        /// <summary>
+        /// Drops from list the items this loader already holds; ImagePack, which the loader
+        /// thread walks, is left as it is.
+        /// </summary>
         public void RemoveFromLoadingList(List<ThumbItem> list)
         {
             lock (this)
             {
-                int i = 0;
-                for (; (i < list.Count) & (i < ImagePack.Count); i++)
+                for (int i = list.Count - 1; i >= 0; i--)
                 {
-                    if (list[i].Key == ImagePack[i].Key)
+                    if (ImagePack.Exists(delegate(ThumbItem item) { return item.Key == list[i].Key; }))
                     {
-                        ImagePack.Remove(ImagePack[i]);
+                        list.RemoveAt(i);
                     }
                 }
             }
