@@ -158,6 +158,7 @@ namespace SpeedDial
 		{
 			IsWaitCloseContextMenu = false;
 			DisposeAutoHideTimer();
+			DisposeDesctopScreenShot();
 			
 			if( disposing )
 			{
@@ -1015,6 +1016,19 @@ namespace SpeedDial
 		/// </summary>
 		private void ReCreateDesctopScreenShot()
 		{
+			DisposeDesctopScreenShot();
+			winDesctopScreenShotBuffer = new Bitmap(CoreShellUnManagmentExtension.ScreenWidht,
+			                                        CoreShellUnManagmentExtension.ScreenHeight);
+			winDesctopScreenShotGraphics = Graphics.FromImage(winDesctopScreenShotBuffer);
+			winDesctopScreenShotGraphicsHDC = winDesctopScreenShotGraphics.GetHdc();
+		}
+
+		/// <summary>
+		/// The device context is given back before the Graphics goes: GDI+ refuses to dispose a
+		/// Graphics whose context is still out.
+		/// </summary>
+		private void DisposeDesctopScreenShot()
+		{
 			if (winDesctopScreenShotBuffer != null)
 			{
 				winDesctopScreenShotGraphics.ReleaseHdc(winDesctopScreenShotGraphicsHDC);
@@ -1023,10 +1037,6 @@ namespace SpeedDial
 				winDesctopScreenShotBuffer.Dispose();
 				winDesctopScreenShotBuffer = null;
 			}
-			winDesctopScreenShotBuffer = new Bitmap(CoreShellUnManagmentExtension.ScreenWidht,
-			                                        CoreShellUnManagmentExtension.ScreenHeight);
-			winDesctopScreenShotGraphics = Graphics.FromImage(winDesctopScreenShotBuffer);
-			winDesctopScreenShotGraphicsHDC = winDesctopScreenShotGraphics.GetHdc();
 		}
 
 		private void DrawDesctopScreenShop()

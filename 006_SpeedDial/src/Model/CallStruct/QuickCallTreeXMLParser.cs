@@ -245,20 +245,20 @@ namespace SpeedDial.Model.CallStruct
                 xmlWriter.WriteEndElement();
             }
 
-            if (appearance.TextOption != ShowingTextOption.Parent)
+            if (appearance.TargetTextOption != ShowingTextOption.Parent)
             {
                 xmlWriter.WriteStartElement(XML_TEXTOPTIONS_TAG);
 
-                xmlWriter.WriteString(appearance.TextOption.ToString());
+                xmlWriter.WriteString(appearance.TargetTextOption.ToString());
 
                 xmlWriter.WriteEndElement();
             }
 
-            if (appearance.ImageOption != ShowingImageOption.Parent)
+            if (appearance.TargetImageOption != ShowingImageOption.Parent)
             {
                 xmlWriter.WriteStartElement(XML_IMAGEOPTIONS_TAG);
 
-                xmlWriter.WriteString(appearance.ImageOption.ToString());
+                xmlWriter.WriteString(appearance.TargetImageOption.ToString());
 
                 xmlWriter.WriteEndElement();
             }
@@ -270,7 +270,9 @@ namespace SpeedDial.Model.CallStruct
                 WriteFontInfo(xmlWriter, appearance.FontInfo);
             }
             
-            xmlWriter.WriteEndElement();
+            // A full end tag even when nothing is written inside: the reader cannot read back an
+            // empty element.
+            xmlWriter.WriteFullEndElement();
         }
 
         /// <summary>Оорматирует запись отступов ячейки</summary>
