@@ -141,10 +141,12 @@ namespace SpeedDial
 		protected bool _appHasClosed = true;
 		Localization localization;
 		protected ThemeSettingNotifer themeSettingsNotifer;
+		protected bool mustBeJustPreload;
 		#region Part 1 - Standard Form Methods
 		public GridViewForm(IContactViewer contactViewer, bool mustBeJustPreload)
 		{
 			this.contactViewer = contactViewer;
+			this.mustBeJustPreload = mustBeJustPreload;
 			//
 			// Required for Windows Form Designer support
 			//
@@ -708,6 +710,11 @@ namespace SpeedDial
 			ReloadLocalization();
 			PrePare();
 			base.OnLoad(e);
+			// Preloaded at start-up: the launcher waits ready in the background.
+			if (mustBeJustPreload)
+			{
+				Minimize();
+			}
 		}
 
 		private void ReloadLocalization()
