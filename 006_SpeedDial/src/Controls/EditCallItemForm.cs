@@ -181,7 +181,7 @@ namespace SpeedDial.Controls
                 _resizedImage = null;
                 try
                 {
-                    using (Image image = Image.FromFile(fileName))
+                    using (Image image = ThumbnalManager.LoadImage(fileName))
                     {
                         _resizedImage = ThumbnalManager.CreateThumbnal(image, TargetImageWidth, TargetImageHeight);
                     }

@@ -86,11 +86,20 @@ namespace SpeedDial.Shell
         }
 
         /// <summary>
+        /// Read through a stream: GDI+ opens a file by its name itself, past the path mapping the
+        /// "\" paths need.
+        /// </summary>
+        public static Image LoadImage(string fileName)
+        {
+            return Image.FromStream(new MemoryStream(File.ReadAllBytes(fileName)));
+        }
+
+        /// <summary>
         /// Scaled to fit targetWidth by targetHeight with its proportions kept.
         /// </summary>
         public Bitmap CreateThumbnal(string fileName, int targetWidth, int targetHeight)
         {
-            using (Image image = Image.FromFile(fileName))
+            using (Image image = LoadImage(fileName))
             {
                 return CreateThumbnal(image, targetWidth, targetHeight);
             }
@@ -109,7 +118,7 @@ namespace SpeedDial.Shell
 
         public string RegisterAvatar(string fileName, bool isLarge)
         {
-            using (Image image = Image.FromFile(fileName))
+            using (Image image = LoadImage(fileName))
             {
                 return RegisterAvatar(image, isLarge);
             }
@@ -166,7 +175,10 @@ namespace SpeedDial.Shell
             Directory.CreateDirectory(folder);
             string key = NewKey();
             string fileName = folder + key + ".png";
-            image.Save(fileName, ImageFormat.Png);
+            using (Stream stream = File.Create(fileName))
+            {
+                image.Save(stream, ImageFormat.Png);
+            }
             return Register(new ThumbItem(key, fileName, null, true));
         }
 

@@ -33,7 +33,7 @@ namespace SpeedDial.Shell.Imaging
             if (fileExt.IndexOf(".jp") != -1 || fileExt .IndexOf (".bmp")!=-1)
             {
                 //C# -read jpeg pict ,and then draw it in Compact Framework
-                System.Drawing.Image image = new Bitmap(sourceFileName);
+                System.Drawing.Image image = new Bitmap(new MemoryStream(File.ReadAllBytes(sourceFileName)));
                 drawer = new GDIImageDrawer(image);
             }
             else

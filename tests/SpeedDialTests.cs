@@ -1,0 +1,224 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using PInvokeLibrary;
+using SpeedDial.DataValue;
+using SpeedDial.Model.CallStruct;
+using SpeedDial.Model.ContactCallInf;
+using SpeedDial.Model.Setting;
+using SpeedDial.Model.ShellCallInf;
+using SpeedDial.MivaTroException;
+using SpeedDial.Shell;
+using SpeedDial.Shell.DataValue;
+using SpeedDial.View;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// SpeedDial's start, stores and restore. The stores live in the Settings folder beside
+    /// SpeedDial.exe: each test starts from the shipped defaults alone.
+    /// </summary>
+    public class SpeedDialTests
+    {
+        public SpeedDialTests()
+        {
+            foreach (string file in Directory.GetFiles(SettingsProvider.SettingFolder))
+            {
+                if (!file.EndsWith(".default.xml"))
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        class FormCreator : IReflectorCreator
+        {
+            public Form CreateReflector(IContactViewer view)
+            {
+                return new Form();
+            }
+        }
+
+        static QuickCallTreeInfProvider LoadTree(ShellInfProvider apps, ContactInfProvider contacts)
+        {
+            QuickCallTreeInfProvider tree = new QuickCallTreeInfProvider(SettingsProvider.DefaultQuickCallTreeFileName,
+                SettingsProvider.quickCallTreeFileName, apps, contacts);
+            tree.LoadInf();
+            return tree;
+        }
+
+        static ShellInfProvider LoadApps()
+        {
+            ShellInfProvider apps = new ShellInfProvider(SettingsProvider.DefaultAppInfFileName, SettingsProvider.appInfFileName);
+            apps.LoadInf();
+            return apps;
+        }
+
+        [Fact]
+        public void InstallWritesTheProductAndUninstallRemovesTheStartUpShortcut()
+        {
+            Initializer.InitilalizeAfterInstall();
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\JalnoVex\MivaTro\MivaTro");
+            Assert.Equal("SpeedDial", key.GetValue("Title"));
+
+            string shortcut = Path.Combine(Folders.StartUpFolder(), "SpeedDial.lnk");
+            File.WriteAllText(shortcut, "");
+            Deinitializer.Clear();
+            Assert.False(File.Exists(shortcut));
+        }
+
+        [Fact]
+        public void FirstStartShowsTheFirstPageOfTheDefaultsAndExitSavesEveryStore()
+        {
+            QuickCallerShell shell = new QuickCallerShell();
+            Assert.True(shell.Load(new FormCreator()));
+            Assert.Equal(2, shell.RootItem.Childs.Count);
+            Assert.Equal("Page 1", shell.RootItem.Childs[0].Name);
+            Assert.Equal(3, shell.RootItem.Childs[0].Childs.Count);
+
+            shell.SaveContactState();
+            Assert.True(File.Exists(SettingsProvider.SettingsFile));
+            Assert.True(File.Exists(SettingsProvider.thumbInfFileName));
+            Assert.True(File.Exists(SettingsProvider.contactInfFileName));
+            Assert.True(File.Exists(SettingsProvider.quickCallTreeFileName));
+        }
+
+        [Fact]
+        public void SettingsComeBackAsSaved()
+        {
+            SettingsProvider.ColumThumbCount = 4;
+            SettingsProvider.GridActions.ActionByDoubleClick = true;
+            SettingsProvider.Save();
+            SettingsProvider.ColumThumbCount = 3;
+            SettingsProvider.GridActions.ActionByDoubleClick = false;
+
+            SettingsProvider.Load();
+
+            Assert.Equal(4, SettingsProvider.ColumThumbCount);
+            Assert.True(SettingsProvider.GridActions.ActionByDoubleClick);
+        }
+
+        [Fact]
+        public void RegisteredImagesComeBackByTheirKeys()
+        {
+            ThumbnalManager thumbs = new ThumbnalManager(new SpeedDial.Shell.Imaging.DrawerFactory());
+            string key = thumbs.RegisterAsIs(new Bitmap(4, 4));
+            thumbs.SaveThumbInf();
+
+            ThumbnalManager loaded = new ThumbnalManager(new SpeedDial.Shell.Imaging.DrawerFactory());
+            loaded.LoadThumbsInf();
+
+            Assert.True(File.Exists(loaded.FindThumbInf(key).ThumbFile));
+            Assert.NotNull(loaded.GetDrawerByKey("@Folder"));
+            Assert.Null(loaded.GetDrawerByKey("unknown"));
+        }
+
+        [Fact]
+        public void ContactsComeBackWithTheirNextId()
+        {
+            ContactInfProvider contacts = new ContactInfProvider(SettingsProvider.contactInfFileName, null);
+            ContactInf contact = new ContactInf();
+            contact.Nick = "Ann";
+            contact.MobilePhoneNumber = "123";
+            contacts.AddContactInf(contact);
+
+            ContactInfProvider loaded = new ContactInfProvider(SettingsProvider.contactInfFileName, null);
+            loaded.LoadContactsInf();
+
+            Assert.Equal("123", loaded.FindContactInf(contact.Id).MobilePhoneNumber);
+            Assert.Equal(contact.Id + 1, loaded.GeneraterNewContactInfId());
+        }
+
+        [Fact]
+        public void ApplicationsComeBackWithTheirNextId()
+        {
+            ShellInfProvider apps = LoadApps();
+            ShellItemInf app = new ShellItemInf();
+            app.Name = "Notes";
+            app.ExecPath = "\\Windows\\notes.exe";
+            apps.AddAppInf(app);
+
+            ShellInfProvider loaded = LoadApps();
+            Assert.Equal("Notes", loaded.FindAppInf(app.Id).Name);
+            ShellItemInf next = new ShellItemInf();
+            loaded.AddAppInf(next);
+            Assert.Equal(app.Id + 1, next.Id);
+        }
+
+        [Fact]
+        public void TheTreeSavedAfterAChangeLoadsBackEqual()
+        {
+            ShellInfProvider apps = LoadApps();
+            ContactInfProvider contacts = new ContactInfProvider(SettingsProvider.contactInfFileName, null);
+            QuickCallTreeInfProvider tree = LoadTree(apps, contacts);
+            AbstractTreeItem page = tree.QuickCallTree.Childs[1];
+            QuickCallTreeFolder folder = new QuickCallTreeFolder("New", "@Folder");
+            folder.PlanarInfo = new PlanarInfo(2, 1);
+            tree.CurrenLevelItem = page;
+            tree.addChild(folder);
+            AbstractTreeItem tile = page.Childs[0];
+            tile.AppearanceAbstractTreeItem.TextOption = ShowingTextOption.DontShowAlways;
+            tile.AppearanceAbstractTreeItem.ImageDock.Vertical = DockVertical.Top;
+            tree.Update();
+
+            AbstractTreeItem loaded = LoadTree(apps, contacts).QuickCallTree.Childs[1];
+
+            Assert.Equal(3, loaded.Childs.Count);
+            Assert.Equal("New", loaded.Childs[2].Name);
+            Assert.Equal(2, loaded.Childs[2].PlanarInfo.X);
+            Assert.Equal(ShowingTextOption.Parent, loaded.Childs[2].AppearanceAbstractTreeItem.TargetTextOption);
+            Assert.True(loaded.Childs[2].AppearanceAbstractTreeItem.TargetImageDock.ByParent);
+            Assert.Equal(ShowingTextOption.DontShowAlways, loaded.Childs[0].AppearanceAbstractTreeItem.TargetTextOption);
+            Assert.Equal(DockVertical.Top, loaded.Childs[0].AppearanceAbstractTreeItem.ImageDock.Vertical);
+            Assert.Equal(DockHorizontal.Center, loaded.Childs[0].AppearanceAbstractTreeItem.ImageDock.Horizontal);
+            Assert.Equal("Messaging", loaded.Childs[0].Name);
+        }
+
+        [Fact]
+        public void RestoringAllDefaultsBringsBackTheShippedPages()
+        {
+            QuickCallerShell shell = new QuickCallerShell();
+            Assert.True(shell.Load(new FormCreator()));
+            shell.OpenCallItem(shell.RootItem.Childs[0]);
+            shell.RemoveCallItem(shell.RootItem.Childs[0].Childs[2]);
+
+            ((IViewExtensionService)shell).RestoreManager.ResotoreAllDefaultSettings();
+
+            Assert.Equal(3, shell.RootItem.Childs[0].Childs.Count);
+            Assert.Equal(3, LoadTree(LoadApps(), null).QuickCallTree.Childs[0].Childs.Count);
+        }
+
+        [Fact]
+        public void ADamagedTreeIsReportedAndTheDefaultsRestoreIt()
+        {
+            File.WriteAllText(SettingsProvider.quickCallTreeFileName, "<QuickCallTree>");
+            ShellInfProvider apps = LoadApps();
+            QuickCallTreeInfProvider tree = new QuickCallTreeInfProvider(SettingsProvider.DefaultQuickCallTreeFileName,
+                SettingsProvider.quickCallTreeFileName, apps, new ContactInfProvider(SettingsProvider.contactInfFileName, null));
+
+            Assert.Throws<ErrorLoadingSettingsException>(() => tree.LoadInf());
+            tree.RestoreDefault();
+
+            Assert.Equal("Page 1", tree.CurrenLevelItem.Childs[0].Name);
+            Assert.Equal("Page 2", LoadTree(apps, null).QuickCallTree.Childs[1].Name);
+        }
+
+        [Fact]
+        public void ALoaderLeavesItsOwnPackAndDropsItsItemsFromANewRequest()
+        {
+            LoaderItem loader = new LoaderItem(null, null, null);
+            ThumbItem held = new ThumbItem("a", "a.png", null, true);
+            loader.ImagePack = new List<ThumbItem> { held, new ThumbItem("b", "b.png", null, true) };
+            List<ThumbItem> request = new List<ThumbItem> { new ThumbItem("c", "c.png", null, true), new ThumbItem("b", "b.png", null, true) };
+
+            loader.RemoveFromLoadingList(request);
+
+            Assert.Equal(2, loader.ImagePack.Count);
+            Assert.Single(request);
+            Assert.Equal("c", request[0].Key);
+        }
+    }
+}
