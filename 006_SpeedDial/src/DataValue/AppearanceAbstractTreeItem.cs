@@ -39,12 +39,8 @@ namespace SpeedDial.DataValue
         {
             get
             {
-                if (TargetTextDock.ByParent)
-                {
-                    TargetTextDock.Inherit(_appereanceParent != null
-                        ? _appereanceParent.TextDock : new Dock(DockVertical.Bottom, DockHorizontal.Center));
-                }
-                return TargetTextDock;
+                return Effective(TargetTextDock, _appereanceParent != null
+                    ? _appereanceParent.TextDock : new Dock(DockVertical.Bottom, DockHorizontal.Center));
             }
             set { TargetTextDock.AssignTo(value); }
         }
@@ -53,14 +49,19 @@ namespace SpeedDial.DataValue
         {
             get
             {
-                if (TargetImageDock.ByParent)
-                {
-                    TargetImageDock.Inherit(_appereanceParent != null
-                        ? _appereanceParent.ImageDock : new Dock(DockVertical.Center, DockHorizontal.Center));
-                }
-                return TargetImageDock;
+                return Effective(TargetImageDock, _appereanceParent != null
+                    ? _appereanceParent.ImageDock : new Dock(DockVertical.Center, DockHorizontal.Center));
             }
             set { TargetImageDock.AssignTo(value); }
+        }
+
+        protected static Dock Effective(Dock own, Dock inherited)
+        {
+            if (own.ByParent)
+            {
+                own.Inherit(inherited);
+            }
+            return own;
         }
 
         public ShowingTextOption TargetTextOption

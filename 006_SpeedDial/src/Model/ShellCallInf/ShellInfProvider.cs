@@ -47,19 +47,7 @@ namespace SpeedDial.Model.ShellCallInf
                     LoadDefault();
                     return;
                 }
-
-                try
-                {
-                    LoadInf(_fileName);
-                }
-                catch (Exception)
-                {
-                    if (!FileBacker.IsHasBackFile(_fileName))
-                    {
-                        throw;
-                    }
-                    LoadInf(FileBacker.GetBackFileName(_fileName));
-                }
+                FileBacker.LoadOrBackFile(_fileName, LoadInf);
             }
             catch (Exception ex)
             {

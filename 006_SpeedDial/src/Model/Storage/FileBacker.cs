@@ -8,6 +8,8 @@ using System.Windows.Forms;
 
 namespace SpeedDial.Model.Storage
 {
+    public delegate void LoadFileHandler(string fileName);
+
     /// <summary>
     /// Derives sibling file names by appending a suffix to the existing extension, e.g.
     /// "Settings.xml" gives "Settings.xml.bak" and "Settings.xml.tmp".
@@ -36,6 +38,25 @@ namespace SpeedDial.Model.Storage
             string backExtension = Path.GetExtension(origFileName)+ BACKFILE_EXTENSION;
             string backFileName = Path.ChangeExtension(origFileName , backExtension);
             return backFileName;
+        }
+
+        /// <summary>
+        /// Loads the file, or its backup when that fails and there is one.
+        /// </summary>
+        public static void LoadOrBackFile(string origFileName, LoadFileHandler load)
+        {
+            try
+            {
+                load(origFileName);
+            }
+            catch (System.Exception)
+            {
+                if (!IsHasBackFile(origFileName))
+                {
+                    throw;
+                }
+                load(GetBackFileName(origFileName));
+            }
         }
 
         public static string GetSavingTempFileName(string origFileName)
