@@ -7,7 +7,7 @@ namespace PInvokeLibrary
 {
     public static class Folders
     {
-        private static string Folder(string name)
+        internal static string Folder(string name)
         {
             string home = Environment.GetEnvironmentVariable("HOME");
             if (string.IsNullOrEmpty(home))
@@ -27,6 +27,21 @@ namespace PInvokeLibrary
         public static string ProgramFilesFolder()
         {
             return Folder("Program Files");
+        }
+
+        public static string ProgramsMenuFolder()
+        {
+            return Folder("Windows/Start Menu/Programs");
+        }
+
+        public static string FavoritesFolder()
+        {
+            return Folder("Windows/Favorites");
+        }
+
+        public static string MyDocumetsFolder()
+        {
+            return Folder("My Documents");
         }
     }
 }
