@@ -1,14 +1,15 @@
+#region using
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Configuration;
+
+using BatteryBar_configuration.Properties;
+#endregion // using
+
 namespace BatteryBar_configuration
 {
-    #region using
-    using System;
-    using System.Drawing;
-    using System.ComponentModel;
-    using System.Windows.Forms;
-    using System.Configuration;
-
-    using BatteryBar_configuration.Properties;
-    #endregion // using
 
     /// <summary>
     /// This dialog edits the bar's meter mode and colours, and whether the bar runs at startup. It

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data;
 using Microsoft.Win32;
 using System.Diagnostics;
-using Browser;
 using PInvokeCS.TopLevelUtil;
 using CommonDialog;
 using MivaTroEnviromentConfig;

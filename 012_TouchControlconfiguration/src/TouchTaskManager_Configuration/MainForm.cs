@@ -9,7 +9,6 @@ using EnvironmentConfig;
 using EnvironmentConfig.DataValue;
 using MivaTroEnviromentConfig;
 using l10n;
-using Browser;
 using SelectDialog;
 
 namespace TouchTaskManager_Configuration
