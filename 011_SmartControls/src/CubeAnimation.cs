@@ -73,18 +73,55 @@ namespace SmartControls
 			NextFrame();
 		}
 		
+        /// <summary>
+		/// Moves the source picture on by the current speed, in the direction of the option, with
+		/// the second picture edge to edge behind it; the speed then grows by accel.
+		/// </summary>
         public void NextFrame()
 		{
-			
+			switch (animOption)
+			{
+				case SlideAnimateOption.SlideLeft:
+					destX -= speed;
+					destSecondX = destX + destWidth;
+					break;
+				case SlideAnimateOption.SlideRight:
+					destX += speed;
+					destSecondX = destX - destWidth;
+					break;
+				case SlideAnimateOption.SlideTop:
+					destY -= speed;
+					destSecondY = destY + destHeight;
+					break;
+				case SlideAnimateOption.SlideDown:
+					destY += speed;
+					destSecondY = destY - destHeight;
+					break;
+			}
+			speed += accel;
+			checkEndAnimation();
 		}
 		
+		/// <summary>
+		/// Once the source picture is out of the rectangle, the second one stands in it whole and
+		/// the animation stops.
+		/// </summary>
 		public void checkEndAnimation()
 		{
-			
+			if (Math.Abs(destX) >= destWidth || Math.Abs(destY) >= destHeight)
+			{
+				destSecondX = 0f;
+				destSecondY = 0f;
+				this._isSopped = true;
+			}
 		}
 
 	    public void Paint(Graphics g)
 		{
+			if (sourceImage != null)
+				g.DrawImage(sourceImage, destX, destY, destWidth, destHeight);
+			if (secondImage != null)
+				g.DrawImage(secondImage, destSecondX, destSecondY, destWidth, destHeight);
 		}
 		
 		public void BreakAnimation()

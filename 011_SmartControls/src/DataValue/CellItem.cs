@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace SmartControls
+namespace SmartControls.DataValue
 {
 	/// <summary>
 	/// Caption, per-state image keys and colours, a value and alignment for one clickable cell.
@@ -26,5 +26,10 @@ namespace SmartControls
 		/// Defaults to true.
 		/// </summary>
 		public bool ImageDisablingText = true;
+
+		/// <summary>
+		/// The title's font; null draws it in the list's font.
+		/// </summary>
+		public Font Font;
 	}
 }
