@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Microsoft.Win32;
 using System.Diagnostics;
 using System.IO;
-using PInvoke;
 
 namespace MivaTroEnviromentConfig
 {

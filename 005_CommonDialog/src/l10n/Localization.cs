@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Text;
+using System.Windows.Forms;
+using EnvironmentConfig.DataValue;
+using MivaTroEnviromentConfig;
+
+namespace l10n
+{
+    /// <summary>
+    /// The texts of one section (a form or a program) in the suite's current language, read from
+    /// the language's file: lines "key=text" under "[section]". A control or menu item is found by
+    /// its name, a [TranslatableItem] field by the field's name. A missing file or key keeps the
+    /// text the code has; a text translated before gets its own text back.
+    /// </summary>
+    public class Localization
+    {
+        private static readonly ConditionalWeakTable<object, Dictionary<string, string>> ownTexts =
+            new ConditionalWeakTable<object, Dictionary<string, string>>();
+
+        private readonly Dictionary<string, string> texts = new Dictionary<string, string>();
+
+        public Localization(string section, ProductInfo suiteInfo)
+        {
+            if (suiteInfo == null || suiteInfo.langInfo == null || string.IsNullOrEmpty(suiteInfo.langInfo.CurrentLang))
+            {
+                return;
+            }
+            string path = MivaTroSuiteEnviroments.LanguageFilePath(suiteInfo.langInfo.CurrentLang);
+            if (!File.Exists(path))
+            {
+                return;
+            }
+            string current = null;
+            foreach (string line in File.ReadAllLines(path, Encoding.UTF8))
+            {
+                string text = line.Trim();
+                if (text.StartsWith("[") && text.EndsWith("]"))
+                {
+                    current = text.Substring(1, text.Length - 2).Trim();
+                    continue;
+                }
+                int separator = text.IndexOf('=');
+                if (current == section && separator > 0 && !text.StartsWith(";"))
+                {
+                    texts[text.Substring(0, separator).Trim()] = text.Substring(separator + 1).Trim();
+                }
+            }
+        }
+
+        public string TryTranslate(string key, string defaultText)
+        {
+            string text;
+            return texts.TryGetValue(key, out text) ? text : defaultText;
+        }
+
+        /// <summary>
+        /// Translates the static [TranslatableItem] string fields of the type.
+        /// </summary>
+        public void TryTranslate(Type type)
+        {
+            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (field.FieldType == typeof(string) && field.IsDefined(typeof(TranslatableItemAttribute), false))
+                {
+                    FieldInfo target = field;
+                    Translate(type, field.Name, (string)field.GetValue(null), delegate(string text) { target.SetValue(null, text); });
+                }
+            }
+        }
+
+        /// <summary>
+        /// Translates the control and every control in it, the menu items that the control holds in
+        /// its fields and its [TranslatableItem] string fields.
+        /// </summary>
+        public void TranslateAllControls(Control control)
+        {
+            TranslateControls(control);
+
+            for (Type type = control.GetType(); type != null && type.Assembly != typeof(Control).Assembly; type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    FieldInfo target = field;
+                    if (typeof(MenuItem).IsAssignableFrom(field.FieldType))
+                    {
+                        MenuItem menuItem = (MenuItem)field.GetValue(control);
+                        if (menuItem != null)
+                        {
+                            Translate(menuItem, field.Name, menuItem.Text, delegate(string text) { menuItem.Text = text; });
+                        }
+                    }
+                    else if (field.FieldType == typeof(string) && field.IsDefined(typeof(TranslatableItemAttribute), false))
+                    {
+                        Translate(control, field.Name, (string)field.GetValue(control), delegate(string text) { target.SetValue(control, text); });
+                    }
+                }
+            }
+        }
+
+        private void TranslateControls(Control control)
+        {
+            if (!string.IsNullOrEmpty(control.Name))
+            {
+                Translate(control, control.Name, control.Text, delegate(string text) { control.Text = text; });
+            }
+            foreach (Control child in control.Controls)
+            {
+                TranslateControls(child);
+            }
+        }
+
+        /// <summary>
+        /// Sets the translation of the key, keeping the owner's own text the first time; with no
+        /// translation, an owner translated before gets its own text back.
+        /// </summary>
+        private void Translate(object owner, string key, string currentText, Action<string> setText)
+        {
+            Dictionary<string, string> own = ownTexts.GetOrCreateValue(owner);
+            string text;
+            if (texts.TryGetValue(key, out text))
+            {
+                if (!own.ContainsKey(key))
+                {
+                    own[key] = currentText;
+                }
+                setText(text);
+            }
+            else if (own.TryGetValue(key, out text))
+            {
+                own.Remove(key);
+                setText(text);
+            }
+        }
+    }
+}
