@@ -1,7 +1,10 @@
 using System;
 using System.Windows.Forms;
+using CommonDialog.Activation;
 using EnvironmentConfig.DataValue;
+using EnvironmentConfig.License;
 using l10n;
+using Microsoft.Win32;
 using MivaTroEnviromentConfig;
 using Xunit;
 
@@ -31,29 +34,25 @@ namespace Tests
             Assert.Equal("v 3.1 (2008.02.04)", read.ComponentVersionDateToStr());
         }
 
-        private class KeyForm : Form
+        private class TestSerialKeyForm : SerialKeyForm
         {
-            public Label labelDiscription = new Label();
-            public Label labelUntranslated = new Label();
-            public MenuItem menuItemOk = new MenuItem("Activate");
-            [TranslatableItem]
-            public string RegisterTitle = "Registration";
-
-            public KeyForm()
+            public TestSerialKeyForm(ProductInfo suiteInfo) : base(suiteInfo, Locker.Instance, null)
             {
-                labelDiscription.Name = "labelDiscription";
-                labelDiscription.Text = "Device Owner Name (DeviceID):";
-                labelUntranslated.Name = "labelUntranslated";
-                labelUntranslated.Text = "Untranslated";
-                Controls.Add(labelDiscription);
-                Controls.Add(labelUntranslated);
+            }
+
+            public string Title
+            {
+                get { return RegisterTitle; }
             }
         }
 
         [Fact]
         public void ChosenLanguageTranslatesAFormAndEnglishGivesItsTextsBack()
         {
-            KeyForm form = new KeyForm();
+            TestSerialKeyForm form = new TestSerialKeyForm(MivaTroSuiteEnviroments.CreateSuiteInfo());
+            Control description = form.Controls["labelDiscription"];
+            MenuItem activate = form.Menu.MenuItems[1];
+            MenuItem separator = form.Controls["tbSerialNumber"].ContextMenu.MenuItems[3];
             try
             {
                 MivaTroSuiteEnviroments.UpdateCurrentLanguage("Russian");
@@ -62,23 +61,37 @@ namespace Tests
 
                 new Localization("SerialKeyForm", suiteInfo).TranslateAllControls(form);
 
-                Assert.Equal("Имя владельца устройства (DeviceID):", form.labelDiscription.Text);
-                Assert.Equal("Активировать", form.menuItemOk.Text);
-                Assert.Equal("Регистрация", form.RegisterTitle);
-                Assert.Equal("Untranslated", form.labelUntranslated.Text);
+                Assert.Equal("Имя владельца устройства (DeviceID):", description.Text);
+                Assert.Equal("Активировать", activate.Text);
+                Assert.Equal("Регистрация", form.Title);
+                Assert.Equal("-", separator.Text);
 
                 MivaTroSuiteEnviroments.UpdateCurrentLanguage("English");
                 new Localization("SerialKeyForm", MivaTroSuiteEnviroments.CreateSuiteInfo()).TranslateAllControls(form);
 
-                Assert.Equal("Device Owner Name (DeviceID):", form.labelDiscription.Text);
-                Assert.Equal("Activate", form.menuItemOk.Text);
-                Assert.Equal("Registration", form.RegisterTitle);
+                Assert.Equal("Device Owner Name (DeviceID):", description.Text);
+                Assert.Equal("Activate", activate.Text);
+                Assert.Equal("Registration", form.Title);
             }
             finally
             {
                 MivaTroSuiteEnviroments.UpdateCurrentLanguage("English");
                 form.Dispose();
             }
+        }
+
+        [Fact]
+        public void LicenceGatePassesTheGraceDaysWithoutTheDialogAndWantsAHandler()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\Microsoft\tpckl\b", false);
+            Locker.Instance.Refresh();
+            bool handlerCalled = false;
+
+            bool passed = new SuiteLicenseProvider().Load(delegate { handlerCalled = true; return false; });
+
+            Assert.True(passed);
+            Assert.False(handlerCalled);
+            Assert.Throws<ArgumentException>(delegate { new SuiteLicenseProvider().Load(null); });
         }
     }
 }

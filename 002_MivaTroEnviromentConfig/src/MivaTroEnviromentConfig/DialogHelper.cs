@@ -28,7 +28,7 @@ namespace MivaTroEnviromentConfig
 
             // The using block disposes the form once the modal dialog closes, so a new form is
             // built on each call.
-            using (RegistrationForm RegisterForm = new RegistrationForm(MivaTroSuiteEnviroments.CreateSuiteInfo(), Locker.Instance))
+            using (RegisterForm RegisterForm = new RegisterForm(MivaTroSuiteEnviroments.CreateSuiteInfo(), Locker.Instance))
             {
                 result = RegisterForm.ShowDialog();
             }
@@ -40,9 +40,9 @@ namespace MivaTroEnviromentConfig
         {
             // Wraps the caller's handler so the suite language is always updated first; a null
             // handler still updates the suite language.
-            ChangedCurrentLanguageHandler OnChangeCurrentLanguage = delegate(ProductLangInfo lang)
+            ChangedCurrentLanguageHandler OnChangeCurrentLanguage = delegate(string lang)
             {
-                MivaTroSuiteEnviroments.UpdateLanguage(lang);
+                MivaTroSuiteEnviroments.UpdateCurrentLanguage(lang);
                 if (changedCurrentLanguage != null)
                 {
                     changedCurrentLanguage(lang);

@@ -4,35 +4,25 @@ using System.IO;
 using System.Reflection;
 using Microsoft.Win32;
 using EnvironmentConfig.DataValue;
+using l10n;
 
 namespace MivaTroEnviromentConfig
 {
     /// <summary>
     /// The suite as a whole: its info, its current language and the languages and skins it ships.
-    /// The suite's folder is the folder of this library, which lies beside each of its programs;
-    /// it holds the skins (Skins\) and the translations (Languages\).
+    /// The suite's folder (its InstallDir) is the folder of this library, which lies beside each of
+    /// its programs; it holds the skins (Skins\) and the translations (Languages\).
     /// </summary>
     public class MivaTroSuiteEnviroments
     {
-        public static readonly string DefaultLanguage = "English";
         public static readonly string DefaultSkinName = "Touch Default";
 
         private static readonly string LanguageValueKey = "Language";
         private static readonly string SkinsFolderName = "Skins";
-        private static readonly string LanguagesFolderName = "Languages";
-        private static readonly string LanguageFileExtension = ".ini";
 
         public static string SuiteDirectory()
         {
             return Path.GetDirectoryName(typeof(MivaTroSuiteEnviroments).Assembly.Location);
-        }
-
-        /// <summary>
-        /// The file with the texts of a language: Languages\<lang>.ini in the suite's folder.
-        /// </summary>
-        public static string LanguageFilePath(string lang)
-        {
-            return Path.Combine(Path.Combine(SuiteDirectory(), LanguagesFolderName), lang + LanguageFileExtension);
         }
 
         /// <summary>
@@ -77,7 +67,7 @@ namespace MivaTroEnviromentConfig
             catch (Exception)
             {
             }
-            return DefaultLanguage;
+            return Localization.DefaultLanguage;
         }
 
         /// <summary>
@@ -91,23 +81,11 @@ namespace MivaTroEnviromentConfig
         }
 
         /// <summary>
-        /// The built-in English, then each language whose translation file the suite ships.
+        /// The built-in English, then each language whose texts the suite ships.
         /// </summary>
         public static ProductLangInfo[] GetProductLangInfoList()
         {
-            List<ProductLangInfo> languages = new List<ProductLangInfo>();
-            languages.Add(new ProductLangInfo(DefaultLanguage));
-            string dir = Path.Combine(SuiteDirectory(), LanguagesFolderName);
-            if (Directory.Exists(dir))
-            {
-                string[] files = Directory.GetFiles(dir, "*" + LanguageFileExtension);
-                Array.Sort(files, StringComparer.OrdinalIgnoreCase);
-                foreach (string file in files)
-                {
-                    languages.Add(new ProductLangInfo(Path.GetFileNameWithoutExtension(file)));
-                }
-            }
-            return languages.ToArray();
+            return Localization.GetLanguages(CreateSuiteInfo());
         }
 
         /// <summary>

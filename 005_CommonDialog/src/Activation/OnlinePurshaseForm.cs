@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using EnvironmentConfig.Storage;
 using Microsoft.WindowsCE.Forms;
 using l10n;
 using EnvironmentConfig.License;

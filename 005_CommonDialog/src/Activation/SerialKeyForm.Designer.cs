@@ -1,5 +1,4 @@
 using System;
-using EnvironmentConfig.Storage;
 using l10n;
 using System.Windows.Forms;
 using EnvironmentConfig.License;
@@ -252,6 +251,7 @@ namespace CommonDialog.Activation
         private void Register()
         {
             bool needExit = false;
+            DialogResult exitResult = DialogResult.OK;
 
             if (locker.SetSerialKey(tbSerialNumber.Text))
             {
@@ -261,11 +261,12 @@ namespace CommonDialog.Activation
             else
             {
                 needExit = MessageBoxHelper.ShowError(this.FalledRegisterMessage, this.RegisterTitle) == DialogResult.Cancel;
+                exitResult = DialogResult.Cancel;
             }
 
             if (needExit)
             {
-                this.DialogResult = DialogResult.OK;
+                this.DialogResult = exitResult;
             }
         }
 

@@ -6,30 +6,36 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using System.Windows.Forms;
 using EnvironmentConfig.DataValue;
-using MivaTroEnviromentConfig;
 
 namespace l10n
 {
     /// <summary>
     /// The texts of one section (a form or a program) in the suite's current language, read from
-    /// the language's file: lines "key=text" under "[section]". A control or menu item is found by
-    /// its name, a [TranslatableItem] field by the field's name. A missing file or key keeps the
-    /// text the code has; a text translated before gets its own text back.
+    /// the language's file Languages\<language>.ini in the suite's folder: lines "key=text" under
+    /// "[section]". A control or menu item is found by its name, a [TranslatableItem] field by the
+    /// field's name. English is built in: a missing file or key keeps the text the code has, and a
+    /// text translated before gets its own text back.
     /// </summary>
     public class Localization
     {
+        internal static readonly string DefaultLanguage = "English";
+        private static readonly string LanguagesFolderName = "Languages";
+        private static readonly string LanguageFileExtension = ".ini";
+
         private static readonly ConditionalWeakTable<object, Dictionary<string, string>> ownTexts =
             new ConditionalWeakTable<object, Dictionary<string, string>>();
 
         private readonly Dictionary<string, string> texts = new Dictionary<string, string>();
+        private readonly string section;
 
         public Localization(string section, ProductInfo suiteInfo)
         {
+            this.section = section;
             if (suiteInfo == null || suiteInfo.langInfo == null || string.IsNullOrEmpty(suiteInfo.langInfo.CurrentLang))
             {
                 return;
             }
-            string path = MivaTroSuiteEnviroments.LanguageFilePath(suiteInfo.langInfo.CurrentLang);
+            string path = Path.Combine(LanguagesDirectory(suiteInfo), suiteInfo.langInfo.CurrentLang + LanguageFileExtension);
             if (!File.Exists(path))
             {
                 return;
@@ -49,6 +55,31 @@ namespace l10n
                     texts[text.Substring(0, separator).Trim()] = text.Substring(separator + 1).Trim();
                 }
             }
+        }
+
+        private static string LanguagesDirectory(ProductInfo suiteInfo)
+        {
+            return Path.Combine(suiteInfo.InstallDir ?? "", LanguagesFolderName);
+        }
+
+        /// <summary>
+        /// The built-in English, then each language whose file the suite ships.
+        /// </summary>
+        internal static ProductLangInfo[] GetLanguages(ProductInfo suiteInfo)
+        {
+            List<ProductLangInfo> languages = new List<ProductLangInfo>();
+            languages.Add(new ProductLangInfo(DefaultLanguage));
+            string dir = LanguagesDirectory(suiteInfo);
+            if (Directory.Exists(dir))
+            {
+                string[] files = Directory.GetFiles(dir, "*" + LanguageFileExtension);
+                Array.Sort(files, StringComparer.OrdinalIgnoreCase);
+                foreach (string file in files)
+                {
+                    languages.Add(new ProductLangInfo(Path.GetFileNameWithoutExtension(file)));
+                }
+            }
+            return languages.ToArray();
         }
 
         public string TryTranslate(string key, string defaultText)
@@ -115,23 +146,24 @@ namespace l10n
 
         /// <summary>
         /// Sets the translation of the key, keeping the owner's own text the first time; with no
-        /// translation, an owner translated before gets its own text back.
+        /// translation, an owner that this section translated before gets its own text back.
         /// </summary>
         private void Translate(object owner, string key, string currentText, Action<string> setText)
         {
             Dictionary<string, string> own = ownTexts.GetOrCreateValue(owner);
+            string ownKey = section + "/" + key;
             string text;
             if (texts.TryGetValue(key, out text))
             {
-                if (!own.ContainsKey(key))
+                if (!own.ContainsKey(ownKey))
                 {
-                    own[key] = currentText;
+                    own[ownKey] = currentText;
                 }
                 setText(text);
             }
-            else if (own.TryGetValue(key, out text))
+            else if (own.TryGetValue(ownKey, out text))
             {
-                own.Remove(key);
+                own.Remove(ownKey);
                 setText(text);
             }
         }
