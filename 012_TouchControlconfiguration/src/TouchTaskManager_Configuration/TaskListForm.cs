@@ -29,14 +29,17 @@ namespace TouchTaskManager_Configuration
       InitializeComponent();
 
       int self = Process.GetCurrentProcess().Id;
-      foreach( Process p in Process.GetProcesses() )
+      Process[] processes = Process.GetProcesses();
+      Array.Sort( processes, delegate( Process a, Process b ) { return string.Compare( a.ProcessName, b.ProcessName, StringComparison.OrdinalIgnoreCase ); } );
+      foreach( Process p in processes )
       {
         if( p.Id == self )
           continue;
-        string title = p.MainWindowTitle;
+        // Only a program with a main window has a title.
+        string title = p.MainWindowHandle != IntPtr.Zero ? p.MainWindowTitle : "";
         // The path is the program's name, which the caller reduces to the name without extension.
         _tasks.Add( new TouchControl_configuration.ExcludedApplication( p.ProcessName, title ) );
-        taskListBox.Items.Add( string.IsNullOrEmpty( title ) ? p.ProcessName : title );
+        taskListBox.Items.Add( title != "" ? title : p.ProcessName );
       }
     }
 
