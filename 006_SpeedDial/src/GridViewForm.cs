@@ -915,7 +915,7 @@ namespace SpeedDial
 		}
 
 
-		private void UpdateCurrentLanguage(ProductLangInfo lang)
+		private void UpdateCurrentLanguage(string lang)
 		{
 			ReloadLocalization();
 			UpdateMenuLabels();

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -14,7 +13,7 @@ namespace SpeedDial.Shell
     /// <summary>
     /// Registers images under keys, writes their files under the THUMBS folders, loads them on
     /// the loader's threads and hands out their drawers. Keys that start with the embed sign name
-    /// images built into the program.
+    /// the launcher's images of the suite's skin (its CubeLauncher folder, the key's name .png).
     /// </summary>
     public class ThumbnalManager : IImageDrawerProvider, IThumbnailRegister
     {
@@ -263,8 +262,8 @@ namespace SpeedDial.Shell
         #region IImageDrawerProvider Members
 
         /// <summary>
-        /// Null until the image has loaded, and for an unknown key. A built-in image is made on
-        /// the first request.
+        /// Null until the image has loaded, and for an unknown key. A skin image is made on the
+        /// first request.
         /// </summary>
         public IDrawer GetDrawerByKey(string key)
         {
@@ -275,10 +274,10 @@ namespace SpeedDial.Shell
             IDrawer drawer = GetLoadedDrawer(key);
             if (drawer == null && IsEmbedKey(key))
             {
-                Image image = new ComponentResourceManager(typeof(ThumbnalManager)).GetObject(key) as Image;
-                if (image != null)
+                string fileName = Path.Combine(SettingsProvider.MivaTroCurrentSkinFolder(), key.Substring(SmartResourceSigns.EmbedResourceSign.Length) + ".png");
+                if (File.Exists(fileName))
                 {
-                    drawer = drawerFactory.CreateDrawer(image);
+                    drawer = drawerFactory.CreateDrawer(LoadImage(fileName));
                     lock (drawers)
                     {
                         drawers[key] = drawer;

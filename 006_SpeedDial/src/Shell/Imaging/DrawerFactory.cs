@@ -14,12 +14,11 @@ namespace SpeedDial.Shell.Imaging
         private IImagingFactory factory;
 
         /// <summary>
-        /// Creates the COM imaging factory once; every native-image drawer is made from it.
+        /// Creates the imaging factory once; every native-image drawer is made from it.
         /// </summary>
         public DrawerFactory()
         {
-            Guid factoryClsid = new Guid("327ABDA8-072B-11D3-9D7B-0000F81EF32E");
-            factory = (IImagingFactory)Activator.CreateInstance(Type.GetTypeFromCLSID(factoryClsid));
+            factory = new ImagingFactory();
         }
 
         public IDrawer CreateDrawer(string sourceFileName)
