@@ -239,7 +239,7 @@ namespace PlugSettings
 			this.ColonBlinkingCheckBox.Size = new System.Drawing.Size(236, 20);
 			this.ColonBlinkingCheckBox.TabIndex = 33;
 			this.ColonBlinkingCheckBox.Text = "Use colon blinking every 1 sec";
-			this.ColonBlinkingCheckBox.CheckStateChanged += new System.EventHandler(this.ColonBlinkingCheckBox_CheckStateChanged);
+			this.ColonBlinkingCheckBox.CheckedChanged += new System.EventHandler(this.ColonBlinkingCheckBox_CheckStateChanged);
 			// 
 			// ColonBlinkingTrackBar
 			// 
@@ -528,7 +528,7 @@ namespace PlugSettings
 			this.DateFormatComboBox.Items.Add("ddd, MM*dd*yy");
 			this.DateFormatComboBox.Items.Add("ddd, dd*MM*yy");
 			this.DateFormatComboBox.Items.Add("ddd, yyy*MM*dd");
-			this.DateFormatComboBox.Items.Add("ddd, yy*MM*'dd");
+			this.DateFormatComboBox.Items.Add("ddd, yy*MM*dd");
 			this.DateFormatComboBox.Location = new System.Drawing.Point(4, 51);
 			this.DateFormatComboBox.Name = "DateFormatComboBox";
 			this.DateFormatComboBox.Size = new System.Drawing.Size(128, 22);

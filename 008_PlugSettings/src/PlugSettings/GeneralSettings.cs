@@ -279,7 +279,7 @@ namespace PlugSettings
 			this.ChangeThemeBtn.Anchor = System.Windows.Forms.AnchorStyles.Top;
 			this.ChangeThemeBtn.Location = new System.Drawing.Point(29, 169);
 			this.ChangeThemeBtn.Name = "ChangeThemeBtn";
-			this.ChangeThemeBtn.Size = new System.Drawing.Size(183, 20);
+			this.ChangeThemeBtn.Size = new System.Drawing.Size(183, 22);
 			this.ChangeThemeBtn.TabIndex = 5;
 			this.ChangeThemeBtn.Text = "Change Windows Theme...";
 			this.ChangeThemeBtn.Click += new System.EventHandler(this.ChangeThemeBtn_Click);
@@ -331,12 +331,14 @@ namespace PlugSettings
 			this.LuminosityCheckBox.TabIndex = 1;
 			this.LuminosityCheckBox.Text = "Use Luminosity";
 			this.LuminosityCheckBox.Visible = false;
-			this.LuminosityCheckBox.CheckStateChanged += new System.EventHandler(this.LuminosityCheckBox_CheckStateChanged);
+			this.LuminosityCheckBox.CheckedChanged += new System.EventHandler(this.LuminosityCheckBox_CheckStateChanged);
 			// 
 			// SkinComboBox
 			// 
 			this.SkinComboBox.Anchor = System.Windows.Forms.AnchorStyles.Top;
 			this.SkinComboBox.BackColor = System.Drawing.SystemColors.Control;
+			// The device's default style: the list can only be chosen from.
+			this.SkinComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.SkinComboBox.Location = new System.Drawing.Point(4, 27);
 			this.SkinComboBox.Name = "SkinComboBox";
 			this.SkinComboBox.Size = new System.Drawing.Size(232, 22);
@@ -396,7 +398,7 @@ namespace PlugSettings
 			this.SettingsButton.Enabled = false;
 			this.SettingsButton.Location = new System.Drawing.Point(74, 127);
 			this.SettingsButton.Name = "SettingsButton";
-			this.SettingsButton.Size = new System.Drawing.Size(100, 20);
+			this.SettingsButton.Size = new System.Drawing.Size(100, 22);
 			this.SettingsButton.TabIndex = 4;
 			this.SettingsButton.Text = "Settings...";
 			this.SettingsButton.Click += new System.EventHandler(this.SettingsButton_Click);
@@ -475,7 +477,7 @@ namespace PlugSettings
 			this.AfterOverCheckBox.Size = new System.Drawing.Size(233, 20);
 			this.AfterOverCheckBox.TabIndex = 1;
 			this.AfterOverCheckBox.Text = "Auto-return after overlapping";
-			this.AfterOverCheckBox.CheckStateChanged += new System.EventHandler(this.AfterOverCheckBox_CheckStateChanged_1);
+			this.AfterOverCheckBox.CheckedChanged += new System.EventHandler(this.AfterOverCheckBox_CheckStateChanged_1);
 			// 
 			// IACTrackBar
 			// 
@@ -498,7 +500,7 @@ namespace PlugSettings
 			this.IACCheckBox.Size = new System.Drawing.Size(236, 20);
 			this.IACCheckBox.TabIndex = 3;
 			this.IACCheckBox.Text = "Auto-return in any case after:";
-			this.IACCheckBox.CheckStateChanged += new System.EventHandler(this.IACCheckBox_CheckStateChanged);
+			this.IACCheckBox.CheckedChanged += new System.EventHandler(this.IACCheckBox_CheckStateChanged);
 			// 
 			// AfterHibCheckBox
 			// 
@@ -507,12 +509,14 @@ namespace PlugSettings
 			this.AfterHibCheckBox.Size = new System.Drawing.Size(233, 20);
 			this.AfterHibCheckBox.TabIndex = 2;
 			this.AfterHibCheckBox.Text = "Auto-return after hibernating";
-			this.AfterHibCheckBox.CheckStateChanged += new System.EventHandler(this.AfterHibCheckBox_CheckStateChanged);
+			this.AfterHibCheckBox.CheckedChanged += new System.EventHandler(this.AfterHibCheckBox_CheckStateChanged);
 			// 
 			// MainPageComboBox
 			// 
 			this.MainPageComboBox.Anchor = System.Windows.Forms.AnchorStyles.Top;
 			this.MainPageComboBox.BackColor = System.Drawing.SystemColors.Control;
+			// The device's default style: the list can only be chosen from.
+			this.MainPageComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.MainPageComboBox.Location = new System.Drawing.Point(44, 59);
 			this.MainPageComboBox.Name = "MainPageComboBox";
 			this.MainPageComboBox.Size = new System.Drawing.Size(152, 22);
@@ -737,13 +741,13 @@ namespace PlugSettings
 			for (i=0;i<SInfo.Length;i++)
 				SkinComboBox.Items.Add(SInfo[i].Name);
 
-			//Если скины есть то будем пытаться отыскать текущий скин
-			//Если не найдем текущий то выберем первый из доступных
-			if (SkinComboBox.Items[0] != null)
-				SkinComboBox.Text = SkinComboBox.Items[0].ToString();
-
 			SkinComboBox.Items.Add(StartupClass.Localizator.TryTranslate("MoreSkins",
 				"More Skins..."));
+
+			//Если скины есть то будем пытаться отыскать текущий скин
+			//Если не найдем текущий то выберем первый из доступных
+			if (SInfo.Length > 0)
+				SkinComboBox.Text = SkinComboBox.Items[0].ToString();
 
 			//Фиддллинг с палитрой
 			this.Palette = new Bitmap(
@@ -1025,6 +1029,10 @@ namespace PlugSettings
 				MainPageComboBox.Items.Add(
 					this.TabsListView.Items[e.Index].Text);
 				e.NewValue = e.CurrentValue;
+				// Mono's ListView does not take e.NewValue back, so the page is checked again once
+				// the check has been done.
+				ListViewItem item = this.TabsListView.Items[e.Index];
+				BeginInvoke(new EventHandler(delegate { item.Checked = true; }));
 			}
 			// MainPageIndex indexes the list of checked pages, not the full list. When that list
 			// shrinks below the index, the first checked page becomes the main page.
@@ -1038,8 +1046,8 @@ namespace PlugSettings
 
 		private void SkinComboBox_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// The last item is the "More Skins..." entry. Choosing it opens the gallery in the
-			// browser and restores the stored skin name instead of previewing.
+			// The last item is the "More Skins..." entry. Choosing it restores the stored skin name
+			// and opens the gallery in the browser instead of previewing.
 			if (SkinComboBox.SelectedIndex != SkinComboBox.Items.Count - 1)
 			{
 				SkinName = (string)SkinComboBox.Text;
@@ -1064,8 +1072,10 @@ namespace PlugSettings
 			}
 			else
 			{
-				Process.Start(@"http://www.skin-gallery.example/skins/", string.Empty);
+				// The stored skin is chosen again first, so the list never stays on this entry
+				// when no browser can be started.
 				SkinComboBox.Text = this.RegSkinName;
+				Process.Start(@"http://www.skin-gallery.example/skins/", string.Empty);
 			}
 		}
 
