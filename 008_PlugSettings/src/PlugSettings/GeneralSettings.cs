@@ -279,7 +279,7 @@ namespace PlugSettings
 			this.ChangeThemeBtn.Anchor = System.Windows.Forms.AnchorStyles.Top;
 			this.ChangeThemeBtn.Location = new System.Drawing.Point(29, 169);
 			this.ChangeThemeBtn.Name = "ChangeThemeBtn";
-			this.ChangeThemeBtn.Size = new System.Drawing.Size(183, 22);
+			this.ChangeThemeBtn.Size = new System.Drawing.Size(183, 20);
 			this.ChangeThemeBtn.TabIndex = 5;
 			this.ChangeThemeBtn.Text = "Change Windows Theme...";
 			this.ChangeThemeBtn.Click += new System.EventHandler(this.ChangeThemeBtn_Click);
@@ -398,7 +398,7 @@ namespace PlugSettings
 			this.SettingsButton.Enabled = false;
 			this.SettingsButton.Location = new System.Drawing.Point(74, 127);
 			this.SettingsButton.Name = "SettingsButton";
-			this.SettingsButton.Size = new System.Drawing.Size(100, 22);
+			this.SettingsButton.Size = new System.Drawing.Size(100, 20);
 			this.SettingsButton.TabIndex = 4;
 			this.SettingsButton.Text = "Settings...";
 			this.SettingsButton.Click += new System.EventHandler(this.SettingsButton_Click);
