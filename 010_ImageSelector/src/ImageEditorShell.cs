@@ -42,12 +42,17 @@ namespace Image_Selector
             if (sourceImage == null)
                 selector.LoadImage();
             else
-                selector.img = (Bitmap)sourceImage;
+                selector.SetImage((Bitmap)sourceImage);
             mainForm.ShowDialog();
             // Only Prew sets Yes, after replacing selector.img with the scaled selection. Closing
             // the form any other way returns null.
             if (mainForm.DialogResult == DialogResult.Yes)
-                return selector.img;
+            {
+                // The picture is the caller's from here on: Dispose leaves it alone.
+                Image result = selector.img;
+                selector.img = null;
+                return result;
+            }
             else
                 return null;
         }
@@ -60,7 +65,7 @@ namespace Image_Selector
 }
 namespace Image_Selector.Interface
 {
-    public interface IImageEditor
+    public interface IImageEditor : IDisposable
     {
         Image Exec(int targetWidht, int targetHeight,Image sourceImage);
         Image Exec(int targetWidht, int targetHeight);

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
 
 using Microsoft.WindowsMobile.Forms;
 using SmartControls;
@@ -43,32 +44,37 @@ namespace Image_Selector
             SelectPictureDialog OFD = new SelectPictureDialog();
             OFD.Filter = "Images files (*.*)";
             if (OFD.ShowDialog() == DialogResult.OK)
-            {
-                if (img!=null)
-                    img.Dispose();
-                img = new Bitmap(OFD.FileName);
-                zoom = 1;
-
-                w = img.Width;
-                h = img.Height;
-
-                // Centres the unscaled image in the box: a 400 px wide image in a 240 px box gives
-                // dx = -80.
-                dx = (SB.Width - w) / 2;
-                dy = (SB.Height - h) / 2;
-
-                // The frame starts one pixel outside the box, covers all of it and is centred on
-                // the box.
-                ramka.SetLocation(-1, -1);
-
-                ramka.rectangle.Width = SB.Width + 1;
-                ramka.rectangle.Height = SB.Height + 1;
-                ramka.xc = SB.Width / 2;
-                ramka.yc = SB.Height / 2;
-                kontur = new Rectangle(dx, dy,w,h);
-                SB.DrawZoomImage(img, zoom, dx, dy);
-            }
+                SetImage(new Bitmap(OFD.FileName));
             OFD.Dispose(); OFD = null;
+        }
+        /// <summary>
+        /// Shows the picture unscaled, centred in the box, with the frame over the whole box.
+        /// </summary>
+        public void SetImage(Bitmap bmp)
+        {
+            if (img!=null)
+                img.Dispose();
+            img = bmp;
+            zoom = 1;
+
+            w = img.Width;
+            h = img.Height;
+
+            // Centres the unscaled image in the box: a 400 px wide image in a 240 px box gives
+            // dx = -80.
+            dx = (SB.Width - w) / 2;
+            dy = (SB.Height - h) / 2;
+
+            // The frame starts one pixel outside the box, covers all of it and is centred on
+            // the box.
+            ramka.SetLocation(-1, -1);
+
+            ramka.rectangle.Width = SB.Width + 1;
+            ramka.rectangle.Height = SB.Height + 1;
+            ramka.xc = SB.Width / 2;
+            ramka.yc = SB.Height / 2;
+            kontur = new Rectangle(dx, dy,w,h);
+            SB.DrawZoomImage(img, zoom, dx, dy);
         }
 
         #region РИСОВКА
@@ -214,17 +220,17 @@ namespace Image_Selector
             img.Dispose();
             for (int i = 0; i < rgbval.Length; i += bit)
             {
-                // fromx is the source row and fromy the column. With CCW false, row r, column c
-                // goes to row w-1-c, column r of the h-wide result; with CCW true it goes to row
-                // c, column h-1-r.
+                // fromx is the source row and fromy the column. With CCW true (a turn to the
+                // left), row r, column c goes to row w-1-c, column r of the h-wide result; with
+                // CCW false it goes to row c, column h-1-r.
                 int fromx = i / bit / w;
                 int fromy = i / bit % w;
                 int tox;
-                if (!CCW)
+                if (CCW)
                     tox = w * h - fromy * h - (h - fromx);
                 else
                     tox = fromy * h + (h-1-fromx);
-                for (int k = 0; k < bit-1; k++) rgbval2[tox * bit + k] = rgbval[i + k];
+                for (int k = 0; k < bit; k++) rgbval2[tox * bit + k] = rgbval[i + k];
             }
             R = new Rectangle(0, 0, t.Width, t.Height);
             bm_data = t.LockBits(R, System.Drawing.Imaging.ImageLockMode.ReadWrite, pixF);
@@ -235,7 +241,7 @@ namespace Image_Selector
 
             // dx2 and dy2 hold the frame centre's distances from the edges that become the new top
             // and left, so the view turns about the frame centre.
-            if (!CCW)
+            if (CCW)
             {
                 dx2 = w * zoom-(ramka.xc - dx);
                 dy2 = (ramka.yc - dy);
