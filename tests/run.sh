@@ -7,6 +7,7 @@ dotnet build MivaTro.slnx -nologo -v q
 RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
 export HOME="$(mktemp -d)"
+export MONO_REGISTRY_PATH="$HOME/machine-registry"
 if [ -z "$DISPLAY" ]; then
   Xvfb :97 -screen 0 1024x768x24 >/dev/null 2>&1 &
   XVFB=$!

@@ -30,8 +30,8 @@ namespace SpeedDial
         [MTAThread]
         static void Main(string[] args)
         {
-            // A failed install or uninstall is shown to the user, and the program ends there as
-            // after a successful one.
+            // A failed install or uninstall is shown to the user, then startup carries on to the
+            // normal run.
             try
             {
                 if (IsHasValue(args, StartingKeys.Install))
@@ -50,7 +50,6 @@ namespace SpeedDial
             {
 
                 MivaTroEnviromentConfig.DialogHelper.ShowDialogException(ex, Resources.DebugId);
-                return;
             }
 
             bool justLoad = false;
