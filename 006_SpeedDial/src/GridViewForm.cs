@@ -1998,8 +1998,6 @@ namespace SpeedDial
 			AbstractTreeItem abstract1 = this.SelectedAbstractTreeItem;
 			SpeedDial.Shell.DataValue.ContactInf inf = (abstract1 as ContactTreeItem).ContactInf;
 			this.smartListView.ContextMenu = this.ContextMenuContact;
-			this.menuItemPhone.Text = string.Format(TranslateString.PhoneMenuItem, inf.DefaultPhoneNumber);
-			this.menuItemSendSms.Text = string.Format(TranslateString.SmsMenuItem, inf.DefaultPhoneNumber);
 			this.menuItemPhoneTo.MenuItems.Clear();
 			this.menuItemPhoneTo.Enabled = !inf.IsHasOneNumber;
 			this.menuItemSendSmsTo.MenuItems.Clear();
@@ -2030,6 +2028,8 @@ namespace SpeedDial
 
 		private void UpdateDefaultPhoneCheckedMenuItem(ContactInf contactInf)
 		{
+			this.menuItemPhone.Text = string.Format(TranslateString.PhoneMenuItem, contactInf.DefaultPhoneNumber);
+			this.menuItemSendSms.Text = string.Format(TranslateString.SmsMenuItem, contactInf.DefaultPhoneNumber);
 			this.menuItemPhoneToHome.Checked = this.menuItemSmsToHome.Checked = contactInf.DefaultPhoneType == PhoneNumberType.HomePhone;
 			this.menuItemPhoneToWork.Checked = this.menuItemSmsToWork.Checked = contactInf.DefaultPhoneType == PhoneNumberType.WorkPhone;
 			this.menuItemPhoneToMobile.Checked = this.menuItemSmsToMobile.Checked = contactInf.DefaultPhoneType == PhoneNumberType.MobilePhone;
@@ -2405,7 +2405,7 @@ namespace SpeedDial
 
 		private void SendSmsToSeletectedContact()
 		{
-			this.SmsTo(SelectedContactInf.MobilePhoneNumber);
+			this.SmsTo(SelectedContactInf.DefaultPhoneNumber);
 		}
 
 		private void menuItem4_Click(object sender, EventArgs e)

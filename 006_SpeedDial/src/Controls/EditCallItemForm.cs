@@ -4,7 +4,8 @@ using System.Windows.Forms;
 using SmartControls.Interfaces;
 using SpeedDial.DataValue;
 using SpeedDial.Interfaces;
-using SpeedDial.Shell;
+using Image_Selector;
+using Image_Selector.Interface;
 using l10n;
 
 namespace SpeedDial.Controls
@@ -104,8 +105,7 @@ namespace SpeedDial.Controls
         }
 
         /// <summary>
-        /// The picked picture scaled to the target size; null when the file is no picture, such
-        /// as a program whose icon is shown.
+        /// The picture framed in the image editor, at the target size.
         /// </summary>
         public Image ResizedImage
         {
@@ -155,41 +155,30 @@ namespace SpeedDial.Controls
             labelPageTitle.Text = tabControl.SelectedTab != null ? tabControl.SelectedTab.Text : string.Empty;
         }
 
+        /// <summary>
+        /// The picture is picked and framed in the image editor, which gives it at the target
+        /// size.
+        /// </summary>
         protected void SelectImage()
-        {
-            Microsoft.WindowsMobile.Forms.SelectPictureDialog spd = new Microsoft.WindowsMobile.Forms.SelectPictureDialog();
-            spd.Owner = this;
-            spd.Filter = "Images files (*.*)";
-            if (spd.ShowDialog() == DialogResult.OK)
-            {
-                LoadImageByFileName(spd.FileName);
-            }
-            spd.Dispose();
-        }
-
-        private void LoadImageByFileName(string fileName)
         {
             try
             {
-                IDrawer drawer = DrawerFactory.CreateDrawer(fileName);
-                if (CurrentImageDrawer != null && CurrentImageDrawer != DefualtImageDrawer)
+                using (IImageEditor imageEditor = new ImageEditorFactory().CreateImageEditor())
                 {
-                    CurrentImageDrawer.Dispose();
-                }
-                CurrentImageDrawer = drawer;
-                _imageFileName = fileName;
-                _resizedImage = null;
-                try
-                {
-                    using (Image image = ThumbnalManager.LoadImage(fileName))
+                    Image image = imageEditor.Exec(TargetImageWidth, TargetImageHeight);
+                    if (image == null)
                     {
-                        _resizedImage = ThumbnalManager.CreateThumbnal(image, TargetImageWidth, TargetImageHeight);
+                        return;
                     }
+                    if (CurrentImageDrawer != null && CurrentImageDrawer != DefualtImageDrawer)
+                    {
+                        CurrentImageDrawer.Dispose();
+                    }
+                    CurrentImageDrawer = DrawerFactory.CreateDrawer(image);
+                    _resizedImage = image;
+                    _imageFileName = null;
+                    _imgHasChanged = true;
                 }
-                catch (Exception)
-                {
-                }
-                _imgHasChanged = true;
             }
             catch (Exception e)
             {

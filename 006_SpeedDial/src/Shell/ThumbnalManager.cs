@@ -134,16 +134,23 @@ namespace SpeedDial.Shell
         }
 
         /// <summary>
-        /// The file itself is the thumbnail, at its own size.
+        /// The file itself is the thumbnail, at its own size. Its loading starts at once, so the
+        /// tile that takes the key shows it.
         /// </summary>
         public string RegisterAsIs(string fileName)
         {
-            return Register(new ThumbItem(NewKey(), fileName, null, true));
+            return RequestLoadThumb(Register(new ThumbItem(NewKey(), fileName, null, true)));
         }
 
         public string RegisterAsIs(Image image)
         {
-            return RegisterImage(image, SettingsProvider.LargeThumbFolder);
+            return RequestLoadThumb(RegisterImage(image, SettingsProvider.LargeThumbFolder));
+        }
+
+        protected string RequestLoadThumb(string key)
+        {
+            RequestLoadThumbs(new string[] { key });
+            return key;
         }
 
         /// <summary>

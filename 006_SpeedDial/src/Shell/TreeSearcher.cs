@@ -203,15 +203,14 @@ namespace SpeedDial.Shell
         /// <param name="findAbstractTreeItemHandler"></param>
         public AbstractTreeItem Find(FindAbstractTreeItemHandler findAbstractTreeItemHandler)
         {
-            // Current is the current child, so this throws NullReferenceException when no child is
-            // selected. With a selected child that has children, only its direct children are
-            // checked; otherwise the whole tree is searched depth-first from the root's children,
-            // and the root itself is never tested.
-            if (Current.HasChild)
+            // When the current level has children, only they are checked; otherwise the whole
+            // tree is searched depth-first from the root's children, and the root itself is never
+            // tested.
+            if (CurrenLevelItem.HasChild)
             {
-                for (int i = 0; i < Current.Childs.Count; i++)
+                for (int i = 0; i < CurrenLevelItem.Childs.Count; i++)
                 {
-                    AbstractTreeItem abstractTreeItem = Current.Childs[i];
+                    AbstractTreeItem abstractTreeItem = CurrenLevelItem.Childs[i];
                     if (findAbstractTreeItemHandler(abstractTreeItem))
                     {
                         return abstractTreeItem;
