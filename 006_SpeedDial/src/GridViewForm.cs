@@ -1313,8 +1313,7 @@ namespace SpeedDial
 		
 
 		/// <summary>
-		/// Only SmartCellItem cells are disposed. Note the indexer is called as [row, column] here,
-		/// while other code passes [X column, Y row].
+		/// Only SmartCellItem cells are disposed.
 		/// </summary>
 		private void ClearAndDisposeCells()
 		{
@@ -1323,12 +1322,12 @@ namespace SpeedDial
 			{
 				for (int j = 0; j < smartListView.MaxColumCount; j++)
 				{
-					cell = smartListView[i, j] as SmartCellItem;
+					cell = smartListView[j, i] as SmartCellItem;
 					if (cell != null)
 					{
 						cell.Dispose();
 						cell = null;
-						smartListView[i, j] = null;
+						smartListView[j, i] = null;
 					}
 				}
 			}
@@ -1956,6 +1955,7 @@ namespace SpeedDial
 			ExecutableCellGrid execCell = smartListView.SelectedCellItem as ExecutableCellGrid;
 			if (execCell != null)
 			{
+				this.smartListView.ContextMenu = ContextMenuNew;
 				execCell.DoOpenDialog();
 				return;
 			}

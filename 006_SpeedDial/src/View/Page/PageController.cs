@@ -25,6 +25,7 @@ namespace SpeedDial.View.Page
             {
                 return;
             }
+            FollowShownPage();
             // Wraps after the last child, so with 3 children the order is 0,1,2,0.
             if (currentIndx >= viewer.Browser.RootItem.Childs.Count-1)
             {
@@ -45,6 +46,7 @@ namespace SpeedDial.View.Page
             {
                 return;
             }
+            FollowShownPage();
             // Wraps below the first child, so from -1 or 0 with 3 children the next index is 2.
             if (currentIndx < 1)
             {
@@ -54,6 +56,23 @@ namespace SpeedDial.View.Page
             if (viewer.Browser.RootItem.Childs[currentIndx].CanHasChild)
             {
                 viewer.Browser.OpenCallItem(viewer.Browser.RootItem.Childs[currentIndx]);
+            }
+        }
+
+        /// <summary>
+        /// A page opened another way ("Show pages" then a tap, or a folder on it) becomes the
+        /// current one, so the next step goes on from the page shown.
+        /// </summary>
+        private void FollowShownPage()
+        {
+            AbstractTreeItem shown = viewer.Browser.CurrentLevelItem;
+            while (shown != null && !IsPage(shown))
+            {
+                shown = shown.ParentItem;
+            }
+            if (shown != null && currentIndx > -1)
+            {
+                currentIndx = viewer.Browser.RootItem.Childs.LastIndexOf(shown);
             }
         }
 
