@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using SmartControls;
 using SpeedDial;
 using SpeedDial.DataValue;
+using SpeedDial.Model.Setting;
 using SpeedDial.Shell;
 using SpeedDial.View;
 using Xunit;
@@ -45,6 +46,8 @@ namespace Tests
             new SpeedDialTests();   // its constructor leaves the shipped defaults alone in the stores' folder
             KeepingCreator creator = new KeepingCreator();
             Assert.True(shell.Load(creator));
+            // Loading without a settings file leaves the taps as other tests set them in memory.
+            SettingsProvider.GridActions = GridActions.CreateEmpty();
             form = creator.Form;
             grid = (SmartListView)form.Controls[0];
         }
