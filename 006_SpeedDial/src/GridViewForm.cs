@@ -2893,8 +2893,9 @@ namespace SpeedDial
 			try
 			{
 				appearanceForm = new CallTreeItemAppearanceForm(defaultAppearance);
-				appearanceForm.SelectedGridColumCount = treeItem.MaxPlanarX;
-				appearanceForm.SelectedGridRowCount = treeItem.MaxPlanarY;
+				// A level without its own size (-1) shows the grid of the settings, as ShowCurrentPage does.
+				appearanceForm.SelectedGridColumCount = treeItem.MaxPlanarX == -1 ? SettingsProvider.ColumThumbCount : treeItem.MaxPlanarX;
+				appearanceForm.SelectedGridRowCount = treeItem.MaxPlanarY == -1 ? SettingsProvider.RowThumbCount : treeItem.MaxPlanarY;
 				if (appearanceForm.ShowDialog() == DialogResult.OK)
 				{
 					treeItem.PlanarInfo.SubMaxX = appearanceForm.SelectedGridColumCount;

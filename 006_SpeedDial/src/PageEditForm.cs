@@ -397,6 +397,8 @@ namespace SpeedDial
             // 
             this.tabControl.Controls.Add(this.tabPageText);
             this.tabControl.Controls.Add(this.tabPageBackground);
+            // The tabs go below the pages, as on the device: above them the title panel covers them.
+            this.tabControl.Alignment = System.Windows.Forms.TabAlignment.Bottom;
             this.tabControl.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControl.Location = new System.Drawing.Point(0, 0);
             this.tabControl.Name = "tabControl";

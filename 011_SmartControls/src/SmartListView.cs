@@ -34,6 +34,7 @@ namespace SmartControls
 		private int overIndex = -1;
 		private Point pressPoint;
 		private bool tracking;
+		private bool showGrid;
 
 		public SmartListView(IContainer container)
 		{
@@ -64,7 +65,15 @@ namespace SmartControls
 		/// </summary>
 		public int GridLineWidht { get; set; }
 
-		public bool ShowGrid { get; set; }
+		public bool ShowGrid
+		{
+			get { return showGrid; }
+			set
+			{
+				showGrid = value;
+				Redraw();
+			}
+		}
 
 		/// <summary>
 		/// Frames the selected cell.
@@ -474,6 +483,25 @@ namespace SmartControls
 		{
 			UpdateSize();
 			base.OnResize(e);
+		}
+
+		// The colours and the font are drawn into BackBuffer: a new one draws the list anew.
+		protected override void OnBackColorChanged(EventArgs e)
+		{
+			Redraw();
+			base.OnBackColorChanged(e);
+		}
+
+		protected override void OnForeColorChanged(EventArgs e)
+		{
+			Redraw();
+			base.OnForeColorChanged(e);
+		}
+
+		protected override void OnFontChanged(EventArgs e)
+		{
+			Redraw();
+			base.OnFontChanged(e);
 		}
 
 		#endregion
