@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -8,11 +10,14 @@ using CommonDialog;
 using Microsoft.Win32;
 using MivaTroEnviromentConfig;
 using SmartControls;
+using SmartControls.DataValue;
+using SmartControls.Interfaces;
 using SpeedDial;
 using SpeedDial.Controls;
 using SpeedDial.DataValue;
 using SpeedDial.Model.Setting;
 using SpeedDial.Shell;
+using SpeedDial.Shell.Imaging;
 using SpeedDial.View;
 using Xunit;
 
@@ -32,6 +37,16 @@ namespace Tests
             {
                 Form = (GridViewForm)new ReflectorCreator(false).CreateReflector(view);
                 return Form;
+            }
+        }
+
+        class Background : IImageDrawerProvider
+        {
+            public IDrawer Picture;
+
+            public IDrawer GetDrawerByKey(string key)
+            {
+                return key == "background" ? Picture : null;
             }
         }
 
@@ -186,6 +201,33 @@ namespace Tests
                 // The grid is drawn anew: a grid line's place shows the background.
                 Assert.Equal(Color.Yellow.ToArgb(), ((Bitmap)grid.BackBuffer).GetPixel(grid.CellWidth - 1, grid.Height - 2).ToArgb());
             }
+        }
+
+        [Fact]
+        public void ABackgroundPictureDrawnAnewForOneCellLeavesTheOtherCells()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "background.png");
+            using (Bitmap picture = new Bitmap(8, 8))
+            {
+                using (Graphics g = Graphics.FromImage(picture))
+                {
+                    g.Clear(Color.Blue);
+                }
+                picture.Save(file, ImageFormat.Png);
+            }
+            SmartListView grid = new SmartListView(new Container());
+            grid.Size = new Size(90, 30);
+            grid.MaxColumCount = 3;
+            grid.MaxRowCount = 1;
+            grid.ImageDrawerProvider = new Background { Picture = new DrawerFactory().CreateDrawer(file) };
+            grid.BackGroundImageKey = "background";
+            CellItem red = new CellItem();
+            red.upColor = Color.Red;
+            grid[0] = red;
+
+            grid[1] = new CellItem();
+
+            Assert.Equal(Color.Red.ToArgb(), ((Bitmap)grid.BackBuffer).GetPixel(15, 15).ToArgb());
         }
 
         [Fact]

@@ -317,7 +317,7 @@ namespace SmartControls
 				}
 				IDrawer back = GetDrawer(BackGroundImageKey);
 				if (back != null)
-					back.Draw(g, 0, 0, backBuffer.Width, backBuffer.Height);
+					DrawBackGround(g, back, area);
 
 				for (int i = 0; i < cells.Length; i++)
 				{
@@ -338,6 +338,23 @@ namespace SmartControls
 				}
 			}
 			Invalidate(area);
+		}
+
+		/// <summary>
+		/// The picture stretched over the list, drawn for the area alone. A drawer that paints
+		/// through a device context does not keep to the clip, so it paints into a bitmap of the
+		/// area.
+		/// </summary>
+		private void DrawBackGround(Graphics g, IDrawer back, Rectangle area)
+		{
+			using (Bitmap part = new Bitmap(area.Width, area.Height))
+			{
+				using (Graphics partGraphics = Graphics.FromImage(part))
+				{
+					back.Draw(partGraphics, -area.X, -area.Y, backBuffer.Width, backBuffer.Height);
+				}
+				g.DrawImage(part, area);
+			}
 		}
 
 		private Rectangle CellBounds(int col, int row)
