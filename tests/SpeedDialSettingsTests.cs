@@ -231,6 +231,20 @@ namespace Tests
         }
 
         [Fact]
+        public void ABackgroundPictureAndTheSettingsAfterItComeBackAsSaved()
+        {
+            SettingsProvider.GridBackGroundImageSettings.ImageFileName = "picture.png";
+            SettingsProvider.GridActions.AutoHide = false;
+            SettingsProvider.Save();
+            SettingsProvider.LoadDefault();
+
+            SettingsProvider.Load();
+
+            Assert.Equal("picture.png", SettingsProvider.GridBackGroundImageSettings.ImageFileName);
+            Assert.False(SettingsProvider.GridActions.AutoHide);
+        }
+
+        [Fact]
         public void DefaultPagePropertiesShowTheirBackgroundTab()
         {
             PageEditForm dialog = new PageEditForm();

@@ -216,7 +216,7 @@ namespace SpeedDial.Model.Setting
         {
             // There are two layouts. Child DefaultFile and File elements are written when a custom
             // file is set and differs from the default. Otherwise the default name is written as
-            // bare text. Load tells them apart by whether the first child is DefaultFile.
+            // bare text. Load tells them apart by whether a child element comes first.
             if (!string.IsNullOrEmpty(SettingsProvider.GridBackGroundImageSettings.ImageFileName) ||
                 !string.IsNullOrEmpty(SettingsProvider.GridBackGroundImageSettings.DefaultImageFileName))
             {
@@ -263,7 +263,8 @@ namespace SpeedDial.Model.Setting
                 // than at the previous setting.
                 var ss = new BackGroundImageSettings();
                 xmlReader.ReadStartElement(XML_BACKGROUNDIMAGE_TAG);
-                if (xmlReader.Name == XML_BGIMG_DEFAULT_TAG)
+                // Without a default name the custom File comes first.
+                if (xmlReader.Name == XML_BGIMG_DEFAULT_TAG || xmlReader.Name == XML_BGIMG_TAG)
                 {
                     if (xmlReader.Name == XML_BGIMG_DEFAULT_TAG)
                     {
