@@ -14,7 +14,6 @@ using SmartControls.DataValue;
 using SmartControls.Interfaces;
 using SpeedDial;
 using SpeedDial.Controls;
-using SpeedDial.DataValue;
 using SpeedDial.Model.Setting;
 using SpeedDial.Shell;
 using SpeedDial.Shell.Imaging;
