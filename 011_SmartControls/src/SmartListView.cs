@@ -34,6 +34,7 @@ namespace SmartControls
 		private int overIndex = -1;
 		private Point pressPoint;
 		private bool tracking;
+		private bool showGrid;
 
 		public SmartListView(IContainer container)
 		{
@@ -64,7 +65,15 @@ namespace SmartControls
 		/// </summary>
 		public int GridLineWidht { get; set; }
 
-		public bool ShowGrid { get; set; }
+		public bool ShowGrid
+		{
+			get { return showGrid; }
+			set
+			{
+				showGrid = value;
+				Redraw();
+			}
+		}
 
 		/// <summary>
 		/// Frames the selected cell.
@@ -308,7 +317,7 @@ namespace SmartControls
 				}
 				IDrawer back = GetDrawer(BackGroundImageKey);
 				if (back != null)
-					back.Draw(g, 0, 0, backBuffer.Width, backBuffer.Height);
+					DrawBackGround(g, back, area);
 
 				for (int i = 0; i < cells.Length; i++)
 				{
@@ -329,6 +338,23 @@ namespace SmartControls
 				}
 			}
 			Invalidate(area);
+		}
+
+		/// <summary>
+		/// The picture stretched over the list, drawn for the area alone. A drawer that paints
+		/// through a device context does not keep to the clip, so it paints into a bitmap of the
+		/// area.
+		/// </summary>
+		private void DrawBackGround(Graphics g, IDrawer back, Rectangle area)
+		{
+			using (Bitmap part = new Bitmap(area.Width, area.Height))
+			{
+				using (Graphics partGraphics = Graphics.FromImage(part))
+				{
+					back.Draw(partGraphics, -area.X, -area.Y, backBuffer.Width, backBuffer.Height);
+				}
+				g.DrawImage(part, area);
+			}
 		}
 
 		private Rectangle CellBounds(int col, int row)
@@ -474,6 +500,25 @@ namespace SmartControls
 		{
 			UpdateSize();
 			base.OnResize(e);
+		}
+
+		// The colours and the font are drawn into BackBuffer: a new one draws the list anew.
+		protected override void OnBackColorChanged(EventArgs e)
+		{
+			Redraw();
+			base.OnBackColorChanged(e);
+		}
+
+		protected override void OnForeColorChanged(EventArgs e)
+		{
+			Redraw();
+			base.OnForeColorChanged(e);
+		}
+
+		protected override void OnFontChanged(EventArgs e)
+		{
+			Redraw();
+			base.OnFontChanged(e);
 		}
 
 		#endregion
