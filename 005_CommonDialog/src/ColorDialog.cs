@@ -23,9 +23,6 @@ namespace CommonDialog
         private MenuItem menuItemCancel;
         private MenuItem menuItemOk;
         private Panel panelPreview;
-        private Label labelRed;
-        private Label labelGreen;
-        private Label labelBlue;
         private NumericUpDown numRed;
         private NumericUpDown numGreen;
         private NumericUpDown numBlue;
@@ -65,9 +62,9 @@ namespace CommonDialog
             panelPreview.Size = new Size(226, 24);
             Controls.Add(panelPreview);
 
-            labelRed = AddPart("labelRed", "Red:", 160, out numRed);
-            labelGreen = AddPart("labelGreen", "Green:", 186, out numGreen);
-            labelBlue = AddPart("labelBlue", "Blue:", 212, out numBlue);
+            AddPart("labelRed", "Red:", 160, out numRed);
+            AddPart("labelGreen", "Green:", 186, out numGreen);
+            AddPart("labelBlue", "Blue:", 212, out numBlue);
 
             AutoScroll = true;
             Menu = mainMenu;
@@ -76,7 +73,7 @@ namespace CommonDialog
             Text = "Color";
         }
 
-        private Label AddPart(string name, string text, int top, out NumericUpDown part)
+        private void AddPart(string name, string text, int top, out NumericUpDown part)
         {
             Label label = new Label();
             label.Name = name;
@@ -91,7 +88,6 @@ namespace CommonDialog
             part.Size = new Size(70, 21);
             part.ValueChanged += part_ValueChanged;
             Controls.Add(part);
-            return label;
         }
 
         public Color SelectedColor

@@ -9,11 +9,7 @@ namespace EnvironmentConfig.DataValue
     /// </summary>
     public class ProductInfo
     {
-        private static readonly string[] buildDateFormats = { "yyyy.MM.dd", "yyyy-MM-dd", "dd.MM.yyyy", "yyyyMMdd" };
-
-        public ProductInfo()
-        {
-        }
+        private static readonly string[] buildDateFormats = { "yyyy.MM.dd", "yyyy-MM-dd" };
 
         public string Title { get; set; }
 
@@ -35,17 +31,11 @@ namespace EnvironmentConfig.DataValue
         public ProductLangInfo langInfo { get; set; }
 
         /// <summary>
-        /// Reads a build date written as "yyyy.MM.dd" (the form the dialogs show), or in one of a
-        /// few other plain forms.
+        /// Reads a build date written as "yyyy.MM.dd" (the form the dialogs show) or "yyyy-MM-dd".
         /// </summary>
         public static DateTime PasreBuildDate(string buildDate)
         {
-            DateTime date;
-            if (DateTime.TryParseExact(buildDate.Trim(), buildDateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None, out date))
-            {
-                return date;
-            }
-            return DateTime.Parse(buildDate, CultureInfo.InvariantCulture);
+            return DateTime.ParseExact(buildDate.Trim(), buildDateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None);
         }
 
         /// <summary>

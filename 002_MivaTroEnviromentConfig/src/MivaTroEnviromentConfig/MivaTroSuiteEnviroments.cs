@@ -15,12 +15,12 @@ namespace MivaTroEnviromentConfig
     /// </summary>
     public class MivaTroSuiteEnviroments
     {
-        public static readonly string DefaultSkinName = "Touch Default";
+        private static readonly string DefaultSkinName = "Touch Default";
 
         private static readonly string LanguageValueKey = "Language";
         private static readonly string SkinsFolderName = "Skins";
 
-        public static string SuiteDirectory()
+        private static string SuiteDirectory()
         {
             return Path.GetDirectoryName(typeof(MivaTroSuiteEnviroments).Assembly.Location);
         }
