@@ -32,5 +32,19 @@ namespace Tests
             Assert.True(second.IsTrialVersion());
             Assert.Equal(first.ActivationKey, second.ActivationKey);
         }
+
+        [Fact]
+        public void MadeUpSerialIsRefusedAndTheStateStaysTrial()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(StateKey + "2", false);
+            ILicenseManager manager = new LicenseManagerFactory().CreateLicenseManager("MivaTro", StorageKey(), new KeyInfo(), StateKey + "2", 15);
+            manager.LoadState();
+
+            Assert.False(manager.SetSerialKey("0123-4567-89AB-CDEF"));
+            Assert.False(manager.SetSerialKey("123456"));
+            Assert.True(manager.IsTrialVersion());
+            Assert.False(manager.IsSubscriptionState());
+            Assert.NotEqual("0123-4567-89AB-CDEF", manager.GetSerialKey());
+        }
     }
 }
