@@ -11,17 +11,7 @@ namespace Microsoft.WindowsMobile.Status
 
     public class ChangeEventArgs : EventArgs
     {
-        private object newValue;
-
-        public ChangeEventArgs(object newValue)
-        {
-            this.newValue = newValue;
-        }
-
-        public object NewValue
-        {
-            get { return newValue; }
-        }
+        public object NewValue { get; private set; }
     }
 
     public delegate void ChangeEventHandler(object sender, ChangeEventArgs args);

@@ -19,13 +19,13 @@ namespace PInvokeCS.TopLevelUtil
             return true;
         }
 
-        /// <summary>Gives a handle of a named event of this process.</summary>
+        /// <summary>Gives a handle of a new event of this process, as PInvokeLibrary.Windows.CreateEvent.</summary>
         public static IntPtr CreateEventW(IntPtr attributes, uint manualReset, uint initialState, string name)
         {
-            return new EventWaitHandle(initialState != 0, manualReset != 0 ? EventResetMode.ManualReset : EventResetMode.AutoReset).SafeWaitHandle.DangerousGetHandle();
+            return PInvokeLibrary.Windows.CreateEvent(attributes, manualReset != 0, initialState != 0, name);
         }
 
-        /// <summary>Closes a handle that PInvokeLibrary.Windows.CreateEvent gave.</summary>
+        /// <summary>Closes a handle that CreateEvent or CreateEventW gave.</summary>
         public static bool CloseHandle(uint handle)
         {
             return EventHandles.Close(handle);
