@@ -1,8 +1,8 @@
 namespace SmartControls
 {
 	/// <summary>
-	/// Where a cell's image or title sits in the cell. CenterCenter and Bottom_Center are the
-	/// names some callers use for MiddleCenter and BottomCenter.
+	/// Where a cell's image or title sits in the cell. CenterCenter is the name CellItem uses for
+	/// MiddleCenter.
 	/// </summary>
 	public enum Align
 	{
@@ -15,7 +15,6 @@ namespace SmartControls
 		BottomLeft,
 		BottomCenter,
 		BottomRight,
-		CenterCenter = MiddleCenter,
-		Bottom_Center = BottomCenter
+		CenterCenter = MiddleCenter
 	}
 }

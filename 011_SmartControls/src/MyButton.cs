@@ -14,35 +14,21 @@ namespace SmartControls
 	/// </summary>
 	public class MyButton : Control
 	{
-		private Image image;
-		private Image checkImage;
 		private bool isChecked;
 		private bool pressed;
-		private Color bordurColor = Color.Empty;
-		private int bordurHeight;
-		private Color checkColor = Color.Empty;
-		private Color unCheckColor = Color.Empty;
-		private StringFormat textFormat = new StringFormat();
 
 		public MyButton(IContainer container)
 		{
 			container.Add(this);
 			SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.DoubleBuffer, true);
-			textFormat.Alignment = StringAlignment.Center;
-			textFormat.LineAlignment = StringAlignment.Center;
+			TextFormat = new StringFormat();
+			TextFormat.Alignment = StringAlignment.Center;
+			TextFormat.LineAlignment = StringAlignment.Center;
 		}
 
-		public Image Image
-		{
-			get { return image; }
-			set { image = value; Invalidate(); }
-		}
-
-		public Image CheckImage
-		{
-			get { return checkImage; }
-			set { checkImage = value; Invalidate(); }
-		}
+		// The callers set the look up before the button shows.
+		public Image Image { get; set; }
+		public Image CheckImage { get; set; }
 
 		public bool Checked
 		{
@@ -61,46 +47,22 @@ namespace SmartControls
 		/// </summary>
 		public bool Fixed { get; set; }
 
-		public Color BordurColor
-		{
-			get { return bordurColor; }
-			set { bordurColor = value; Invalidate(); }
-		}
-
-		public int BordurHeight
-		{
-			get { return bordurHeight; }
-			set { bordurHeight = value; Invalidate(); }
-		}
-
-		public Color CheckColor
-		{
-			get { return checkColor; }
-			set { checkColor = value; Invalidate(); }
-		}
-
-		public Color UnCheckColor
-		{
-			get { return unCheckColor; }
-			set { unCheckColor = value; Invalidate(); }
-		}
-
-		public StringFormat TextFormat
-		{
-			get { return textFormat; }
-			set { textFormat = value; Invalidate(); }
-		}
+		public Color BordurColor { get; set; }
+		public int BordurHeight { get; set; }
+		public Color CheckColor { get; set; }
+		public Color UnCheckColor { get; set; }
+		public StringFormat TextFormat { get; set; }
 
 		public StringAlignment TextAlignment
 		{
-			get { return textFormat.Alignment; }
-			set { textFormat.Alignment = value; Invalidate(); }
+			get { return TextFormat.Alignment; }
+			set { TextFormat.Alignment = value; }
 		}
 
 		public StringAlignment TextLineAlignment
 		{
-			get { return textFormat.LineAlignment; }
-			set { textFormat.LineAlignment = value; Invalidate(); }
+			get { return TextFormat.LineAlignment; }
+			set { TextFormat.LineAlignment = value; }
 		}
 
 		protected override void OnClick(EventArgs e)
@@ -124,6 +86,7 @@ namespace SmartControls
 			base.OnMouseUp(e);
 		}
 
+		// A translation may set Text while the button shows.
 		protected override void OnTextChanged(EventArgs e)
 		{
 			Invalidate();
@@ -135,10 +98,10 @@ namespace SmartControls
 			Graphics g = e.Graphics;
 			// A plain button looks checked while it is held down.
 			bool showChecked = isChecked || (pressed && !Fixed);
-			Color back = showChecked ? checkColor : unCheckColor;
+			Color back = showChecked ? CheckColor : UnCheckColor;
 			g.Clear(back.IsEmpty ? BackColor : back);
 
-			Image shown = showChecked && checkImage != null ? checkImage : image;
+			Image shown = showChecked && CheckImage != null ? CheckImage : Image;
 			if (shown != null)
 			{
 				g.DrawImage(shown, new Rectangle((Width - shown.Width) / 2, (Height - shown.Height) / 2,
@@ -149,19 +112,19 @@ namespace SmartControls
 			{
 				using (Brush brush = new SolidBrush(ForeColor))
 				{
-					g.DrawString(Text, Font, brush, new RectangleF(0, 0, Width, Height), textFormat);
+					g.DrawString(Text, Font, brush, new RectangleF(0, 0, Width, Height), TextFormat);
 				}
 			}
 
-			if (bordurHeight > 0 && !bordurColor.IsEmpty)
+			if (BordurHeight > 0 && !BordurColor.IsEmpty)
 			{
-				using (Pen pen = new Pen(bordurColor, bordurHeight))
+				using (Pen pen = new Pen(BordurColor, BordurHeight))
 				{
-					int half = bordurHeight / 2;
-					g.DrawRectangle(pen, half, half, Width - bordurHeight, Height - bordurHeight);
+					int half = BordurHeight / 2;
+					g.DrawRectangle(pen, half, half, Width - BordurHeight, Height - BordurHeight);
 				}
 			}
-			else if (showChecked && checkImage == null && checkColor.IsEmpty)
+			else if (showChecked && CheckImage == null && CheckColor.IsEmpty)
 			{
 				using (Pen pen = new Pen(ForeColor))
 				{

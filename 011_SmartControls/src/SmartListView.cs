@@ -23,8 +23,6 @@ namespace SmartControls
 		private CellItem[] cells = new CellItem[0];
 		private int maxColumCount;
 		private int maxRowCount;
-		private int cellWidth;
-		private int cellHeight;
 		private int selectedColIndx;
 		private int selectedRowIndx;
 		private int updating;
@@ -92,17 +90,9 @@ namespace SmartControls
 		/// <summary>
 		/// Set by the layout: the client width shared by the columns.
 		/// </summary>
-		public int CellWidth
-		{
-			get { return cellWidth; }
-			set { cellWidth = value; }
-		}
+		public int CellWidth { get; set; }
 
-		public int CellHeight
-		{
-			get { return cellHeight; }
-			set { cellHeight = value; }
-		}
+		public int CellHeight { get; set; }
 
 		#endregion
 
@@ -274,8 +264,8 @@ namespace SmartControls
 			Size size = ClientSize;
 			if (maxColumCount > 0 && maxRowCount > 0 && size.Width > 0 && size.Height > 0)
 			{
-				cellWidth = size.Width / maxColumCount;
-				cellHeight = size.Height / maxRowCount;
+				CellWidth = size.Width / maxColumCount;
+				CellHeight = size.Height / maxRowCount;
 			}
 			if (size.Width > 0 && size.Height > 0 &&
 			    (backBuffer == null || backBuffer.Size != size))
@@ -359,7 +349,7 @@ namespace SmartControls
 
 		private Rectangle CellBounds(int col, int row)
 		{
-			return new Rectangle(col * cellWidth, row * cellHeight, cellWidth, cellHeight);
+			return new Rectangle(col * CellWidth, row * CellHeight, CellWidth, CellHeight);
 		}
 
 		private IDrawer GetDrawer(object key)
@@ -429,18 +419,18 @@ namespace SmartControls
 		private void DrawGrid(Graphics g)
 		{
 			int w = Math.Max(1, GridLineWidht);
-			int width = cellWidth * maxColumCount;
-			int height = cellHeight * maxRowCount;
+			int width = CellWidth * maxColumCount;
+			int height = CellHeight * maxRowCount;
 			for (int col = 1; col < maxColumCount; col++)
 			{
-				int x = col * cellWidth;
+				int x = col * CellWidth;
 				DrawLine(g, FirstGridLineKey, GridFirstLineColor, new Rectangle(x - w, 0, w, height));
 				DrawLine(g, SecondGridLineKey, GridSecondLineColor, new Rectangle(x, 0, w, height));
 				DrawLine(g, null, GridThirdLineColor, new Rectangle(x + w, 0, w, height));
 			}
 			for (int row = 1; row < maxRowCount; row++)
 			{
-				int y = row * cellHeight;
+				int y = row * CellHeight;
 				DrawLine(g, FirstGridLineKey, GridFirstLineColor, new Rectangle(0, y - w, width, w));
 				DrawLine(g, SecondGridLineKey, GridSecondLineColor, new Rectangle(0, y, width, w));
 				DrawLine(g, null, GridThirdLineColor, new Rectangle(0, y + w, width, w));
@@ -543,9 +533,9 @@ namespace SmartControls
 
 		private int IndexAt(Point point)
 		{
-			if (cellWidth <= 0 || cellHeight <= 0 || point.X < 0 || point.Y < 0)
+			if (CellWidth <= 0 || CellHeight <= 0 || point.X < 0 || point.Y < 0)
 				return -1;
-			return IndexOf(point.X / cellWidth, point.Y / cellHeight);
+			return IndexOf(point.X / CellWidth, point.Y / CellHeight);
 		}
 
 		/// <summary>
@@ -582,7 +572,7 @@ namespace SmartControls
 		/// </summary>
 		private int StrokeLength
 		{
-			get { return Math.Max(10, Math.Min(cellWidth, cellHeight) / 2); }
+			get { return Math.Max(10, Math.Min(CellWidth, CellHeight) / 2); }
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)

@@ -56,18 +56,10 @@ namespace PlugSettings
 			RegistryKey key = Registry.CurrentUser.OpenSubKey(MivaTroSuiteRegistryConfigInfo.RootKey + TouchPluginRegisrtyInfo.SubKey);
 			if (key == null)
 				return 0;
-			try
-			{
-				return int.Parse(key.GetValue(TouchPluginRegisrtyInfo.HWNDValue).ToString());
-			}
-			catch
-			{
-				return 0;
-			}
-			finally
-			{
-				key.Close();
-			}
+			int handle;
+			int.TryParse(Convert.ToString(key.GetValue(TouchPluginRegisrtyInfo.HWNDValue)), out handle);
+			key.Close();
+			return handle;
 		}
 
 		public static bool PostMessage(int hWnd, int msg, int wParam, int lParam)

@@ -10,8 +10,6 @@ namespace SmartControls.Effect
 	/// </summary>
 	public class CubeStartUpEffect
 	{
-		private const int FrameCount = 12;
-
 		private Image listImage;
 		private IntPtr destHdc;
 
@@ -38,10 +36,10 @@ namespace SmartControls.Effect
 				return;
 			using (Graphics g = Graphics.FromHdc(destHdc))
 			{
-				for (int i = 1; i <= FrameCount; i++)
+				for (int i = 1; i <= TransitionEffect.FrameCount; i++)
 				{
 					CubeEffect.DrawFaces(g, null, listImage, listImage.Size, AnimateOption.RightToLeft,
-						(float)i / FrameCount, true);
+						(float)i / TransitionEffect.FrameCount, true);
 					g.Flush();
 				}
 			}

@@ -12,13 +12,13 @@ namespace SmartControls.Effect
 	/// </summary>
 	public abstract class TransitionEffect : IEffect
 	{
-		protected const int FrameCount = 12;
+		internal const int FrameCount = 12;
 
 		protected readonly Control destControl;
 		protected Bitmap fisrtImage;
 		protected Bitmap secondImage;
 		protected AnimateOption option;
-		protected int frameIndex;
+		private int frameIndex;
 
 		private Bitmap frame;
 		private bool finished = true;
@@ -44,7 +44,7 @@ namespace SmartControls.Effect
 		/// <summary>
 		/// A missing picture gives a transition without frames.
 		/// </summary>
-		public virtual void Init(Image fisrtImage, Image secondImage, AnimateOption option)
+		public void Init(Image fisrtImage, Image secondImage, AnimateOption option)
 		{
 			ReleaseImages();
 			this.option = option;
@@ -113,7 +113,7 @@ namespace SmartControls.Effect
 			return copy;
 		}
 
-		protected virtual void ReleaseImages()
+		private void ReleaseImages()
 		{
 			if (fisrtImage != null)
 				fisrtImage.Dispose();
