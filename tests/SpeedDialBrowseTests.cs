@@ -6,7 +6,6 @@ using SpeedDial;
 using SpeedDial.DataValue;
 using SpeedDial.Model.Setting;
 using SpeedDial.Shell;
-using SpeedDial.View;
 using Xunit;
 
 namespace Tests
@@ -22,29 +21,10 @@ namespace Tests
         private GridViewForm form;
         private SmartListView grid;
 
-        private class KeepingCreator : IReflectorCreator
-        {
-            public GridViewForm Form;
-
-            public Form CreateReflector(IContactViewer view)
-            {
-                Form = (GridViewForm)new ReflectorCreator(false).CreateReflector(view);
-                return Form;
-            }
-        }
-
-        private class PlainCreator : IReflectorCreator
-        {
-            public Form CreateReflector(IContactViewer view)
-            {
-                return new Form();
-            }
-        }
-
         public SpeedDialBrowseTests()
         {
-            new SpeedDialTests();   // its constructor leaves the shipped defaults alone in the stores' folder
-            KeepingCreator creator = new KeepingCreator();
+            SpeedDialTesting.ResetStores();
+            GridStarter creator = new GridStarter();
             Assert.True(shell.Load(creator));
             // Loading without a settings file leaves the taps as other tests set them in memory.
             SettingsProvider.GridActions = GridActions.CreateEmpty();

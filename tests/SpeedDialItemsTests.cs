@@ -35,19 +35,9 @@ namespace Tests
         private StringWriter console = new StringWriter();
         private TextWriter oldConsole = Console.Out;
 
-        class GridCreator : IReflectorCreator
-        {
-            public GridViewForm Grid;
-
-            public Form CreateReflector(IContactViewer view)
-            {
-                return Grid = new GridViewForm(view, false);
-            }
-        }
-
         public SpeedDialItemsTests()
         {
-            new SpeedDialTests();
+            SpeedDialTesting.ResetStores();
             Directory.CreateDirectory(Path.GetDirectoryName(ContactsFile));
             using (Bitmap bitmap = new Bitmap(40, 40))
             {
@@ -56,12 +46,12 @@ namespace Tests
             WriteContact("111");
             // A single tap acts, as by default (another test keeps its double tap in the settings).
             SettingsProvider.GridActions = GridActions.CreateEmpty();
-            GridCreator creator = new GridCreator();
+            GridStarter creator = new GridStarter();
             Assert.True(shell.Load(creator));
-            grid = creator.Grid;
+            grid = creator.Form;
             grid.Show();
             Application.DoEvents();
-            cells = (SmartListView)grid.GetType().GetField("smartListView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(grid);
+            cells = SpeedDialTesting.Field<SmartListView>(grid, "smartListView");
             Console.SetOut(console);
         }
 

@@ -17,8 +17,8 @@ using SpeedDial.Controls;
 using SpeedDial.Model.Setting;
 using SpeedDial.Shell;
 using SpeedDial.Shell.Imaging;
-using SpeedDial.View;
 using Xunit;
+using static Tests.SpeedDialTesting;
 
 namespace Tests
 {
@@ -28,17 +28,6 @@ namespace Tests
     /// </summary>
     public class SpeedDialSettingsTests : IDisposable
     {
-        class Starter : IReflectorCreator
-        {
-            public GridViewForm Form;
-
-            public Form CreateReflector(IContactViewer view)
-            {
-                Form = (GridViewForm)new ReflectorCreator(false).CreateReflector(view);
-                return Form;
-            }
-        }
-
         class Background : IImageDrawerProvider
         {
             public IDrawer Picture;
@@ -53,13 +42,7 @@ namespace Tests
 
         public SpeedDialSettingsTests()
         {
-            foreach (string file in Directory.GetFiles(SettingsProvider.SettingFolder))
-            {
-                if (!file.EndsWith(".default.xml"))
-                {
-                    File.Delete(file);
-                }
-            }
+            SpeedDialTesting.ResetStores();
         }
 
         public void Dispose()
@@ -79,17 +62,12 @@ namespace Tests
         /// </summary>
         GridViewForm Start(out QuickCallerShell shell)
         {
-            Starter starter = new Starter();
+            GridStarter starter = new GridStarter();
             shell = new QuickCallerShell();
             Assert.True(shell.Load(starter));
             starter.Form.Show();
             started.Add(starter.Form);
             return starter.Form;
-        }
-
-        static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
 
         static SmartListView Grid(GridViewForm form)

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using System.Windows.Forms;
 using Microsoft.Win32;
 using PInvokeLibrary;
 using SpeedDial.DataValue;
@@ -12,7 +11,6 @@ using SpeedDial.Model.ShellCallInf;
 using SpeedDial.MivaTroException;
 using SpeedDial.Shell;
 using SpeedDial.Shell.DataValue;
-using SpeedDial.View;
 using Xunit;
 
 namespace Tests
@@ -25,21 +23,7 @@ namespace Tests
     {
         public SpeedDialTests()
         {
-            foreach (string file in Directory.GetFiles(SettingsProvider.SettingFolder))
-            {
-                if (!file.EndsWith(".default.xml"))
-                {
-                    File.Delete(file);
-                }
-            }
-        }
-
-        class FormCreator : IReflectorCreator
-        {
-            public Form CreateReflector(IContactViewer view)
-            {
-                return new Form();
-            }
+            SpeedDialTesting.ResetStores();
         }
 
         static QuickCallTreeInfProvider LoadTree(ShellInfProvider apps, ContactInfProvider contacts)
@@ -74,7 +58,7 @@ namespace Tests
         public void FirstStartShowsTheFirstPageOfTheDefaultsAndExitSavesEveryStore()
         {
             QuickCallerShell shell = new QuickCallerShell();
-            Assert.True(shell.Load(new FormCreator()));
+            Assert.True(shell.Load(new PlainCreator()));
             Assert.Equal(2, shell.RootItem.Childs.Count);
             Assert.Equal("Page 1", shell.RootItem.Childs[0].Name);
             Assert.Equal(3, shell.RootItem.Childs[0].Childs.Count);
@@ -181,7 +165,7 @@ namespace Tests
         public void RestoringAllDefaultsBringsBackTheShippedPages()
         {
             QuickCallerShell shell = new QuickCallerShell();
-            Assert.True(shell.Load(new FormCreator()));
+            Assert.True(shell.Load(new PlainCreator()));
             shell.OpenCallItem(shell.RootItem.Childs[0]);
             shell.RemoveCallItem(shell.RootItem.Childs[0].Childs[2]);
 

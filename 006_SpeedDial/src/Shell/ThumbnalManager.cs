@@ -169,11 +169,7 @@ namespace SpeedDial.Shell
         public string RegisterThumb(Image image, bool forceLoad)
         {
             string key = RegisterAvatar(image, true);
-            if (forceLoad)
-            {
-                RequestLoadThumbs(new string[] { key });
-            }
-            return key;
+            return forceLoad ? RequestLoadThumb(key) : key;
         }
 
         protected string RegisterImage(Image image, string folder)

@@ -1,11 +1,9 @@
-using System;
 using System.IO;
 using SpeedDial.Shell;
 using SpeedDial.Shell.DataValue;
 using SpeedDial.Model.ContactCallInf;
 using SpeedDial.Model.ShellCallInf;
 using SpeedDial.Model.Storage;
-using SpeedDial.MivaTroException;
 using SpeedDial.DataValue;
 
 namespace SpeedDial.Model.CallStruct
@@ -43,25 +41,9 @@ namespace SpeedDial.Model.CallStruct
             get { return contactTree; }
         }
 
-        /// <summary>
-        /// A damaged file is replaced by its backup when one loads; otherwise the error comes
-        /// wrapped in ErrorLoadingSettingsException.
-        /// </summary>
         public void LoadInf()
         {
-            try
-            {
-                if (!File.Exists(_fileName))
-                {
-                    LoadDefault();
-                    return;
-                }
-                FileBacker.LoadOrBackFile(_fileName, LoadInf);
-            }
-            catch (Exception ex)
-            {
-                throw new ErrorLoadingSettingsException(ex);
-            }
+            FileBacker.LoadOrBackFile(_fileName, LoadInf, LoadDefault);
         }
 
         protected void LoadInf(string fileName)

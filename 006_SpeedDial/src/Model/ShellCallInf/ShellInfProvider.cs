@@ -1,8 +1,6 @@
-using System;
 using System.IO;
 using SpeedDial.DataValue;
 using SpeedDial.Model.Storage;
-using SpeedDial.MivaTroException;
 
 namespace SpeedDial.Model.ShellCallInf
 {
@@ -34,25 +32,9 @@ namespace SpeedDial.Model.ShellCallInf
             shellInfSaveExecutor.SetData(new ShellSaveInf(_appList, id_counter));
         }
 
-        /// <summary>
-        /// A damaged file is replaced by its backup when one loads; otherwise the error comes
-        /// wrapped in ErrorLoadingSettingsException.
-        /// </summary>
         public void LoadInf()
         {
-            try
-            {
-                if (!File.Exists(_fileName))
-                {
-                    LoadDefault();
-                    return;
-                }
-                FileBacker.LoadOrBackFile(_fileName, LoadInf);
-            }
-            catch (Exception ex)
-            {
-                throw new ErrorLoadingSettingsException(ex);
-            }
+            FileBacker.LoadOrBackFile(_fileName, LoadInf, LoadDefault);
         }
 
         protected void LoadInf(string fileName)

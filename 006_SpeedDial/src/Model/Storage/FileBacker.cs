@@ -41,21 +41,34 @@ namespace SpeedDial.Model.Storage
         }
 
         /// <summary>
-        /// Loads the file, or its backup when that fails and there is one.
+        /// Loads the file, or its backup when that fails and there is one; without the file,
+        /// loadDefault runs instead. Errors come wrapped in ErrorLoadingSettingsException.
         /// </summary>
-        public static void LoadOrBackFile(string origFileName, LoadFileHandler load)
+        public static void LoadOrBackFile(string origFileName, LoadFileHandler load, MethodInvoker loadDefault)
         {
             try
             {
-                load(origFileName);
-            }
-            catch (System.Exception)
-            {
-                if (!IsHasBackFile(origFileName))
+                if (!File.Exists(origFileName))
                 {
-                    throw;
+                    loadDefault();
+                    return;
                 }
-                load(GetBackFileName(origFileName));
+                try
+                {
+                    load(origFileName);
+                }
+                catch (System.Exception)
+                {
+                    if (!IsHasBackFile(origFileName))
+                    {
+                        throw;
+                    }
+                    load(GetBackFileName(origFileName));
+                }
+            }
+            catch (System.Exception ex)
+            {
+                throw new ErrorLoadingSettingsException(ex);
             }
         }
 
