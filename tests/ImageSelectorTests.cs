@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -136,6 +138,29 @@ namespace Tests
             Assert.Equal(new Size(125, 250), result.Size);
             AssertColor(Color.Red, ((Bitmap)result).GetPixel(62, redY));
             AssertColor(Color.Blue, ((Bitmap)result).GetPixel(62, blueY));
+        }
+
+        [Fact]
+        public void RotatingTurnsAPalettePictureAsItDoesAnRgbOne()
+        {
+            MemoryStream gif = new MemoryStream();
+            using (Bitmap halves = Halves())
+            {
+                halves.Save(gif, ImageFormat.Gif);
+            }
+            Bitmap palette = new Bitmap(gif);
+            Assert.NotEqual(0, (int)(palette.PixelFormat & PixelFormat.Indexed));
+            // The palette's nearest colours to red and blue.
+            Color red = palette.GetPixel(10, 50), blue = palette.GetPixel(190, 50);
+
+            Image result = Edit(250, 250, palette,
+                form => Click(form, "Rotate left"),
+                form => Click(form, "OK"),
+                form => Click(form, "OK"));
+
+            Assert.Equal(new Size(125, 250), result.Size);
+            AssertColor(red, ((Bitmap)result).GetPixel(62, 240));
+            AssertColor(blue, ((Bitmap)result).GetPixel(62, 10));
         }
     }
 }

@@ -1,3 +1,6 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -151,6 +154,36 @@ namespace Tests
             finally
             {
                 MivaTroSuiteEnviroments.UpdateCurrentLanguage("English");
+            }
+        }
+
+        [Fact]
+        public void ChoosingASkinDrawsItsPreview()
+        {
+            string skin = Path.Combine(Path.GetDirectoryName(typeof(MivaTroSuiteEnviroments).Assembly.Location), "Skins", "Red");
+            Directory.CreateDirectory(Path.Combine(skin, "Plugin"));
+            using (Bitmap preview = new Bitmap(240, 115))
+            {
+                using (Graphics g = Graphics.FromImage(preview))
+                {
+                    g.Clear(Color.Red);
+                }
+                preview.Save(Path.Combine(skin, "Plugin", "preview.jpg"), ImageFormat.Jpeg);
+            }
+            try
+            {
+                GeneralSettings form = OpenGeneralSettings(true);
+                ComboBox skins = Find<ComboBox>(form, "SkinComboBox");
+
+                skins.SelectedIndex = skins.FindStringExact("Red");
+
+                Color shown = ((Bitmap)Find<PictureBox>(form, "PreviewPictureBox").Image).GetPixel(120, 57);
+                Assert.True(shown.R > 200 && shown.G < 60 && shown.B < 60, shown.ToString());
+                form.Dispose();
+            }
+            finally
+            {
+                Directory.Delete(skin, true);
             }
         }
 

@@ -181,6 +181,45 @@ namespace Tests
         }
 
         [Fact]
+        public void ChoosingTheSystemBackgroundAfterACustomPictureDrawsItAtOnce()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "custom.png");
+            using (Bitmap picture = new Bitmap(8, 8))
+            {
+                using (Graphics g = Graphics.FromImage(picture))
+                {
+                    g.Clear(Color.Blue);
+                }
+                picture.Save(file, ImageFormat.Png);
+            }
+            SettingsProvider.GridBackGroundImageSettings.ImageFileName = file;
+            SettingsProvider.IsGridShow = false;
+            SettingsProvider.Save();
+            QuickCallerShell shell;
+            GridViewForm form = Start(out shell);
+            SmartListView grid = Grid(form);
+            // A place of the grid line, which shows the background through the cell's colour.
+            Func<Color> background = () => ((Bitmap)grid.BackBuffer).GetPixel(grid.CellWidth - 1, grid.Height - 2);
+            // The custom picture loads on the loader thread.
+            for (int i = 0; i < 100 && background().B == background().R; i++)
+            {
+                System.Threading.Thread.Sleep(50);
+                Application.DoEvents();
+            }
+            Assert.True(background().B > background().R);
+            ModalDialogs.WhenShown<PageEditForm>(delegate(PageEditForm dialog)
+            {
+                ((RadioButton)ModalDialogs.Find(dialog, "rbSystemBgSettings")).Checked = true;
+                Ok(dialog);
+            });
+
+            Choose(form, "Default page properties");
+
+            // The skin's SystemWaterMark.png is grey.
+            Assert.Equal(background().R, background().B);
+        }
+
+        [Fact]
         public void ABackgroundPictureDrawnAnewForOneCellLeavesTheOtherCells()
         {
             string file = Path.Combine(Path.GetTempPath(), "background.png");

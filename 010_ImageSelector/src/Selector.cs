@@ -54,7 +54,9 @@ namespace Image_Selector
         {
             if (img!=null)
                 img.Dispose();
-            img = bmp;
+            // Rotate locks the pixels in a 32-bit format, which a palette picture cannot give.
+            img = new Bitmap(bmp);
+            bmp.Dispose();
             zoom = 1;
 
             w = img.Width;

@@ -208,20 +208,28 @@ namespace SpeedDial.Shell
 
         /// <summary>
         /// Empty, repeated, loaded and unknown keys are passed over. Built-in images are made at
-        /// once, the others on a loader thread, which raises ThumbLoaded for each.
+        /// once and ThumbLoaded is raised for each at once, the others on a loader thread, which
+        /// raises ThumbLoaded for each.
         /// </summary>
         public void RequestLoadThumbs(string[] keys)
         {
             List<ThumbItem> request = new List<ThumbItem>();
             foreach (string key in keys)
             {
-                if (string.IsNullOrEmpty(key) || GetLoadedDrawer(key) != null)
+                if (string.IsNullOrEmpty(key))
                 {
                     continue;
                 }
                 if (IsEmbedKey(key))
                 {
-                    GetDrawerByKey(key);
+                    if (GetDrawerByKey(key) != null && ThumbLoaded != null)
+                    {
+                        ThumbLoaded(key);
+                    }
+                    continue;
+                }
+                if (GetLoadedDrawer(key) != null)
+                {
                     continue;
                 }
                 ThumbItem thumbItem = FindThumbInf(key);

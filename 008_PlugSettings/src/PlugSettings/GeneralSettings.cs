@@ -1054,7 +1054,7 @@ namespace PlugSettings
 				Bitmap _Foreground;
 				try
 				{
-					_Foreground = new Bitmap(SInfo[this.SkinComboBox.SelectedIndex].skinDirectory + @"\Plugin\" + "preview.jpg");
+					_Foreground = new Bitmap(Path.Combine(SInfo[this.SkinComboBox.SelectedIndex].skinDirectory, "Plugin", "preview.jpg"));
 				}
 				catch
 				{
