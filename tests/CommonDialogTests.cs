@@ -186,11 +186,14 @@ namespace Tests
         public void PurchaseAndKeyDialogsShowTheActivationCodeAndAMadeUpKeyIsRefused()
         {
             ProductInfo suiteInfo = MivaTroSuiteEnviroments.CreateSuiteInfo();
-            string purchaseCode = null, description = null, keyCode = null, message = null;
+            string purchaseCode = null, copied = null, description = null, keyCode = null, message = null;
             DialogResult keyResult = DialogResult.None;
             ModalDialogs.WhenShown<OnlinePurshaseForm>(delegate(OnlinePurshaseForm purchase)
             {
                 purchaseCode = ModalDialogs.Find(purchase, "tbActivationCode").Text;
+                Clipboard.Clear();
+                ModalDialogs.Find(purchase, "tbActivationCode").ContextMenu.MenuItems[0].PerformClick();
+                copied = Clipboard.GetText();
                 description = ModalDialogs.Find(purchase, "labelRegistrDescription").Text;
                 ModalDialogs.WhenShown<SerialKeyForm>(delegate(SerialKeyForm keyForm)
                 {
@@ -214,6 +217,7 @@ namespace Tests
             }
 
             Assert.Equal(Environment.UserName, purchaseCode);
+            Assert.Equal(purchaseCode, copied);
             Assert.Contains("version 3.x", description);
             Assert.Equal(Environment.UserName, keyCode);
             Assert.Equal("Registration Key you entered is not valid.", message);

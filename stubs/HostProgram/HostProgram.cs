@@ -1,8 +1,10 @@
 // Stand-in for the host programs that the suite's configurators set up, start and stop: the battery
-// bar (BatteryIndicator), Touch Task Manager (TouchTaskManager) and the Today plugin (Plugin). They
-// are not part of this repository. Run with `install NAME`, it writes what the real host's own
-// installer writes under the suite's root key + NAME and the configurators read: its own path as
-// AppPath, and ShowFooter for Touch Task Manager. Run otherwise, it exits at once.
+// bar (BatteryIndicator), Touch Task Manager (TouchTaskManager), the Today plugin (Plugin) and the
+// gesture tool (Sweep). They are not part of this repository. Run with `install NAME`, it writes
+// what the real host's own installer writes under the suite's root key + NAME and the suite reads:
+// its own path as AppPath, ShowFooter for Touch Task Manager, and for the gesture tool CgfPath, its
+// config file FTouchFloConfig.txt beside it. Run otherwise, it exits at once.
+using System.IO;
 using System.Reflection;
 using Microsoft.Win32;
 
@@ -19,6 +21,10 @@ namespace HostProgram
                 if (args[1] == "TouchTaskManager")
                 {
                     key.SetValue("ShowFooter", 1, RegistryValueKind.DWord);
+                }
+                if (args[1] == "Sweep")
+                {
+                    key.SetValue("CgfPath", Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "FTouchFloConfig.txt"));
                 }
                 key.Close();
             }

@@ -106,6 +106,7 @@ namespace CommonDialog.Activation
             // menuItemCopyToClipBoard
             // 
             this.menuItemCopyToClipBoard.Text = "Copy to clipboard";
+            this.menuItemCopyToClipBoard.Click += new System.EventHandler(this.menuItemCopyActiveCode_Click);
             // 
             // ctxMenuSerial
             // 
