@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using SmartControls;
@@ -259,6 +260,46 @@ namespace Tests
             Hold(0, 0);
             Assert.Equal("Up", Title(0, 0));
             Assert.Same(addMenu, grid.ContextMenu);
+        }
+
+        [Fact]
+        public void LeavingAPageKeepsTheSharedAddCellForTheEmptyCellsOfTheNext()
+        {
+            Show();
+            SmartCellItem add = (SmartCellItem)grid[1, 2];
+            add.Changed += delegate { };
+
+            TurnPage(Keys.Right);
+
+            Assert.Same(add, grid[1, 2]);
+            Assert.NotNull(typeof(SmartCellItem).GetField("Changed", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(add));
+        }
+
+        [Fact]
+        public void AWindowNeverShownIsDisposed()
+        {
+            form.Dispose();
+        }
+
+        [Fact]
+        public void TurningTheScreenKeepsThePageAndItsHandlers()
+        {
+            Show();
+            TurnPage(Keys.Right);
+            // The screen shot was taken on a screen of another size, as before a turn.
+            Action<string, object> set = (name, value) => typeof(GridViewForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, value);
+            typeof(GridViewForm).GetMethod("DisposeDesctopScreenShot", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+            Bitmap shot = new Bitmap(10, 20);
+            Graphics shotGraphics = Graphics.FromImage(shot);
+            set("winDesctopScreenShotBuffer", shot);
+            set("winDesctopScreenShotGraphics", shotGraphics);
+            set("winDesctopScreenShotGraphicsHDC", shotGraphics.GetHdc());
+
+            Call(form, "OnResize", EventArgs.Empty);
+            Call(form, "OnActivated", EventArgs.Empty);
+
+            Assert.Same(Page(1), shell.CurrentLevelItem);
+            Assert.Single(((EventHandler)typeof(QuickCallerShell).GetField("CallItemsUpdated", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(shell)).GetInvocationList());
         }
 
         [Fact]

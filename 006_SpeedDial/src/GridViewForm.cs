@@ -158,7 +158,8 @@ namespace SpeedDial
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
-			IsWaitCloseContextMenu = false;
+			if (closingContextMenuWaiter != null)
+				IsWaitCloseContextMenu = false;
 			DisposeAutoHideTimer();
 			DisposeDesctopScreenShot();
 			
@@ -640,7 +641,8 @@ namespace SpeedDial
 			if (winDesctopScreenShotBuffer != null) {
 				if (winDesctopScreenShotBuffer.Width != CoreShellUnManagmentExtension.ScreenWidht ||
 				    winDesctopScreenShotBuffer.Height != CoreShellUnManagmentExtension.ScreenHeight) {
-					_HasPrepared = false;
+					ReCreateDesctopScreenShot();
+					ReCreateAnimSecondBuff();
 				}
 			}
 			UpdateFullscreenIndicators();
@@ -670,7 +672,7 @@ namespace SpeedDial
 						EndWatingCloseContextMenu(this, null);
 				}
 				// closingContextMenuWaiter is only created in PrePare. Setting this property
-				// before then, including the first line of Dispose, throws if PrePare never ran.
+				// before then throws, so Dispose sets it only once PrePare has run.
 				closingContextMenuWaiter.Enable = value;
 				closingContextMenuWaiter.ResetTimer();
 			}
@@ -731,7 +733,7 @@ namespace SpeedDial
 		#region Part 3 - Private Methods
 		
 		/// <summary>
-		/// This runs once per _HasPrepared cycle. OnLoad calls it, and so does every OnActivated,
+		/// This runs once, guarded by _HasPrepared. OnLoad calls it, and so does every OnActivated,
 		/// so the guard is what keeps event handlers from being subscribed twice. The order
 		/// matters: the buffers must exist before the effects, and the states must exist before any
 		/// click handler uses currentState.
@@ -1313,7 +1315,8 @@ namespace SpeedDial
 		
 
 		/// <summary>
-		/// Only SmartCellItem cells are disposed.
+		/// Only SmartCellItem cells are disposed, except the shared "add" cell, which is only
+		/// taken off.
 		/// </summary>
 		private void ClearAndDisposeCells()
 		{
@@ -1325,7 +1328,8 @@ namespace SpeedDial
 					cell = smartListView[j, i] as SmartCellItem;
 					if (cell != null)
 					{
-						cell.Dispose();
+						if (cell != addNewCellItem)
+							cell.Dispose();
 						cell = null;
 						smartListView[j, i] = null;
 					}
