@@ -7,6 +7,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using CommonDialog;
+using DialogException;
 using Microsoft.Win32;
 using MivaTroEnviromentConfig;
 using SmartControls;
@@ -15,6 +16,9 @@ using SmartControls.Interfaces;
 using SpeedDial;
 using SpeedDial.Controls;
 using SpeedDial.Model.Setting;
+using SpeedDial.QuickCommand;
+using SpeedDial.QuickCommand.Menu;
+using SpeedDial.QuickCommand.Menu.DataValue;
 using SpeedDial.Shell;
 using SpeedDial.Shell.Imaging;
 using Xunit;
@@ -181,6 +185,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ASizeTypedIntoDefaultPagePropertiesApplies()
+        {
+            QuickCallerShell shell;
+            GridViewForm form = Start(out shell);
+            ModalDialogs.WhenShown<PageEditForm>(delegate(PageEditForm dialog)
+            {
+                ModalDialogs.Find(dialog, "cbFontSize").Text = "50";
+                Ok(dialog);
+            });
+
+            Choose(form, "Default page properties");
+
+            Assert.Equal(50, Grid(form).Font.Size);
+        }
+
+        [Fact]
         public void ChoosingTheSystemBackgroundAfterACustomPictureDrawsItAtOnce()
         {
             string file = Path.Combine(Path.GetTempPath(), "custom.png");
@@ -277,6 +297,35 @@ namespace Tests
             {
                 dialog.Dispose();
             }
+        }
+
+        [Fact]
+        public void APictureThatFailsToLoadLeavesTheBackgroundPictureBefore()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "picked.bmp");
+            using (Bitmap picture = new Bitmap(8, 8))
+            {
+                picture.Save(file, ImageFormat.Bmp);
+            }
+            PageEditForm dialog = new PageEditForm();
+            dialog.DrawerFactory = new DrawerFactory();
+            MethodInfo pick = typeof(PageEditForm).GetMethod("loadThumbImageByFileName", BindingFlags.Instance | BindingFlags.NonPublic);
+            pick.Invoke(dialog, new object[] { file });
+            ModalDialogs.WhenShown<ExceptionForm>(delegate(ExceptionForm error) { error.Menu.MenuItems[0].PerformClick(); });
+
+            pick.Invoke(dialog, new object[] { Path.Combine(Path.GetTempPath(), "missing.bmp") });
+
+            Assert.Equal(8, dialog.BackGroundImageDrawer.Width);
+            Assert.Equal(file, dialog.BackGroundFileName);
+            dialog.Dispose();
+        }
+
+        [Fact]
+        public void AMainMenuItemWithoutItsCommandDoesNothing()
+        {
+            MenuItem item = new MenuItemFactory().CreateMenuItem(new MenuInfo("Gone", "NoSuchCommand"), new UICommandService());
+
+            item.PerformClick();
         }
 
         [Fact]

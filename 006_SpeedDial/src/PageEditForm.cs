@@ -272,15 +272,16 @@ namespace SpeedDial
         {
             try
             {
+                // DrawerFactory must be set before a picture is picked; a failure here is shown to
+                // the user, and the drawer, file name and changed flag keep their old values.
+                SmartControls.Interfaces.IDrawer drawer = DrawerFactory.CreateDrawer(fileName);
                 // The default drawer is never disposed here; only a drawer made for a picked file
                 // is.
                 if (DefualtImageDrawer != BackGroundImageDrawer && BackGroundImageDrawer != null)
                 {
                     BackGroundImageDrawer.Dispose();
                 }
-                // DrawerFactory must be set before a picture is picked; a failure here is shown to
-                // the user, and the file name and changed flag keep their old values.
-                BackGroundImageDrawer = DrawerFactory.CreateDrawer(fileName);
+                BackGroundImageDrawer = drawer;
                 backGroundFileName = fileName;
                 _bgImgHasChanged = true;
             }

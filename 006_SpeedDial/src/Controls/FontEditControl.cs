@@ -136,7 +136,17 @@ namespace SpeedDial.Controls
         }
         public float SelectedSize
         {
-            get { return _selectedFontSize; }
+            get
+            {
+                float typedSize;
+                // A size typed into the box, not picked from the list, counts as well.
+                if (cbFontSize.Text != Convert.ToString(cbFontSize.SelectedItem) &&
+                    float.TryParse(cbFontSize.Text, out typedSize))
+                {
+                    return typedSize;
+                }
+                return _selectedFontSize;
+            }
             set
             {
                 _selectedFontSize = value;

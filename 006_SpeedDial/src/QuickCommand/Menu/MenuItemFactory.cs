@@ -45,9 +45,12 @@ namespace SpeedDial.QuickCommand.Menu
                 {
                     if (!String.IsNullOrEmpty(menuInfo.CommandKey))
                     {
-                        // A key with no registered command throws a NullReferenceException at
-                        // click time, not when the menu is built.
-                        cmdService.GetCommand(menuInfo.CommandKey).Exec();
+                        // A key with no registered command does nothing when clicked.
+                        IUICommand command = cmdService.GetCommand(menuInfo.CommandKey);
+                        if (command != null)
+                        {
+                            command.Exec();
+                        }
                     }
                 };
             
