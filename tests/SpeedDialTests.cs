@@ -1,6 +1,11 @@
+using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
+using System.Windows.Forms;
+using DialogException;
 using Microsoft.Win32;
 using PInvokeLibrary;
 using SpeedDial.DataValue;
@@ -8,6 +13,7 @@ using SpeedDial.Model.CallStruct;
 using SpeedDial.Model.ContactCallInf;
 using SpeedDial.Model.Setting;
 using SpeedDial.Model.ShellCallInf;
+using SpeedDial.Model.Storage;
 using SpeedDial.MivaTroException;
 using SpeedDial.Shell;
 using SpeedDial.Shell.DataValue;
@@ -101,6 +107,30 @@ namespace Tests
         }
 
         [Fact]
+        public void RemovingTheThumbInfoASecondTimeTakesTheNewFileAway()
+        {
+            ThumbnalManager thumbs = new ThumbnalManager(new SpeedDial.Shell.Imaging.DrawerFactory());
+            SettingsProvider.SaveThumbInf(new ThumbDictonary());
+            thumbs.RemoveThumbInfFile();
+            SettingsProvider.SaveThumbInf(new ThumbDictonary());
+            // An error dialog, if one comes, is closed so that the test goes on.
+            using (Timer closer = new Timer())
+            {
+                closer.Tick += delegate
+                {
+                    foreach (Form form in new ArrayList(Application.OpenForms))
+                    {
+                        if (form is ExceptionForm) form.Menu.MenuItems[0].PerformClick();
+                    }
+                };
+                closer.Start();
+                thumbs.RemoveThumbInfFile();
+            }
+
+            Assert.False(File.Exists(SettingsProvider.thumbInfFileName));
+        }
+
+        [Fact]
         public void ContactsComeBackWithTheirNextId()
         {
             ContactInfProvider contacts = new ContactInfProvider(SettingsProvider.contactInfFileName, null);
@@ -161,6 +191,66 @@ namespace Tests
             Assert.Equal("Messaging", loaded.Childs[0].Name);
         }
 
+        static QuickCallTree SaveAndLoad(QuickCallTree tree)
+        {
+            QuickCallTreeXMLParser.SaveQuickCallTree(SettingsProvider.quickCallTreeFileName, tree);
+            return QuickCallTreeXMLParser.LoadQuickCallTree(SettingsProvider.quickCallTreeFileName, null, null);
+        }
+
+        [Fact]
+        public void TheChildAppearanceOfTheTreeAndOfAFolderComesBackAsSaved()
+        {
+            QuickCallTree tree = new QuickCallTree();
+            QuickCallTreeFolder folder = new QuickCallTreeFolder("Box", "@Folder");
+            folder.PlanarInfo = new PlanarInfo(1, 0);
+            tree.AddChild(folder);
+            tree.ApperanceChilds.TextOption = ShowingTextOption.DontShowAlways;
+            folder.ApperanceChilds.ImageOption = ShowingImageOption.DontShowAlways;
+
+            QuickCallTree loaded = SaveAndLoad(tree);
+
+            Assert.Equal(ShowingTextOption.DontShowAlways, loaded.ApperanceChilds.TargetTextOption);
+            Assert.Equal(ShowingTextOption.Parent, loaded.AppearanceAbstractTreeItem.TargetTextOption);
+            Assert.Equal(ShowingImageOption.DontShowAlways, loaded.Childs[0].ApperanceChilds.TargetImageOption);
+            Assert.Equal(ShowingImageOption.Parent, loaded.Childs[0].AppearanceAbstractTreeItem.TargetImageOption);
+        }
+
+        [Fact]
+        public void AnImageOrATextInnerSpaceSetAloneComesBackAsSaved()
+        {
+            QuickCallTree tree = new QuickCallTree();
+            QuickCallTreeFolder folder = new QuickCallTreeFolder("Box", "@Folder");
+            folder.PlanarInfo = new PlanarInfo(1, 0);
+            tree.AddChild(folder);
+            tree.AppearanceAbstractTreeItem.ImageInnerSpace = 4;
+            folder.AppearanceAbstractTreeItem.TextInnerSpace = 3;
+
+            QuickCallTree loaded = SaveAndLoad(tree);
+
+            Assert.Equal(4, loaded.AppearanceAbstractTreeItem.ImageInnerSpace);
+            Assert.Equal(0, loaded.AppearanceAbstractTreeItem.TextInnerSpace);
+            Assert.Equal(3, loaded.Childs[0].AppearanceAbstractTreeItem.TextInnerSpace);
+            Assert.Equal(0, loaded.Childs[0].AppearanceAbstractTreeItem.ImageInnerSpace);
+        }
+
+        [Fact]
+        public void AFractionalFontSizeComesBackUnderACommaDecimalCulture()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                QuickCallTree tree = new QuickCallTree();
+                tree.AppearanceAbstractTreeItem.FontInfo.Size = 8.5f;
+
+                Assert.Equal(8.5f, SaveAndLoad(tree).AppearanceAbstractTreeItem.FontInfo.Size);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void RestoringAllDefaultsBringsBackTheShippedPages()
         {
@@ -188,6 +278,33 @@ namespace Tests
 
             Assert.Equal("Page 1", tree.CurrenLevelItem.Childs[0].Name);
             Assert.Equal("Page 2", LoadTree(apps, null).QuickCallTree.Childs[1].Name);
+        }
+
+        /// <summary>
+        /// A store whose first preparation for a save fails.
+        /// </summary>
+        class PreparationFailsOnce : AbstractSaveExecutor
+        {
+            public int Written;
+            bool failed;
+
+            public void Change() { OnChanged(); }
+            protected override void PrepareDataForSave() { if (!failed) { failed = true; throw new InvalidOperationException(); } }
+            protected override void UnPrepareSave() { }
+            protected override void UpdateData() { Written++; }
+        }
+
+        [Fact]
+        public void AutoSaveGoesOnAfterAPreparationForSaveFailed()
+        {
+            PreparationFailsOnce store = new PreparationFailsOnce();
+            new AutoSaveManager(store);
+            try { store.Change(); } catch (InvalidOperationException) { }
+
+            store.Change();
+
+            Assert.Equal(1, store.Written);
+            Assert.False(store.IsSaving);
         }
 
         [Fact]

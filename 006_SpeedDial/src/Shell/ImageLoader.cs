@@ -87,7 +87,10 @@ namespace SpeedDial.Shell
             LoaderItem newLoaderItem = new LoaderItem(drawerFactory, OnHandleLoadItem, onHandleLoadComplete);
             newLoaderItem.ImagePack = requestImageList;
 
-            _loaderList.Add(newLoaderItem);
+            lock (this)
+            {
+                _loaderList.Add(newLoaderItem);
+            }
             newLoaderItem.LoadAsync();
 
         }

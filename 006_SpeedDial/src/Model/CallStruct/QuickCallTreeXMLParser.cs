@@ -93,11 +93,11 @@ namespace SpeedDial.Model.CallStruct
 
             xmlWriter.WriteStartElement(XML_ROOT_TAG);
 
-            // The same appearance object is written under both tags; the loader reads the second
-            // one into ApperanceChilds, so child appearance is not round-tripped separately.
+            // The tree's own appearance, then its childs' one, which the loader reads back into
+            // ApperanceChilds.
             WriteAppeareance(quickCallTree.AppearanceAbstractTreeItem, XML_APPEARANCE_TAG, xmlWriter);
 
-            WriteAppeareance(quickCallTree.AppearanceAbstractTreeItem, XML_APPEARANCECHILDS_TAG, xmlWriter);
+            WriteAppeareance(quickCallTree.ApperanceChilds, XML_APPEARANCECHILDS_TAG, xmlWriter);
 
             WritePlanarInfo(quickCallTree.PlanarInfo, XML_PLANARINFO_TAG, xmlWriter);
 
@@ -147,7 +147,7 @@ namespace SpeedDial.Model.CallStruct
                     WriteAppeareance(subFolder.AppearanceAbstractTreeItem, XML_APPEARANCE_TAG, xmlWriter);
  
                     // child apprearance
-                    WriteAppeareance(subFolder.AppearanceAbstractTreeItem, XML_APPEARANCECHILDS_TAG, xmlWriter);
+                    WriteAppeareance(subFolder.ApperanceChilds, XML_APPEARANCECHILDS_TAG, xmlWriter);
 
                     WritePlanarInfo(subFolder.PlanarInfo, XML_PLANARINFO_TAG, xmlWriter);
 
@@ -278,9 +278,9 @@ namespace SpeedDial.Model.CallStruct
         /// <summary>Оорматирует запись отступов ячейки</summary>
         private static void WriteInnerSpace(AppearanceAbstractTreeItem appearance, XmlWriter xmlWriter)
         {
-            // The InnerSpace block is written only when both spaces are positive; if either is
-            // zero, neither value is saved.
-            if (appearance.TextInnerSpace > 0 && appearance.ImageInnerSpace > 0)
+            // The InnerSpace block is written when either space is positive; it holds only the
+            // positive ones.
+            if (appearance.TextInnerSpace > 0 || appearance.ImageInnerSpace > 0)
             {
                 xmlWriter.WriteStartElement(XML_INNERSPACE_TAG);
                 
@@ -735,9 +735,9 @@ namespace SpeedDial.Model.CallStruct
 
                     xmlReader.ReadEndElement();
                 }
-                else
+                else if (xmlReader.NodeType == XmlNodeType.Text)
                 {
-                    // When InnerSpace holds no TextInnerSpace child, its remaining text is read as
+                    // When InnerSpace holds no TextInnerSpace child but text, that text is read as
                     // one shared InnerSpace value.
                     string val = xmlReader.ReadString();
 
@@ -807,9 +807,8 @@ namespace SpeedDial.Model.CallStruct
 
                 string val = xmlReader.ReadString();
 
-                // Read with the current culture, so a size like 8.5 must be saved and loaded under
-                // the same decimal separator.
-                fontInfo.Size = float.Parse(val);
+                // WriteValue writes it in the invariant culture, so it is read in the same one.
+                fontInfo.Size = float.Parse(val, System.Globalization.CultureInfo.InvariantCulture);
 
                 xmlReader.ReadEndElement();
             }

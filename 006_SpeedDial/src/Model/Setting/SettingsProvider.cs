@@ -342,6 +342,7 @@ namespace SpeedDial.Model.Setting
             try
             {
                 string file = SettingsProvider.thumbInfFileName;
+                File.Delete(SettingsProvider.thumbInfFileName + ".Removed");
                 File.Move(SettingsProvider.thumbInfFileName, SettingsProvider.thumbInfFileName + ".Removed");
             }
             catch (Exception ex)

@@ -131,8 +131,6 @@ namespace SpeedDial.Model.Storage
             }
 
 
-            PrepareSave();
-
             // The flag is cleared before UpdateData. A change that arrives during the write sets
             // it again, and that change is kept for the next Save.
             lock (this)
@@ -142,6 +140,8 @@ namespace SpeedDial.Model.Storage
 
             try
             {
+                PrepareSave();
+
                 UpdateData();
 
                 // A failing Saved handler does not mark the data unsaved. It only clears the
@@ -161,8 +161,8 @@ namespace SpeedDial.Model.Storage
             }
             catch (Exception exception)
             {
-                // If the write fails, the data counts as unsaved again so the next Save retries.
-                // The exception is not rethrown.
+                // If preparing or the write fails, the data counts as unsaved again so the next
+                // Save retries. The exception is not rethrown.
                 lock (this)
                 {
                     _isSaving = false;
