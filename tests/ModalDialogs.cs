@@ -8,11 +8,12 @@ namespace Tests
     /// <summary>
     /// Acts on a dialog that the code under test shows modally: once a matching form is open, the
     /// action runs on it (inside the dialog's message loop). After ten seconds without one, every
-    /// open form is closed so that a test fails instead of hanging.
+    /// open form is closed so that a test fails instead of hanging. Disposing the returned timer
+    /// stops the wait (for a dialog that must not show).
     /// </summary>
     internal static class ModalDialogs
     {
-        public static void WhenShown(Predicate<Form> match, Action<Form> action)
+        public static Timer WhenShown(Predicate<Form> match, Action<Form> action)
         {
             Timer timer = new Timer();
             timer.Interval = 50;
@@ -38,11 +39,12 @@ namespace Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
-        public static void WhenShown<T>(Action<T> action) where T : Form
+        public static Timer WhenShown<T>(Action<T> action) where T : Form
         {
-            WhenShown(delegate(Form form) { return form is T; }, delegate(Form form) { action((T)form); });
+            return WhenShown(delegate(Form form) { return form is T; }, delegate(Form form) { action((T)form); });
         }
 
         /// <summary>

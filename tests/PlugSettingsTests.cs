@@ -1,9 +1,11 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using DialogException;
 using l10n;
 using Microsoft.Win32;
 using MivaTroEnviromentConfig;
@@ -155,6 +157,52 @@ namespace Tests
             {
                 MivaTroSuiteEnviroments.UpdateCurrentLanguage("English");
             }
+        }
+
+        [Fact]
+        public void GeneralSettingsShowsAKeyWithoutPageVisibility()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(PluginKey, false);
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(PluginKey + @"\General");
+            key.SetValue("AfterOver", 1);
+            key.Close();
+            GeneralSettings form = OpenGeneralSettings(false);
+
+            Assert.True(Find<CheckBox>(form, "AfterOverCheckBox").Checked);
+            Assert.Equal(4, Find<ComboBox>(form, "MainPageComboBox").Items.Count);
+            Menu(form, "menuItemCancel");
+        }
+
+        [Fact]
+        public void OkAfterMoreSkinsWithAStoredSkinNotInstalledKeepsItAndSavesTheRest()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(PluginKey, false);
+            RegistryKey key = Registry.CurrentUser.CreateSubKey(PluginKey + @"\General");
+            key.SetValue("TabsVisibility", new byte[] { 0x0F }, RegistryValueKind.Binary);
+            key.SetValue("SkinName", "Removed");
+            key.Close();
+            GeneralSettings form = OpenGeneralSettings(false);
+            ComboBox skins = Find<ComboBox>(form, "SkinComboBox");
+            try
+            {
+                skins.SelectedIndex = skins.Items.Count - 1;
+            }
+            catch (Exception)
+            {
+                // No browser here to open the gallery.
+            }
+            ShowTab(form, "MainPageTab");
+            Find<CheckBox>(form, "AfterHibCheckBox").Checked = true;
+            string error = null;
+
+            using (ModalDialogs.WhenShown<ExceptionForm>(delegate(ExceptionForm dialog) { error = dialog.Controls[2].Text; dialog.Close(); }))
+            {
+                Menu(form, "menuItemOK");
+            }
+
+            Assert.Null(error);
+            Assert.Equal("Removed", Stored("General", "SkinName"));
+            Assert.Equal(1, Stored("General", "AfterHib"));
         }
 
         [Fact]

@@ -647,6 +647,7 @@ namespace PlugSettings
 					if (ColonBlinkingCheckBox.Checked) ColonBlinkingTrackBar.Value=RegColonBlinkingInterval;
 				}
 				catch{}
+				key.Close();
 			}
 		}
 
@@ -682,6 +683,7 @@ namespace PlugSettings
 			key.SetValue("ColonBlinkingInterval",(int)ColonBlinkingInterval);
 			key.SetValue("DateFormat",DateFormat);
 			key.SetValue("Separator",SeparatorBox.Text);
+			key.Close();
 			int flags=0;
 			// Each flag records a difference from the values read at load time.
 			if((TF24RadioBtn.Checked && !RegTF24) || (TF12RadioBtn.Checked && RegTF24)) flags|=((int)DateTimeSettingsFlags.dtsTimeFormatChanged);

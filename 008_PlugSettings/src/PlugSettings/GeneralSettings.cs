@@ -645,13 +645,15 @@ namespace PlugSettings
 				for (int i=0;i<TabsListView.Items.Count;i++)
 					TabsVisibility[0] |= (byte)(Convert.ToByte(
 						TabsListView.Items[i].Checked) << i);
-				SkinName = (string)SkinComboBox.Text;
+				// SkinPath comes from SInfo at the selected index. SInfo lines up with the combo
+				// items except the final "More Skins..." entry; a selection that is no skin (none,
+				// or that entry when the stored skin is not installed) keeps the stored skin.
+				bool isSkin = SkinComboBox.SelectedIndex >= 0 && SkinComboBox.SelectedIndex < SInfo.Length;
+				SkinName = isSkin ? (string)SkinComboBox.Text : RegSkinName;
                 Microsoft.Win32.RegistryKey rk;
                 rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\JalnoVex\MivaTro\Plugin\General");
 				rk.SetValue("SkinName",SkinName);
-				// SkinPath comes from SInfo at the selected index. SInfo lines up with the combo
-				// items except the final "More Skins..." entry.
-				rk.SetValue("SkinPath",this.SInfo[this.SkinComboBox.SelectedIndex].skinDirectory);
+				rk.SetValue("SkinPath",isSkin ? this.SInfo[this.SkinComboBox.SelectedIndex].skinDirectory : RegSkinPath);
 				rk.SetValue("TabsVisibility",TabsVisibility,Microsoft.Win32.RegistryValueKind.Binary);
 				rk.SetValue("UseLuminosity",Convert.ToByte(UseLuminosity),Microsoft.Win32.RegistryValueKind.DWord);
 				rk.SetValue("LuminosityColor",PaletteColor.ToArgb());
@@ -663,6 +665,7 @@ namespace PlugSettings
 				if (!IACCheckBox.Checked)
 					IACDelay = 0;
 				rk.SetValue("IACDelay",IACDelay);
+				rk.Close();
 				// Each setting that differs from the value read at load sets its bit. A new skin
 				// plus a new main page gives 0x01 | 0x80 = 0x81, sent to the plugin as the
 				// message's last argument.
@@ -700,6 +703,7 @@ namespace PlugSettings
 						StartupClass.PostMessage(int.Parse(rk.GetValue("HWND").ToString()),StartupClass.WM_GENERAL_SETTINGS_ACCEPTION,0,Changes);
 					}
 					catch{}
+					rk.Close();
 				}
 			}
 			catch(Exception ex)
@@ -761,14 +765,17 @@ namespace PlugSettings
 				new Rectangle(0,0,190,15),
 				GraphicsUnit.Pixel);
 			g.ReleaseHdc(g.GetHdc());
+			g.Dispose();
             Microsoft.Win32.RegistryKey rk;
             rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\JalnoVex\MivaTro\Plugin\General",true);
 			if (rk != null)
 			{
 				byte[] b = (byte[])rk.GetValue("TabsVisibility");
 				RegTabsVisibility = b;
-				for (i=0;i<this.TabsListView.Items.Count;i++)
-					TabsListView.Items[i].Checked = Convert.ToBoolean(1 & b[0] >> i);
+				// A key made without the page visibility value keeps the pages as they are.
+				if (b != null)
+					for (i=0;i<this.TabsListView.Items.Count;i++)
+						TabsListView.Items[i].Checked = Convert.ToBoolean(1 & b[0] >> i);
 				// Each value is read in its own try, so a missing or mistyped value keeps the
 				// field default without skipping the rest.
 				try
@@ -837,7 +844,7 @@ namespace PlugSettings
 					}
 				}
 				catch{}
-
+				rk.Close();
 			}
 			// The main page list holds only checked pages. It is rebuilt here once visibility is
 			// restored, and then the stored index is applied.
@@ -1068,6 +1075,8 @@ namespace PlugSettings
 					new Rectangle(0,0,_Foreground.Width,_Foreground.Height),
 					GraphicsUnit.Pixel);
 				g.ReleaseHdc(g.GetHdc());
+				g.Dispose();
+				_Foreground.Dispose();
 				this.PreviewPictureBox.Refresh();
 			}
 			else
