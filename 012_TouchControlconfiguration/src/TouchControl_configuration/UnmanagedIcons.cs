@@ -16,6 +16,9 @@ namespace TouchControl_configuration
     [DllImport( "coredll.dll", EntryPoint = "SHGetFileInfo", CharSet = CharSet.Auto )]
     private static extern IntPtr SHGetFileInfo( string pszPath, int dwFileAttributes, out SHFILEINFO psfi, int cbFileInfo, int uFlags );
 
+    [DllImport( "coredll.dll", EntryPoint = "DestroyIcon" )]
+    private static extern bool DestroyIcon( IntPtr hIcon );
+
     public static readonly int SHGFI_ICON = 256;
     public static readonly int SHGFI_DISPLAYNAME = 512;
     public static readonly int SHGFI_TYPENAME = 1024;
@@ -59,17 +62,18 @@ namespace TouchControl_configuration
 
     /// <summary>
     /// extractingAttribute is OR-ed with SHGFI_ICON, so it should carry size flags such as
-    /// SHGFI_SMALLICON.
+    /// SHGFI_SMALLICON. Gives null when the shell finds no such file or no icon for it.
     /// </summary>
     public static System.Drawing.Icon ExtractIconFromFile( string fileName, int extractingAttribute )
     {
       SHFILEINFO shellInfo = new SHFILEINFO();
-      SHGetFileInfo( fileName , 0, out shellInfo, (int)Marshal.SizeOf( shellInfo ), 
-        SHGFI_ICON | extractingAttribute );
+      if( SHGetFileInfo( fileName , 0, out shellInfo, (int)Marshal.SizeOf( shellInfo ), 
+        SHGFI_ICON | extractingAttribute ) == IntPtr.Zero )
+        return null;
 
-      // The returned Icon wraps the shell-provided handle.
-      Icon icon = System.Drawing.Icon.FromHandle( shellInfo.hIcon );
-      (icon as System.ICloneable).Clone();
+      // The returned Icon is a copy, so the shell-provided handle is destroyed.
+      Icon icon = (Icon)(System.Drawing.Icon.FromHandle( shellInfo.hIcon ) as System.ICloneable).Clone();
+      DestroyIcon( shellInfo.hIcon );
       return icon;
     }    
   }

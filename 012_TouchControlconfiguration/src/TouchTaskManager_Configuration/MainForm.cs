@@ -177,6 +177,7 @@ namespace TouchTaskManager_Configuration
       // Result stays null when no task was picked.
       if( tlf.Result != null )
         AddByFilename( tlf.Result.Path );
+      tlf.Dispose();
     }
 
     private void deleteButton_Click( object sender, System.EventArgs e )
