@@ -80,7 +80,9 @@ namespace BatteryBar_configuration
 			RegistryKey hhCoreKey = Registry.CurrentUser.OpenSubKey(regPathBatteryBarConfigPath , true);
 
 			if(hhCoreKey != null){
-				return hhCoreKey.GetValue(regKeyBatteryBarConfigPath) as string;
+				string configPath = hhCoreKey.GetValue(regKeyBatteryBarConfigPath) as string;
+				hhCoreKey.Close();
+				return configPath;
 			}
 			return null;
 		}
@@ -90,7 +92,9 @@ namespace BatteryBar_configuration
 			RegistryKey hhCoreKey = Registry.CurrentUser.OpenSubKey(regPathBatteryBarAppPath , true);
 
 			if(hhCoreKey != null){
-				return hhCoreKey.GetValue(regKeyBatteryBarAppPath) as string;
+				string appPath = hhCoreKey.GetValue(regKeyBatteryBarAppPath) as string;
+				hhCoreKey.Close();
+				return appPath;
 			}
 
 			return null;
@@ -161,12 +165,10 @@ namespace BatteryBar_configuration
 			}else{
 				runed = false;
 			}
-			// Closing the handle when the event was new keeps this probe from holding the event
-			// alive.
-			if(runed == false){
-				// 所持権の開放
-				PInvokeCS.TopLevelUtil.CoreShellUnManagmentExtension.CloseHandle((uint)(int)ev);
-			}
+			// Closing the handle whether or not the event was new keeps this probe from holding
+			// the event alive.
+			// 所持権の開放
+			PInvokeCS.TopLevelUtil.CoreShellUnManagmentExtension.CloseHandle((uint)(int)ev);
 
 			return runed;
 		}
