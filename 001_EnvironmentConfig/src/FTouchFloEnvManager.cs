@@ -248,10 +248,14 @@ namespace EnvironmentConfig
 				if (subKey.IndexOf("FTouchFlo") != -1)
 				{
 					RegistryKey installInfo = installedApps.OpenSubKey(subKey);
-					return installedAppDir = installInfo.GetValue("InstallDir", string.Empty) as string;
+					installedAppDir = installInfo.GetValue("InstallDir", string.Empty) as string;
+					installInfo.Close();
+					installedApps.Close();
+					return installedAppDir;
 				}
 			}
 
+			installedApps.Close();
 			return installedAppDir;
 		}
 
@@ -299,12 +303,13 @@ namespace EnvironmentConfig
 		/// </returns>
 		public bool FTouchFloHasStarted()
 		{
-			// A named event acts as the running flag. A call that finds no such event creates it,
-			// so later calls can find it while the handle stays open.
-			CoreShellUnManagmentExtension.CreateEventW(System.IntPtr.Zero, 1u, 1u, "FTouchFlo_Started_Event");
+			// A named event acts as the running flag. The probe's own handle is closed, so a
+			// call that finds no such event does not keep it alive for later calls.
+			System.IntPtr ev = CoreShellUnManagmentExtension.CreateEventW(System.IntPtr.Zero, 1u, 1u, "FTouchFlo_Started_Event");
 
 			// if last error is ERROR_ALREADY_EXISTS
 			int err = System.Runtime.InteropServices.Marshal.GetLastWin32Error();
+			CoreShellUnManagmentExtension.CloseHandle((uint)(int)ev);
 			if (err == 183)
 			{
 				return true;
