@@ -70,7 +70,7 @@ namespace GismeteoCityCodes
                     if (name == "ities>") break;
                     this._countries.Add(new Country(name));
                 }
-                while (fstream.CanRead)
+                while (fstream.Position < fstream.Length)
                 {
                     UInt16 countrycode = ReadUshort(fstream);
                     UInt32 code = ReadUint(fstream);
@@ -78,7 +78,8 @@ namespace GismeteoCityCodes
                     // The country code is a zero-based position in the list built above, so every
                     // country must be read before any city.
                     GetCountry(countrycode).AddCity(new City(name, code));
-                    // Reading stops right after the city named "Masvingo" is added.
+                    // Reading stops right after the city named "Masvingo" is added, or at the end of
+                    // the file.
                     if (name == "Masvingo") break;
                 }
             }
