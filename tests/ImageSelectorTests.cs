@@ -141,6 +141,34 @@ namespace Tests
         }
 
         [Fact]
+        public void RotatingIn24BitsTurnsAPictureWhoseRowsArePadded()
+        {
+            // 101 x 50, the left 50 columns red: 303 bytes a row in 24 bits, padded to 304.
+            Bitmap odd = new Bitmap(101, 50, PixelFormat.Format24bppRgb);
+            using (Graphics g = Graphics.FromImage(odd))
+            {
+                g.Clear(Color.Blue);
+                g.FillRectangle(Brushes.Red, 0, 0, 50, 50);
+            }
+
+            Image result = Edit(250, 250, odd,
+                form =>
+                {
+                    object selector = form.GetType().GetField("selector", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                    selector.GetType().GetMethod("Rotate").Invoke(selector, new object[] { 3, false });
+                },
+                form => Click(form, "OK"),
+                form => Click(form, "OK"));
+
+            // 50 x 101 after the turn right, scaled by 2.475: the red part on top.
+            Assert.Equal(new Size(123, 250), result.Size);
+            AssertColor(Color.Red, ((Bitmap)result).GetPixel(10, 10));
+            AssertColor(Color.Red, ((Bitmap)result).GetPixel(110, 110));
+            AssertColor(Color.Blue, ((Bitmap)result).GetPixel(10, 240));
+            AssertColor(Color.Blue, ((Bitmap)result).GetPixel(110, 140));
+        }
+
+        [Fact]
         public void RotatingTurnsAPalettePictureAsItDoesAnRgbOne()
         {
             MemoryStream gif = new MemoryStream();

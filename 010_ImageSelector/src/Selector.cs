@@ -215,7 +215,9 @@ namespace Image_Selector
             int size = img.Width * img.Height * bit;
             byte[] rgbval = new byte[size];
             byte[] rgbval2 = new byte[size];
-            Marshal.Copy(scan0, rgbval, 0, size);
+            // Rows are copied one by one, as a locked row is padded to a multiple of four bytes.
+            for (int row = 0; row < img.Height; row++)
+                Marshal.Copy(new IntPtr(scan0.ToInt64() + row * bm_data.Stride), rgbval, row * img.Width * bit, img.Width * bit);
             img.UnlockBits(bm_data);
             // The source pixels are already copied out, so the old bitmap is released before the
             // new one is filled.
@@ -237,7 +239,8 @@ namespace Image_Selector
             R = new Rectangle(0, 0, t.Width, t.Height);
             bm_data = t.LockBits(R, System.Drawing.Imaging.ImageLockMode.ReadWrite, pixF);
             scan0 = bm_data.Scan0;
-            Marshal.Copy(rgbval2, 0, scan0, size);
+            for (int row = 0; row < t.Height; row++)
+                Marshal.Copy(rgbval2, row * t.Width * bit, new IntPtr(scan0.ToInt64() + row * bm_data.Stride), t.Width * bit);
             t.UnlockBits(bm_data);
             img = t;
 
@@ -278,7 +281,9 @@ namespace Image_Selector
                     VF.ShowDialog();
                     if (VF.DialogResult == DialogResult.OK)
                     {
-                        img = GetPictue();
+                        Bitmap picture = GetPictue();
+                        img.Dispose();
+                        img = picture;
 
                         // Setting DialogResult on the modal MainForm closes it, and Exec returns
                         // img only for Yes.
@@ -326,6 +331,7 @@ namespace Image_Selector
                     Graphics g = Graphics.FromImage(imgtemp);
 
                     g.DrawImage(img, new Rectangle(0, 0, imgtemp.Width, imgtemp.Height), rv, GraphicsUnit.Pixel);
+                    g.Dispose();
                     return imgtemp;
                 }
             return null;
