@@ -111,8 +111,10 @@ namespace SpeedDial
             fontEditControl.ByDefaultObj = ByDefaultValue;   
             fontEditControl.EnableDefaultItem = false;
             rbSystemBgSettings.Checked = Model.Setting.SettingsProvider.GridBackGroundImageSettings.IsSystemWaterMark();
-            // Keeps the two options opposite whichever one the stored setting selects.
+            // Keeps the two options opposite whichever one the stored setting selects; the handler
+            // is called as well, since an option that is already unchecked raises no event.
             rbCustomBgSettings.Checked = !rbSystemBgSettings.Checked;
+            rbCustomBgSettings_CheckedChanged(null, null);
             base.OnLoad(e);
             // The handler ignores its arguments, so nulls are enough to set the title for the tab
             // shown first.

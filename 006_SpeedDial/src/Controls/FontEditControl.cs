@@ -202,9 +202,9 @@ namespace SpeedDial.Controls
         }
         private void cbFontSize_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // Index 0 maps to -1, the "by default" marker. Any other entry is parsed from its
-            // text, so "12" gives 12f.
-            if (this.cbFontSize.SelectedIndex > 0)
+            // With the default item, index 0 maps to -1, the "by default" marker. Any other entry
+            // is parsed from its text, so "12" gives 12f.
+            if (this.cbFontSize.SelectedIndex > (EnableDefaultItem ? 0 : -1))
             {
                 _selectedFontSize = float.Parse(cbFontSize.Text);
             }
@@ -218,8 +218,12 @@ namespace SpeedDial.Controls
         {
             set
             {
+                if (_enableDefaultItem == value)
+                {
+                    return;
+                }
                 _enableDefaultItem = value;
-                // Each assignment of true inserts another entry at index 0.
+                // Only a change of value inserts or removes the entry at index 0.
                 if (_enableDefaultItem)
                 {
                     AddDefaultItems();
