@@ -23,18 +23,18 @@ namespace SpeedDial.Shell
 
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(QuickCallTree));
             
-            FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-
-            QuickCallTree quickCallTree = (QuickCallTree)xmlSerializer.Deserialize(fileStream);
-
-            fileStream.Close();
+            QuickCallTree quickCallTree;
+            using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+            {
+                quickCallTree = (QuickCallTree)xmlSerializer.Deserialize(fileStream);
+            }
 
             return quickCallTree;
         }
 
         public static void SaveContactTree(QuickCallTree tree, string fileName)
         {
-            if (!Directory.Exists(Path.GetDirectoryName(fileName)))
+            if (Path.GetDirectoryName(fileName).Length > 0 && !Directory.Exists(Path.GetDirectoryName(fileName)))
             {
                 Directory.CreateDirectory(Path.GetDirectoryName(fileName));
             }
@@ -42,11 +42,10 @@ namespace SpeedDial.Shell
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(QuickCallTree));
 
             // FileMode.Create truncates any existing file before writing.
-            FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite);
-
-            xmlSerializer.Serialize(fileStream, tree);
-
-            fileStream.Close();
+            using (FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite))
+            {
+                xmlSerializer.Serialize(fileStream, tree);
+            }
         }
 
 

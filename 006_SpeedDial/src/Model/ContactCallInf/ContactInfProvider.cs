@@ -88,6 +88,8 @@ namespace SpeedDial.Model.ContactCallInf
             {
                 if (FileBacker.IsHasBackFile(fileName))
                 {
+                    // Drops what the damaged file appended before the backup is read.
+                    LoadDefault();
                     LoadContactsInf(FileBacker.GetBackFileName(fileName));
                 }
                 else

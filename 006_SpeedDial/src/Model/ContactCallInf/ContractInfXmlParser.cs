@@ -32,23 +32,29 @@ namespace SpeedDial.Model.ContactCallInf
         public static void SaveContractsInf(string fileName, ContactItemInfList contactInfList, int id_counter)
         {
             XmlWriter r = XmlWriter.Create(fileName);
-            r.WriteStartElement(XML_ROOT_TAG);
-            WriteGenerator(id_counter, r);
-            r.WriteStartElement(XML_ITEMS_TAG);
-            for (int itree = 0; itree < contactInfList.Count; itree++)
+            try
             {
-                SpeedDial.Shell.DataValue.ContactInf ci = contactInfList[itree];
-                WriteContactInf(r,ci);
+                r.WriteStartElement(XML_ROOT_TAG);
+                WriteGenerator(id_counter, r);
+                r.WriteStartElement(XML_ITEMS_TAG);
+                for (int itree = 0; itree < contactInfList.Count; itree++)
+                {
+                    SpeedDial.Shell.DataValue.ContactInf ci = contactInfList[itree];
+                    WriteContactInf(r,ci);
+                }
+                r.WriteEndElement();
             }
-            r.WriteEndElement();
-            r.Close();
+            finally
+            {
+                r.Close();
+            }
             r = null;
         }
 
         /// <summary>
         /// Both ref arguments are only assigned, never replaced wholesale: contacts are appended to
-        /// the list passed in, and any parse or IO error is swallowed, leaving whatever was read up
-        /// to that point.
+        /// the list passed in, and a parse or IO error reaches the caller after whatever was read up
+        /// to that point has been appended.
         /// </summary>
         public static void LoadContactsInf(string fileName, ref ContactItemInfList contactInfList, ref int id_counter)
         {
@@ -84,9 +90,6 @@ namespace SpeedDial.Model.ContactCallInf
                         break;
                     }
                 }
-            }
-            catch (Exception)
-            {
             }
             finally
             {
