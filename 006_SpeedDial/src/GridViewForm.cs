@@ -1066,6 +1066,7 @@ namespace SpeedDial
 				if (fisrtAnimationImg.Width < CoreShellUnManagmentExtension.ScreenWidht ||
 				    fisrtAnimationImg.Height < CoreShellUnManagmentExtension.ScreenHeight)
 				{
+					fisrtAnimationImgGraphics.Dispose();
 					fisrtAnimationImg.Dispose();
 					fisrtAnimationImg = new Bitmap(CoreShellUnManagmentExtension.ScreenWidht,
 					                               CoreShellUnManagmentExtension.ScreenHeight);
@@ -1866,6 +1867,8 @@ namespace SpeedDial
 				}
 				contactViewer.Browser.UpdateAbstractTreeItem(this.SelectedAbstractTreeItem);
 			}
+			appForm.Dispose();
+			appForm = null;
 			IsOpenedChildDialog = false;
 		}
 
@@ -2477,7 +2480,10 @@ namespace SpeedDial
 			{
 				Font font = new Font(SettingsProvider.GridFontName, SettingsProvider.GridFontSize,
 				                     SettingsProvider.GridFontStyle);
+				Font oldFont = smartListView.Font;
 				smartListView.Font = font;
+				if (smartListView.Font != oldFont)
+					oldFont.Dispose();
 			}
 		}
 
@@ -3271,8 +3277,8 @@ namespace SpeedDial
 			}
 
 			/// <summary>
-			/// IsWaitCloseContextMenu is set from the timer thread here. Its setter disposes this
-			/// waiter's own timer while the callback is running.
+			/// IsWaitCloseContextMenu is set on the UI thread through StopWaiting. Its setter disposes
+			/// this waiter's own timer while the callback is running.
 			/// </summary>
 			protected override void OnTimer(object state)
 			{
@@ -3282,6 +3288,11 @@ namespace SpeedDial
 
 			public void StopWaiting()
 			{
+				if (form.InvokeRequired)
+				{
+					form.Invoke(new SimpleDelegate(StopWaiting));
+					return;
+				}
 				form.IsWaitCloseContextMenu = false;
 			}
 		}

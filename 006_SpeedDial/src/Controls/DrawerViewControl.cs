@@ -130,13 +130,15 @@ namespace SpeedDial.Controls
       }
       else
       {
-        System.Drawing.StringFormat textF = new System.Drawing.StringFormat();
-        textF.Alignment = System.Drawing.StringAlignment.Center;
-        textF.LineAlignment = System.Drawing.StringAlignment.Center;
+        using (System.Drawing.StringFormat textF = new System.Drawing.StringFormat())
+        using (System.Drawing.SolidBrush textBrush = new System.Drawing.SolidBrush(this.ForeColor))
+        {
+          textF.Alignment = System.Drawing.StringAlignment.Center;
+          textF.LineAlignment = System.Drawing.StringAlignment.Center;
 
-        e.Graphics.DrawString(AlterText, this.Font,
-          new System.Drawing.SolidBrush(this.ForeColor),
-          new System.Drawing.RectangleF(0, 0, this.Width, this.Height), textF);
+          e.Graphics.DrawString(AlterText, this.Font, textBrush,
+            new System.Drawing.RectangleF(0, 0, this.Width, this.Height), textF);
+        }
       }
     }
 
