@@ -200,10 +200,9 @@ namespace Tests
             Assert.Equal(50, Grid(form).Font.Size);
         }
 
-        [Fact]
-        public void ChoosingTheSystemBackgroundAfterACustomPictureDrawsItAtOnce()
+        static string SaveBluePicture(string name)
         {
-            string file = Path.Combine(Path.GetTempPath(), "custom.png");
+            string file = Path.Combine(Path.GetTempPath(), name);
             using (Bitmap picture = new Bitmap(8, 8))
             {
                 using (Graphics g = Graphics.FromImage(picture))
@@ -212,6 +211,13 @@ namespace Tests
                 }
                 picture.Save(file, ImageFormat.Png);
             }
+            return file;
+        }
+
+        [Fact]
+        public void ChoosingTheSystemBackgroundAfterACustomPictureDrawsItAtOnce()
+        {
+            string file = SaveBluePicture("custom.png");
             SettingsProvider.GridBackGroundImageSettings.ImageFileName = file;
             SettingsProvider.IsGridShow = false;
             SettingsProvider.Save();
@@ -242,15 +248,7 @@ namespace Tests
         [Fact]
         public void ABackgroundPictureDrawnAnewForOneCellLeavesTheOtherCells()
         {
-            string file = Path.Combine(Path.GetTempPath(), "background.png");
-            using (Bitmap picture = new Bitmap(8, 8))
-            {
-                using (Graphics g = Graphics.FromImage(picture))
-                {
-                    g.Clear(Color.Blue);
-                }
-                picture.Save(file, ImageFormat.Png);
-            }
+            string file = SaveBluePicture("background.png");
             SmartListView grid = new SmartListView(new Container());
             grid.Size = new Size(90, 30);
             grid.MaxColumCount = 3;

@@ -197,13 +197,20 @@ namespace Tests
             return QuickCallTreeXMLParser.LoadQuickCallTree(SettingsProvider.quickCallTreeFileName, null, null);
         }
 
+        static QuickCallTree TreeWithAFolder(out QuickCallTreeFolder folder)
+        {
+            QuickCallTree tree = new QuickCallTree();
+            folder = new QuickCallTreeFolder("Box", "@Folder");
+            folder.PlanarInfo = new PlanarInfo(1, 0);
+            tree.AddChild(folder);
+            return tree;
+        }
+
         [Fact]
         public void TheChildAppearanceOfTheTreeAndOfAFolderComesBackAsSaved()
         {
-            QuickCallTree tree = new QuickCallTree();
-            QuickCallTreeFolder folder = new QuickCallTreeFolder("Box", "@Folder");
-            folder.PlanarInfo = new PlanarInfo(1, 0);
-            tree.AddChild(folder);
+            QuickCallTreeFolder folder;
+            QuickCallTree tree = TreeWithAFolder(out folder);
             tree.ApperanceChilds.TextOption = ShowingTextOption.DontShowAlways;
             folder.ApperanceChilds.ImageOption = ShowingImageOption.DontShowAlways;
 
@@ -218,10 +225,8 @@ namespace Tests
         [Fact]
         public void AnImageOrATextInnerSpaceSetAloneComesBackAsSaved()
         {
-            QuickCallTree tree = new QuickCallTree();
-            QuickCallTreeFolder folder = new QuickCallTreeFolder("Box", "@Folder");
-            folder.PlanarInfo = new PlanarInfo(1, 0);
-            tree.AddChild(folder);
+            QuickCallTreeFolder folder;
+            QuickCallTree tree = TreeWithAFolder(out folder);
             tree.AppearanceAbstractTreeItem.ImageInnerSpace = 4;
             folder.AppearanceAbstractTreeItem.TextInnerSpace = 3;
 
