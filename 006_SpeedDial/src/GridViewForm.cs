@@ -142,7 +142,7 @@ namespace SpeedDial
 		Localization localization;
 		protected ThemeSettingNotifer themeSettingsNotifer;
 		protected bool mustBeJustPreload;
-		#region Part 1 - Standard Form Methods
+		#region Standard Form Methods
 		public GridViewForm(IContactViewer contactViewer, bool mustBeJustPreload)
 		{
 			this.contactViewer = contactViewer;
@@ -634,7 +634,7 @@ namespace SpeedDial
 		#endregion
 		#endregion
 
-		#region Part 2 - Public/Protected Properties
+		#region Public/Protected Properties
 
 
 		protected override void OnResize(EventArgs e) {
@@ -730,7 +730,7 @@ namespace SpeedDial
 		
 		#endregion
 
-		#region Part 3 - Private Methods
+		#region Private Methods
 		
 		/// <summary>
 		/// This runs once, guarded by _HasPrepared. OnLoad calls it, and so does every OnActivated,
@@ -1510,7 +1510,7 @@ namespace SpeedDial
 		}
 		#endregion
 
-		#region Part 4 - Event Handlers
+		#region Event Handlers
 		private void button5_Click(object sender, System.EventArgs e)
 		{
 		}
