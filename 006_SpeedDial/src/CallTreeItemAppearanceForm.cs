@@ -108,10 +108,9 @@ namespace SpeedDial
 			/// </summary>
 			internal static DialogResult Open(AppearanceAbstractTreeItem item)
             {
-                DialogResult result = DialogResult.None;
                 CallTreeItemAppearanceForm propertiysForm = new CallTreeItemAppearanceForm(item);
           
-                result = propertiysForm.ShowDialog();
+                DialogResult result = propertiysForm.ShowDialog();
                 propertiysForm.Dispose();
           
                 return result;

@@ -1344,7 +1344,6 @@ namespace SpeedDial
 		/// </summary>
 		private SmartCellItem CreateSmartCellItem(AbstractTreeItem treeItem)
 		{
-			SmartCellItem result = null;
 			ExecutableCellGrid cell = null;
 			
 			if (treeItem is ContactTreeItem)
@@ -1362,8 +1361,7 @@ namespace SpeedDial
 
 			AssignAbstractApearanceTreeItemToCellItem(treeItem, cell);
 			
-			result = cell;
-			return result;
+			return cell;
 		}
 
 		/// <summary>
@@ -1385,8 +1383,7 @@ namespace SpeedDial
 
 		protected void OnSmartCellItemChanged(SmartCellItem stateItemCell)
 		{
-			CellItem cell = stateItemCell;
-			smartListView.Update(cell);
+			smartListView.Update(stateItemCell);
 		}
 
 		private static SmartCellItem CreateCellItemByCommand(IUICommand upCommand, SimpleHandler onOpenMenu)
@@ -1486,7 +1483,6 @@ namespace SpeedDial
 				{
 					continue;
 				}
-				;
 				string normalImgKey = smartListView[i].UpImageKey as string;
 				if (!string.IsNullOrEmpty(normalImgKey))
 				{
@@ -2002,8 +1998,7 @@ namespace SpeedDial
 		/// </summary>
 		private void doOpenContactContextMenu()
 		{
-			AbstractTreeItem abstract1 = this.SelectedAbstractTreeItem;
-			SpeedDial.Shell.DataValue.ContactInf inf = (abstract1 as ContactTreeItem).ContactInf;
+			SpeedDial.Shell.DataValue.ContactInf inf = (this.SelectedAbstractTreeItem as ContactTreeItem).ContactInf;
 			this.smartListView.ContextMenu = this.ContextMenuContact;
 			this.menuItemPhoneTo.MenuItems.Clear();
 			this.menuItemPhoneTo.Enabled = !inf.IsHasOneNumber;
@@ -2156,7 +2151,6 @@ namespace SpeedDial
 		{
 			WindowState = FormWindowState.Normal;
 			_isKeepFullScreen = false;
-			this.Menu = null;
 			Menu = null;
 			CoreShellUnManagmentExtension.NormalScreen(this.Handle);
 			Menu = mainMenu;
@@ -2222,8 +2216,7 @@ namespace SpeedDial
 					}
 					else
 					{
-						ProcessStartInfo startInf = null;
-						startInf = new ProcessStartInfo(abstractTreeItem.ShellInf.ExecPath, abstractTreeItem.ShellInf.ExecParams);
+						ProcessStartInfo startInf = new ProcessStartInfo(abstractTreeItem.ShellInf.ExecPath, abstractTreeItem.ShellInf.ExecParams);
 
 						Process.Start(startInf);
 					}

@@ -52,10 +52,8 @@ namespace SpeedDial
                 MivaTroEnviromentConfig.DialogHelper.ShowDialogException(ex, Resources.DebugId);
             }
 
-            bool justLoad = false;
-
             // JustLoad is passed to the reflector creator to decide how the shell starts.
-            justLoad = IsHasValue(args, StartingKeys.JustLoad);
+            bool justLoad = IsHasValue(args, StartingKeys.JustLoad);
             try
             {
                 ReflectorCreator reflectorCreator = new ReflectorCreator(justLoad);
