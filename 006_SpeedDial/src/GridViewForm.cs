@@ -1386,13 +1386,13 @@ namespace SpeedDial
 			smartListView.Update(stateItemCell);
 		}
 
-		private static SmartCellItem CreateCellItemByCommand(IUICommand upCommand, SimpleHandler onOpenMenu)
+		private static SmartCellItem CreateCellItemByCommand(IUICommand command, SimpleHandler onOpenMenu)
 		{
-			SmartCellItem upCell = new CommandCellItem(upCommand, onOpenMenu);
-			upCell.overColor = SettingsProvider.GridCellOverColor;
-			upCell.TextAlign = Align.BottomCenter;
-			upCell.ImageDisablingText = false;
-			return upCell;
+			SmartCellItem cell = new CommandCellItem(command, onOpenMenu);
+			cell.overColor = SettingsProvider.GridCellOverColor;
+			cell.TextAlign = Align.BottomCenter;
+			cell.ImageDisablingText = false;
+			return cell;
 		}
 
 		public void OpenPrevPage()

@@ -9,7 +9,7 @@ namespace SpeedDial
 		public int Row;
 		public int Col;
 		
-		public delegate void SetSizeHandler(int r, int c);
+		public delegate void SetSizeHandler(int col, int row);
 		
 		public SetSizeHandler SizeHandler;
 		
