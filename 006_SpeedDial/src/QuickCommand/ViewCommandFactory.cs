@@ -13,14 +13,12 @@ namespace SpeedDial.QuickCommand
         {
             // The Up command uses the same image for both states and opens the parent of the
             // browser's current item.
-            UICommand us = new UICommand("Up", new ExecutedHandler(contactViewer.Browser.OpenParentCurrentCallItem), "@Up", "@Up");
-            return us;
+            return new UICommand("Up", new ExecutedHandler(contactViewer.Browser.OpenParentCurrentCallItem), EmbedImageKeys.UpFolder, EmbedImageKeys.UpFolder);
         }
 
         public IUICommand CreateAddCommand(ExecutedHandler execHandler)
         {
-            IUICommand addCommand = CreateCommand(execHandler, "", "@Plus", "@Plus");
-            return addCommand;
+            return CreateCommand(execHandler, "", EmbedImageKeys.AddItem, EmbedImageKeys.AddItem);
         }
 
 
@@ -31,20 +29,17 @@ namespace SpeedDial.QuickCommand
         /// </summary>
         public IUICommand CreateCommand(ExecutedHandler execHandler, string name, string deactiveImageKey, string activeImageKey)
         {
-            UICommand newCommand = new UICommand(name, execHandler, activeImageKey, deactiveImageKey);
-            return newCommand;
+            return new UICommand(name, execHandler, activeImageKey, deactiveImageKey);
         }
 
         public IUICommand CreateCommand(string name, ExecutedHandler execHandler)
         {
-            IUICommand commnd = CreateCommand(execHandler, name, null, null);
-            return commnd;
+            return CreateCommand(execHandler, name, null, null);
         }
 
         public IUICommand CreateCommand(ExecutedHandler execHandler)
         {
-            IUICommand commnd = CreateCommand(execHandler, string.Empty, null, null);
-            return commnd;
+            return CreateCommand(execHandler, string.Empty, null, null);
         }
 
     }
