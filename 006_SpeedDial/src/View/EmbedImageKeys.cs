@@ -20,8 +20,7 @@ namespace SpeedDial.View
         {
             // Returns six keys. The two grid-line keys and EmptyContactAvatar are not included, so
             // callers iterating this array never see them.
-            string[] arr = new string[6] { AddItem, UpFolder, AbstractAvatar, Folder,ShellItem,Url };                
-            return arr;
+            return new string[6] { AddItem, UpFolder, AbstractAvatar, Folder,ShellItem,Url };
         }
     }
 }

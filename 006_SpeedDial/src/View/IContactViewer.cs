@@ -27,7 +27,7 @@ namespace SpeedDial.View
         string RegisterAvatar(string fileName);
         string RegisterAvatar(Image img);
         string ReqisterAvatarAsIs(string fileName);
-        string ReqisterAvatarAsIs(Image drawer);
+        string ReqisterAvatarAsIs(Image img);
         void ReguestLoadThumbs(string[] keys);
         string RegisterTempThumb(string fileName, string alterFileName);
         ICallerBrowser Browser { get;}

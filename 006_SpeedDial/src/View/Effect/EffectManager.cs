@@ -150,14 +150,14 @@ namespace SpeedDial.View.Effect
         {
             // The order of ids follows the dictionary enumeration, which the language does not
             // guarantee to be stable.
-            string[] cellArray = new string[effectDict.Keys.Count];
+            string[] effectIds = new string[effectDict.Keys.Count];
             int i = 0;
             foreach (string key in effectDict.Keys)
             {
-                cellArray[i++] = key;
+                effectIds[i++] = key;
             }
 
-            return cellArray;
+            return effectIds;
         }
     }
 }
