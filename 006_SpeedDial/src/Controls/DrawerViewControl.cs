@@ -108,7 +108,7 @@ namespace SpeedDial.Controls
         }
         else
         {
-          Rectangle rr = new Rectangle(0, 0,
+          Rectangle destRect = new Rectangle(0, 0,
             ImageDrawer.Width, ImageDrawer.Height);
           // Without StreichProportional the image is drawn at its own size from the top-left
           // corner.
@@ -117,15 +117,15 @@ namespace SpeedDial.Controls
             // The smaller ratio keeps the aspect ratio and fits both sides. For example, a 100×60
             // control and a 200×100 image give ratios 0.5 and 0.6, so r is 0.5 and the image is
             // drawn 100×50 at (0,5). Images smaller than the control are scaled up the same way.
-            float rw = (float)this.Width / rr.Width;
-            float rh = (float)this.Height / rr.Height;
+            float rw = (float)this.Width / destRect.Width;
+            float rh = (float)this.Height / destRect.Height;
             float r = rw < rh ? rw : rh;
-            rr.Width = (int)(rr.Width * r);
-            rr.Height = (int)(rr.Height * r);
-            rr.X = this.Width / 2 - rr.Width / 2;
-            rr.Y = this.Height / 2 - rr.Height / 2;
+            destRect.Width = (int)(destRect.Width * r);
+            destRect.Height = (int)(destRect.Height * r);
+            destRect.X = this.Width / 2 - destRect.Width / 2;
+            destRect.Y = this.Height / 2 - destRect.Height / 2;
           }
-          ImageDrawer.Draw(e.Graphics, rr.X, rr.Y, rr.Width, rr.Height);
+          ImageDrawer.Draw(e.Graphics, destRect.X, destRect.Y, destRect.Width, destRect.Height);
         }
       }
       else

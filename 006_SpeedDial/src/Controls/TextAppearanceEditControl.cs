@@ -85,7 +85,7 @@ namespace SpeedDial.Controls
             get { return (int)nmInnerSpace.Value; }
             // With the designer's default range of 0 to 100, a value outside it throws
             // ArgumentOutOfRangeException.
-            set { nmInnerSpace.Value = (decimal)value; }
+            set { nmInnerSpace.Value = value; }
         }
 
         public void AssignToFontInfo(FontInfo fontInfo) {
