@@ -204,7 +204,7 @@ namespace Image_Selector
         {
             // bit is bytes per pixel and picks the locked format. The new bitmap is h by w because
             // the sides swap.
-            Bitmap t = new Bitmap(h,w);
+            Bitmap rotated = new Bitmap(h,w);
             PixelFormat pixF = PixelFormat.Undefined;
             if (bit == 2) pixF = PixelFormat.Format16bppRgb565;
             if (bit == 3) pixF = PixelFormat.Format24bppRgb;
@@ -224,25 +224,24 @@ namespace Image_Selector
             img.Dispose();
             for (int i = 0; i < rgbval.Length; i += bit)
             {
-                // fromx is the source row and fromy the column. With CCW true (a turn to the
-                // left), row r, column c goes to row w-1-c, column r of the h-wide result; with
-                // CCW false it goes to row c, column h-1-r.
-                int fromx = i / bit / w;
-                int fromy = i / bit % w;
-                int tox;
+                // With CCW true (a turn to the left), row r, column c goes to row w-1-c, column r
+                // of the h-wide result; with CCW false it goes to row c, column h-1-r.
+                int fromRow = i / bit / w;
+                int fromCol = i / bit % w;
+                int toPixel;
                 if (CCW)
-                    tox = w * h - fromy * h - (h - fromx);
+                    toPixel = w * h - fromCol * h - (h - fromRow);
                 else
-                    tox = fromy * h + (h-1-fromx);
-                for (int k = 0; k < bit; k++) rgbval2[tox * bit + k] = rgbval[i + k];
+                    toPixel = fromCol * h + (h-1-fromRow);
+                for (int k = 0; k < bit; k++) rgbval2[toPixel * bit + k] = rgbval[i + k];
             }
-            R = new Rectangle(0, 0, t.Width, t.Height);
-            bm_data = t.LockBits(R, System.Drawing.Imaging.ImageLockMode.ReadWrite, pixF);
+            R = new Rectangle(0, 0, rotated.Width, rotated.Height);
+            bm_data = rotated.LockBits(R, System.Drawing.Imaging.ImageLockMode.ReadWrite, pixF);
             scan0 = bm_data.Scan0;
-            for (int row = 0; row < t.Height; row++)
-                Marshal.Copy(rgbval2, row * t.Width * bit, new IntPtr(scan0.ToInt64() + row * bm_data.Stride), t.Width * bit);
-            t.UnlockBits(bm_data);
-            img = t;
+            for (int row = 0; row < rotated.Height; row++)
+                Marshal.Copy(rgbval2, row * rotated.Width * bit, new IntPtr(scan0.ToInt64() + row * bm_data.Stride), rotated.Width * bit);
+            rotated.UnlockBits(bm_data);
+            img = rotated;
 
             // dx2 and dy2 hold the frame centre's distances from the edges that become the new top
             // and left, so the view turns about the frame centre.
