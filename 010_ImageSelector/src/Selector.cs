@@ -29,10 +29,10 @@ namespace Image_Selector
 
         private SmartBox SB;
         private MainForm MF;
-        public void SetFormElement(SmartBox e, MainForm q)
+        public void SetFormElement(SmartBox box, MainForm form)
 		{
-			SB = e;
-            MF = q;
+			SB = box;
+            MF = form;
         }
 
         #endregion
@@ -304,32 +304,32 @@ namespace Image_Selector
             if (ramka.rectangle.Width != 0 && ramka.rectangle.Height != 0)
                 if (kontur.IntersectsWith(ramka.rectangle))
                 {
-                    Rectangle rv =
+                    Rectangle region =
                         new Rectangle(kontur.X,kontur.Y,kontur.Width,kontur.Height);
-                    rv.Intersect(ramka.rectangle);
+                    region.Intersect(ramka.rectangle);
                     // Maps the overlap from screen to image pixels: kontur.X = -80, frame X = 10
-                    // and zoom 2 give rv.X = 45.
-                    rv.X = (int)(-(kontur.X - rv.X) / zoom);
-                    rv.Y = (int)(-(kontur.Y - rv.Y) / zoom);
-                    rv.Width = (int)(rv.Width / zoom);
-                    rv.Height = (int)(rv.Height / zoom);
-                    rv.X = rv.X < 0 ? 0 : rv.X;
-                    rv.Y = rv.Y < 0 ? 0 : rv.Y;
-                    rv.Width = rv.Width > w ? w : rv.Width;
-                    rv.Height = rv.Height > h ? h : rv.Height;
+                    // and zoom 2 give region.X = 45.
+                    region.X = (int)(-(kontur.X - region.X) / zoom);
+                    region.Y = (int)(-(kontur.Y - region.Y) / zoom);
+                    region.Width = (int)(region.Width / zoom);
+                    region.Height = (int)(region.Height / zoom);
+                    region.X = region.X < 0 ? 0 : region.X;
+                    region.Y = region.Y < 0 ? 0 : region.Y;
+                    region.Width = region.Width > w ? w : region.Width;
+                    region.Height = region.Height > h ? h : region.Height;
 
-                    double scaleW = 0;
+                    double scale = 0;
                     // The smaller ratio makes the result fit inside the target with its aspect
                     // kept. A 200 by 100 region for 250 by 250 gives 1.25 and a 250 by 125 bitmap.
-                    if ((float)targetW / (float)rv.Width < (float)targetH / (float)rv.Height)
-                        scaleW = (float)targetW / (float)rv.Width;
+                    if ((float)targetW / (float)region.Width < (float)targetH / (float)region.Height)
+                        scale = (float)targetW / (float)region.Width;
                     else
-                        scaleW = (float)targetH / (float)rv.Height;
+                        scale = (float)targetH / (float)region.Height;
                     
-                    Bitmap imgtemp = new Bitmap((int)(scaleW * rv.Width), (int)(scaleW * rv.Height));
+                    Bitmap imgtemp = new Bitmap((int)(scale * region.Width), (int)(scale * region.Height));
                     Graphics g = Graphics.FromImage(imgtemp);
 
-                    g.DrawImage(img, new Rectangle(0, 0, imgtemp.Width, imgtemp.Height), rv, GraphicsUnit.Pixel);
+                    g.DrawImage(img, new Rectangle(0, 0, imgtemp.Width, imgtemp.Height), region, GraphicsUnit.Pixel);
                     g.Dispose();
                     return imgtemp;
                 }
