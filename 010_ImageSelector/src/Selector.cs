@@ -209,8 +209,8 @@ namespace Image_Selector
             if (bit == 2) pixF = PixelFormat.Format16bppRgb565;
             if (bit == 3) pixF = PixelFormat.Format24bppRgb;
             if (bit == 4) pixF = PixelFormat.Format32bppRgb;
-            System.Drawing.Rectangle R = new Rectangle(0, 0, img.Width, img.Height);
-            System.Drawing.Imaging.BitmapData bm_data = img.LockBits(R, System.Drawing.Imaging.ImageLockMode.ReadWrite, pixF);
+            Rectangle R = new Rectangle(0, 0, img.Width, img.Height);
+            BitmapData bm_data = img.LockBits(R, ImageLockMode.ReadWrite, pixF);
             IntPtr scan0 = bm_data.Scan0;
             int size = img.Width * img.Height * bit;
             byte[] rgbval = new byte[size];
@@ -236,7 +236,7 @@ namespace Image_Selector
                 for (int k = 0; k < bit; k++) rgbval2[toPixel * bit + k] = rgbval[i + k];
             }
             R = new Rectangle(0, 0, rotated.Width, rotated.Height);
-            bm_data = rotated.LockBits(R, System.Drawing.Imaging.ImageLockMode.ReadWrite, pixF);
+            bm_data = rotated.LockBits(R, ImageLockMode.ReadWrite, pixF);
             scan0 = bm_data.Scan0;
             for (int row = 0; row < rotated.Height; row++)
                 Marshal.Copy(rgbval2, row * rotated.Width * bit, new IntPtr(scan0.ToInt64() + row * bm_data.Stride), rotated.Width * bit);
@@ -321,10 +321,10 @@ namespace Image_Selector
                     double scale = 0;
                     // The smaller ratio makes the result fit inside the target with its aspect
                     // kept. A 200 by 100 region for 250 by 250 gives 1.25 and a 250 by 125 bitmap.
-                    if ((float)targetW / (float)region.Width < (float)targetH / (float)region.Height)
-                        scale = (float)targetW / (float)region.Width;
+                    if ((float)targetW / region.Width < (float)targetH / region.Height)
+                        scale = (float)targetW / region.Width;
                     else
-                        scale = (float)targetH / (float)region.Height;
+                        scale = (float)targetH / region.Height;
                     
                     Bitmap imgtemp = new Bitmap((int)(scale * region.Width), (int)(scale * region.Height));
                     Graphics g = Graphics.FromImage(imgtemp);
