@@ -418,22 +418,22 @@ namespace SmartControls
 		/// </summary>
 		private void DrawGrid(Graphics g)
 		{
-			int w = Math.Max(1, GridLineWidht);
+			int lineWidth = Math.Max(1, GridLineWidht);
 			int width = CellWidth * maxColumCount;
 			int height = CellHeight * maxRowCount;
 			for (int col = 1; col < maxColumCount; col++)
 			{
 				int x = col * CellWidth;
-				DrawLine(g, FirstGridLineKey, GridFirstLineColor, new Rectangle(x - w, 0, w, height));
-				DrawLine(g, SecondGridLineKey, GridSecondLineColor, new Rectangle(x, 0, w, height));
-				DrawLine(g, null, GridThirdLineColor, new Rectangle(x + w, 0, w, height));
+				DrawLine(g, FirstGridLineKey, GridFirstLineColor, new Rectangle(x - lineWidth, 0, lineWidth, height));
+				DrawLine(g, SecondGridLineKey, GridSecondLineColor, new Rectangle(x, 0, lineWidth, height));
+				DrawLine(g, null, GridThirdLineColor, new Rectangle(x + lineWidth, 0, lineWidth, height));
 			}
 			for (int row = 1; row < maxRowCount; row++)
 			{
 				int y = row * CellHeight;
-				DrawLine(g, FirstGridLineKey, GridFirstLineColor, new Rectangle(0, y - w, width, w));
-				DrawLine(g, SecondGridLineKey, GridSecondLineColor, new Rectangle(0, y, width, w));
-				DrawLine(g, null, GridThirdLineColor, new Rectangle(0, y + w, width, w));
+				DrawLine(g, FirstGridLineKey, GridFirstLineColor, new Rectangle(0, y - lineWidth, width, lineWidth));
+				DrawLine(g, SecondGridLineKey, GridSecondLineColor, new Rectangle(0, y, width, lineWidth));
+				DrawLine(g, null, GridThirdLineColor, new Rectangle(0, y + lineWidth, width, lineWidth));
 			}
 		}
 
