@@ -29,10 +29,10 @@ namespace Image_Selector
 
         private SmartBox SB;
         private MainForm MF;
-        public void SetFormElement(SmartBox e, MainForm q)
+        public void SetFormElement(SmartBox box, MainForm form)
 		{
-			SB = e;
-            MF = q;
+			SB = box;
+            MF = form;
         }
 
         #endregion
@@ -204,13 +204,13 @@ namespace Image_Selector
         {
             // bit is bytes per pixel and picks the locked format. The new bitmap is h by w because
             // the sides swap.
-            Bitmap t = new Bitmap(h,w);
+            Bitmap rotated = new Bitmap(h,w);
             PixelFormat pixF = PixelFormat.Undefined;
             if (bit == 2) pixF = PixelFormat.Format16bppRgb565;
             if (bit == 3) pixF = PixelFormat.Format24bppRgb;
             if (bit == 4) pixF = PixelFormat.Format32bppRgb;
-            System.Drawing.Rectangle R = new Rectangle(0, 0, img.Width, img.Height);
-            System.Drawing.Imaging.BitmapData bm_data = img.LockBits(R, System.Drawing.Imaging.ImageLockMode.ReadWrite, pixF);
+            Rectangle R = new Rectangle(0, 0, img.Width, img.Height);
+            BitmapData bm_data = img.LockBits(R, ImageLockMode.ReadWrite, pixF);
             IntPtr scan0 = bm_data.Scan0;
             int size = img.Width * img.Height * bit;
             byte[] rgbval = new byte[size];
@@ -224,25 +224,24 @@ namespace Image_Selector
             img.Dispose();
             for (int i = 0; i < rgbval.Length; i += bit)
             {
-                // fromx is the source row and fromy the column. With CCW true (a turn to the
-                // left), row r, column c goes to row w-1-c, column r of the h-wide result; with
-                // CCW false it goes to row c, column h-1-r.
-                int fromx = i / bit / w;
-                int fromy = i / bit % w;
-                int tox;
+                // With CCW true (a turn to the left), row r, column c goes to row w-1-c, column r
+                // of the h-wide result; with CCW false it goes to row c, column h-1-r.
+                int fromRow = i / bit / w;
+                int fromCol = i / bit % w;
+                int toPixel;
                 if (CCW)
-                    tox = w * h - fromy * h - (h - fromx);
+                    toPixel = w * h - fromCol * h - (h - fromRow);
                 else
-                    tox = fromy * h + (h-1-fromx);
-                for (int k = 0; k < bit; k++) rgbval2[tox * bit + k] = rgbval[i + k];
+                    toPixel = fromCol * h + (h-1-fromRow);
+                for (int k = 0; k < bit; k++) rgbval2[toPixel * bit + k] = rgbval[i + k];
             }
-            R = new Rectangle(0, 0, t.Width, t.Height);
-            bm_data = t.LockBits(R, System.Drawing.Imaging.ImageLockMode.ReadWrite, pixF);
+            R = new Rectangle(0, 0, rotated.Width, rotated.Height);
+            bm_data = rotated.LockBits(R, ImageLockMode.ReadWrite, pixF);
             scan0 = bm_data.Scan0;
-            for (int row = 0; row < t.Height; row++)
-                Marshal.Copy(rgbval2, row * t.Width * bit, new IntPtr(scan0.ToInt64() + row * bm_data.Stride), t.Width * bit);
-            t.UnlockBits(bm_data);
-            img = t;
+            for (int row = 0; row < rotated.Height; row++)
+                Marshal.Copy(rgbval2, row * rotated.Width * bit, new IntPtr(scan0.ToInt64() + row * bm_data.Stride), rotated.Width * bit);
+            rotated.UnlockBits(bm_data);
+            img = rotated;
 
             // dx2 and dy2 hold the frame centre's distances from the edges that become the new top
             // and left, so the view turns about the frame centre.
@@ -305,32 +304,32 @@ namespace Image_Selector
             if (ramka.rectangle.Width != 0 && ramka.rectangle.Height != 0)
                 if (kontur.IntersectsWith(ramka.rectangle))
                 {
-                    Rectangle rv =
+                    Rectangle region =
                         new Rectangle(kontur.X,kontur.Y,kontur.Width,kontur.Height);
-                    rv.Intersect(ramka.rectangle);
+                    region.Intersect(ramka.rectangle);
                     // Maps the overlap from screen to image pixels: kontur.X = -80, frame X = 10
-                    // and zoom 2 give rv.X = 45.
-                    rv.X = (int)(-(kontur.X - rv.X) / zoom);
-                    rv.Y = (int)(-(kontur.Y - rv.Y) / zoom);
-                    rv.Width = (int)(rv.Width / zoom);
-                    rv.Height = (int)(rv.Height / zoom);
-                    rv.X = rv.X < 0 ? 0 : rv.X;
-                    rv.Y = rv.Y < 0 ? 0 : rv.Y;
-                    rv.Width = rv.Width > w ? w : rv.Width;
-                    rv.Height = rv.Height > h ? h : rv.Height;
+                    // and zoom 2 give region.X = 45.
+                    region.X = (int)(-(kontur.X - region.X) / zoom);
+                    region.Y = (int)(-(kontur.Y - region.Y) / zoom);
+                    region.Width = (int)(region.Width / zoom);
+                    region.Height = (int)(region.Height / zoom);
+                    region.X = region.X < 0 ? 0 : region.X;
+                    region.Y = region.Y < 0 ? 0 : region.Y;
+                    region.Width = region.Width > w ? w : region.Width;
+                    region.Height = region.Height > h ? h : region.Height;
 
-                    double scaleW = 0;
+                    double scale = 0;
                     // The smaller ratio makes the result fit inside the target with its aspect
                     // kept. A 200 by 100 region for 250 by 250 gives 1.25 and a 250 by 125 bitmap.
-                    if ((float)targetW / (float)rv.Width < (float)targetH / (float)rv.Height)
-                        scaleW = (float)targetW / (float)rv.Width;
+                    if ((float)targetW / region.Width < (float)targetH / region.Height)
+                        scale = (float)targetW / region.Width;
                     else
-                        scaleW = (float)targetH / (float)rv.Height;
+                        scale = (float)targetH / region.Height;
                     
-                    Bitmap imgtemp = new Bitmap((int)(scaleW * rv.Width), (int)(scaleW * rv.Height));
+                    Bitmap imgtemp = new Bitmap((int)(scale * region.Width), (int)(scale * region.Height));
                     Graphics g = Graphics.FromImage(imgtemp);
 
-                    g.DrawImage(img, new Rectangle(0, 0, imgtemp.Width, imgtemp.Height), rv, GraphicsUnit.Pixel);
+                    g.DrawImage(img, new Rectangle(0, 0, imgtemp.Width, imgtemp.Height), region, GraphicsUnit.Pixel);
                     g.Dispose();
                     return imgtemp;
                 }
