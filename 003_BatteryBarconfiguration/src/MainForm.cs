@@ -36,14 +36,14 @@ namespace BatteryBar_configuration
         }
 
         // Cancel Botton (for Pocket PC)
-        private void menuItem1_Click(object sender, System.EventArgs e)
+        private void cancelMenuItem_Click(object sender, System.EventArgs e)
         {
             _dontSave = true; // don't save config
             Close();
         }
 
         // Close Botton (for Pocket PC)
-        private void menuItem2_Click(object sender, System.EventArgs e)
+        private void okMenuItem_Click(object sender, System.EventArgs e)
         {
             // Saving happens in MainForm_Closing, not here.
             Close();
@@ -82,7 +82,7 @@ namespace BatteryBar_configuration
         }
 
         // PowerMeter Color Set Botton
-        private void button1_Click(object sender, System.EventArgs e)
+        private void changePowerMeterColorButton_Click(object sender, System.EventArgs e)
         {
             CommonDialog.ColorDialog cd = new CommonDialog.ColorDialog(powerMeterColorPanel.BackColor);
             if (cd.ShowDialog() == DialogResult.OK)
@@ -92,7 +92,7 @@ namespace BatteryBar_configuration
         }
 
         // Background Color Set Botton
-        private void button2_Click(object sender, System.EventArgs e)
+        private void changeBackgroundColorButton_Click(object sender, System.EventArgs e)
         {
             CommonDialog.ColorDialog cd = new CommonDialog.ColorDialog(backgroundColorPanel.BackColor);
             if (cd.ShowDialog() == DialogResult.OK)
@@ -102,7 +102,7 @@ namespace BatteryBar_configuration
         }
 
         // Charging Background Color Set Botton
-        private void button3_Click(object sender, System.EventArgs e)
+        private void changeChargingColorButton_Click(object sender, System.EventArgs e)
         {
             CommonDialog.ColorDialog cd = new CommonDialog.ColorDialog(chargingColorPanel.BackColor);
             if (cd.ShowDialog() == DialogResult.OK)
@@ -312,12 +312,12 @@ namespace BatteryBar_configuration
             // cancelMenuItem
             // 
             this.cancelMenuItem.Text = "Cancel";
-            this.cancelMenuItem.Click += new System.EventHandler(this.menuItem1_Click);
+            this.cancelMenuItem.Click += new System.EventHandler(this.cancelMenuItem_Click);
             // 
             // okMenuItem
             // 
             this.okMenuItem.Text = "OK";
-            this.okMenuItem.Click += new System.EventHandler(this.menuItem2_Click);
+            this.okMenuItem.Click += new System.EventHandler(this.okMenuItem_Click);
             // 
             // tabControl
             // 
@@ -404,7 +404,7 @@ namespace BatteryBar_configuration
             this.changeChargingColorButton.Size = new System.Drawing.Size(72, 20);
             this.changeChargingColorButton.TabIndex = 13;
             this.changeChargingColorButton.Text = "Change";
-            this.changeChargingColorButton.Click += new System.EventHandler(this.button3_Click);
+            this.changeChargingColorButton.Click += new System.EventHandler(this.changeChargingColorButton_Click);
             // 
             // changeBackgroundColorButton
             // 
@@ -413,7 +413,7 @@ namespace BatteryBar_configuration
             this.changeBackgroundColorButton.Size = new System.Drawing.Size(72, 20);
             this.changeBackgroundColorButton.TabIndex = 12;
             this.changeBackgroundColorButton.Text = "Change";
-            this.changeBackgroundColorButton.Click += new System.EventHandler(this.button2_Click);
+            this.changeBackgroundColorButton.Click += new System.EventHandler(this.changeBackgroundColorButton_Click);
             // 
             // changePowerMeterColorButton
             // 
@@ -422,7 +422,7 @@ namespace BatteryBar_configuration
             this.changePowerMeterColorButton.Size = new System.Drawing.Size(72, 20);
             this.changePowerMeterColorButton.TabIndex = 11;
             this.changePowerMeterColorButton.Text = "Change";
-            this.changePowerMeterColorButton.Click += new System.EventHandler(this.button1_Click);
+            this.changePowerMeterColorButton.Click += new System.EventHandler(this.changePowerMeterColorButton_Click);
             // 
             // chargingColorSelectPanel
             // 
