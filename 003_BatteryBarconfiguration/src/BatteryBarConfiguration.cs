@@ -55,7 +55,7 @@ namespace BatteryBar_configuration
 
 			int i;
 			for( i = fs.ReadByte() ; i != -1 ; i = fs.ReadByte()){
-				if(i == (int)'\n'){
+				if(i == '\n'){
 					break;
 				}
 				resultstring = resultstring + (char)i;
@@ -147,9 +147,9 @@ namespace BatteryBar_configuration
 
 		public static void StopBatteryBarApp()
 		{
-			IntPtr trayHWND = FindBatteryBarAppWindow();
+			IntPtr barHWND = FindBatteryBarAppWindow();
 			const uint WM_CLOSE = 16;
-			Windows.SendMessage(trayHWND , WM_CLOSE , 0 , 0);
+			Windows.SendMessage(barHWND , WM_CLOSE , 0 , 0);
 		}
 
 		/// <summary>

@@ -31,8 +31,8 @@ namespace BatteryBar_configuration
         {
             EnvironmentConfig.DataValue.ProductInfo productInfo
                 = MivaTroEnviromentConfig.MivaTroSuiteEnviroments.CreateSuiteInfo();
-            l10n.Localization l = new l10n.Localization(System.IO.Path.GetFileNameWithoutExtension(System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].Name.ToString()), productInfo);
-            l.TranslateAllControls(this);
+            l10n.Localization localization = new l10n.Localization(System.IO.Path.GetFileNameWithoutExtension(System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].Name.ToString()), productInfo);
+            localization.TranslateAllControls(this);
         }
 
         // Cancel Botton (for Pocket PC)
@@ -198,8 +198,7 @@ namespace BatteryBar_configuration
             }
             // Round-tripping through ToArgb keeps the same ARGB value but drops any known-colour
             // identity. For example, Color.Black comes back with IsKnownColor false.
-            int b = bbc.BackgroundColor.ToArgb();
-            this.backgroundColorPanel.BackColor = Color.FromArgb(b);
+            this.backgroundColorPanel.BackColor = Color.FromArgb(bbc.BackgroundColor.ToArgb());
             this.chargingColorPanel.BackColor = this.bbc.ChargingColor;
 
             // This is hooked up after the first translation, so later language changes retranslate
