@@ -94,7 +94,7 @@ namespace TouchTaskManager_Configuration
       localization.TranslateAllControls( this );
     }
 
-    private void Form1_Closing( object sender, System.ComponentModel.CancelEventArgs e )
+    private void MainForm_Closing( object sender, System.ComponentModel.CancelEventArgs e )
     {
       // _saveChanges starts true, so closing the window by any route other than Cancel saves
       // everything.
@@ -124,7 +124,7 @@ namespace TouchTaskManager_Configuration
     /// <summary>
     /// Wired to the Cancel menu item.
     /// </summary>
-    private void menuItem1_Click( object sender, System.EventArgs e )
+    private void cancelMenuItem_Click( object sender, System.EventArgs e )
     {
       _saveChanges = false;
       Close();
@@ -133,7 +133,7 @@ namespace TouchTaskManager_Configuration
     /// <summary>
     /// Wired to the OK menu item.
     /// </summary>
-    private void menuItem2_Click( object sender, System.EventArgs e )
+    private void okMenuItem_Click( object sender, System.EventArgs e )
     {
       _saveChanges = true;
       Close();
@@ -414,12 +414,12 @@ namespace TouchTaskManager_Configuration
       // cancelMenuItem
       //
       this.cancelMenuItem.Text = "Cancel";
-      this.cancelMenuItem.Click += new System.EventHandler( this.menuItem1_Click );
+      this.cancelMenuItem.Click += new System.EventHandler( this.cancelMenuItem_Click );
       //
       // okMenuItem
       //
       this.okMenuItem.Text = "OK";
-      this.okMenuItem.Click += new System.EventHandler( this.menuItem2_Click );
+      this.okMenuItem.Click += new System.EventHandler( this.okMenuItem_Click );
       //
       // MainForm
       //
@@ -432,7 +432,7 @@ namespace TouchTaskManager_Configuration
       this.MinimizeBox = false;
       this.Name = "MainForm";
       this.Text = "Touch Task Manager Configuration";
-      this.Closing += new System.ComponentModel.CancelEventHandler( this.Form1_Closing );
+      this.Closing += new System.ComponentModel.CancelEventHandler( this.MainForm_Closing );
       this.tabControl.ResumeLayout( false );
       this.generalTabPage.ResumeLayout( false );
       this.xButtonTabPage.ResumeLayout( false );
