@@ -26,11 +26,11 @@ namespace TouchTaskManager_Configuration
     {
       // The named event marks a running instance. Error 183 (ERROR_ALREADY_EXISTS) means the tool
       // created it first, so it is reported as running.
-      IntPtr ip = PInvokeLibrary.Windows.CreateEvent(IntPtr.Zero, true, true, "TouchTaskManager_Started_Event");
+      IntPtr startedEvent = PInvokeLibrary.Windows.CreateEvent(IntPtr.Zero, true, true, "TouchTaskManager_Started_Event");
       int err = Marshal.GetLastWin32Error();
       // The handle is closed either way. Otherwise this handle would keep the event alive and
       // later checks would report the tool as running.
-      CoreShellUnManagmentExtension.CloseHandle((uint)(int)ip);
+      CoreShellUnManagmentExtension.CloseHandle((uint)(int)startedEvent);
       if( err == 183 )
         return true;
       return false;

@@ -21,7 +21,7 @@ namespace TouchTaskManager_Configuration
     private System.Windows.Forms.Label descriptionLabel;
     private System.Windows.Forms.RadioButton disableRadioButton;
     private System.Windows.Forms.RadioButton enableRadioButton;
-    private System.Windows.Forms.Panel panel1;
+    private System.Windows.Forms.Panel generalBarPanel;
     private System.Windows.Forms.Label touchTaskManagerLabel;
     private System.Windows.Forms.TabPage xButtonTabPage;
     private System.Windows.Forms.MainMenu mainMenu;
@@ -30,7 +30,7 @@ namespace TouchTaskManager_Configuration
     private System.Windows.Forms.CheckBox showFooterCheckBox;
     private System.Windows.Forms.TabPage aboutTabPage;
     private CommonDialog.AboutControl aboutControl;
-    private System.Windows.Forms.Panel panel2;
+    private System.Windows.Forms.Panel xButtonBarPanel;
     private System.Windows.Forms.Label xBehavioourLabel;
     private System.Windows.Forms.CheckBox closeOnClickCheckBox;
     private System.Windows.Forms.Label excludeLabel;
@@ -184,9 +184,9 @@ namespace TouchTaskManager_Configuration
     {
       if( excludeListBox.SelectedIndex != -1 )
       {
-        string str = (excludeListBox.Items[excludeListBox.SelectedIndex] as string);
-        _exApps.Remove( _exApps.FindByPath( str ) );
-        excludeListBox.Items.Remove( str );
+        string path = (excludeListBox.Items[excludeListBox.SelectedIndex] as string);
+        _exApps.Remove( _exApps.FindByPath( path ) );
+        excludeListBox.Items.Remove( path );
       }
     }
 
@@ -207,7 +207,7 @@ namespace TouchTaskManager_Configuration
       this.descriptionLabel = new System.Windows.Forms.Label();
       this.disableRadioButton = new System.Windows.Forms.RadioButton();
       this.enableRadioButton = new System.Windows.Forms.RadioButton();
-      this.panel1 = new System.Windows.Forms.Panel();
+      this.generalBarPanel = new System.Windows.Forms.Panel();
       this.touchTaskManagerLabel = new System.Windows.Forms.Label();
       this.xButtonTabPage = new System.Windows.Forms.TabPage();
       this.deleteButton = new System.Windows.Forms.Button();
@@ -216,7 +216,7 @@ namespace TouchTaskManager_Configuration
       this.excludeLabel = new System.Windows.Forms.Label();
       this.excludeListBox = new System.Windows.Forms.ListBox();
       this.closeOnClickCheckBox = new System.Windows.Forms.CheckBox();
-      this.panel2 = new System.Windows.Forms.Panel();
+      this.xButtonBarPanel = new System.Windows.Forms.Panel();
       this.xBehavioourLabel = new System.Windows.Forms.Label();
       this.aboutTabPage = new System.Windows.Forms.TabPage();
       this.aboutControl = new CommonDialog.AboutControl();
@@ -248,7 +248,7 @@ namespace TouchTaskManager_Configuration
       this.generalTabPage.Controls.Add( this.descriptionLabel );
       this.generalTabPage.Controls.Add( this.disableRadioButton );
       this.generalTabPage.Controls.Add( this.enableRadioButton );
-      this.generalTabPage.Controls.Add( this.panel1 );
+      this.generalTabPage.Controls.Add( this.generalBarPanel );
       this.generalTabPage.Controls.Add( this.touchTaskManagerLabel );
       this.generalTabPage.Location = new System.Drawing.Point( 0, 0 );
       this.generalTabPage.Name = "generalTabPage";
@@ -290,13 +290,13 @@ namespace TouchTaskManager_Configuration
       this.enableRadioButton.TabIndex = 2;
       this.enableRadioButton.Text = "Enable";
       //
-      // panel1
+      // generalBarPanel
       //
-      this.panel1.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-      this.panel1.BackColor = System.Drawing.SystemColors.ControlText;
-      this.panel1.Location = new System.Drawing.Point( 0, 23 );
-      this.panel1.Name = "panel1";
-      this.panel1.Size = new System.Drawing.Size( 240, 1 );
+      this.generalBarPanel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+      this.generalBarPanel.BackColor = System.Drawing.SystemColors.ControlText;
+      this.generalBarPanel.Location = new System.Drawing.Point( 0, 23 );
+      this.generalBarPanel.Name = "generalBarPanel";
+      this.generalBarPanel.Size = new System.Drawing.Size( 240, 1 );
       //
       // touchTaskManagerLabel
       //
@@ -316,7 +316,7 @@ namespace TouchTaskManager_Configuration
       this.xButtonTabPage.Controls.Add( this.excludeLabel );
       this.xButtonTabPage.Controls.Add( this.excludeListBox );
       this.xButtonTabPage.Controls.Add( this.closeOnClickCheckBox );
-      this.xButtonTabPage.Controls.Add( this.panel2 );
+      this.xButtonTabPage.Controls.Add( this.xButtonBarPanel );
       this.xButtonTabPage.Controls.Add( this.xBehavioourLabel );
       this.xButtonTabPage.Location = new System.Drawing.Point( 0, 0 );
       this.xButtonTabPage.Name = "xButtonTabPage";
@@ -372,13 +372,13 @@ namespace TouchTaskManager_Configuration
       this.closeOnClickCheckBox.TabIndex = 4;
       this.closeOnClickCheckBox.Text = "Close on click";
       //
-      // panel2
+      // xButtonBarPanel
       //
-      this.panel2.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-      this.panel2.BackColor = System.Drawing.SystemColors.ControlText;
-      this.panel2.Location = new System.Drawing.Point( -1, 23 );
-      this.panel2.Name = "panel2";
-      this.panel2.Size = new System.Drawing.Size( 240, 1 );
+      this.xButtonBarPanel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+      this.xButtonBarPanel.BackColor = System.Drawing.SystemColors.ControlText;
+      this.xButtonBarPanel.Location = new System.Drawing.Point( -1, 23 );
+      this.xButtonBarPanel.Name = "xButtonBarPanel";
+      this.xButtonBarPanel.Size = new System.Drawing.Size( 240, 1 );
       //
       // xBehavioourLabel
       //
