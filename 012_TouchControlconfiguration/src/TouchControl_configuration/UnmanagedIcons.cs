@@ -67,12 +67,12 @@ namespace TouchControl_configuration
     public static System.Drawing.Icon ExtractIconFromFile( string fileName, int extractingAttribute )
     {
       SHFILEINFO shellInfo = new SHFILEINFO();
-      if( SHGetFileInfo( fileName , 0, out shellInfo, (int)Marshal.SizeOf( shellInfo ), 
+      if( SHGetFileInfo( fileName , 0, out shellInfo, Marshal.SizeOf( shellInfo ), 
         SHGFI_ICON | extractingAttribute ) == IntPtr.Zero )
         return null;
 
       // The returned Icon is a copy, so the shell-provided handle is destroyed.
-      Icon icon = (Icon)(System.Drawing.Icon.FromHandle( shellInfo.hIcon ) as System.ICloneable).Clone();
+      Icon icon = (Icon)System.Drawing.Icon.FromHandle( shellInfo.hIcon ).Clone();
       DestroyIcon( shellInfo.hIcon );
       return icon;
     }    
