@@ -59,7 +59,7 @@ namespace PlugSettings
 		private System.Windows.Forms.Label DInfoLabel;
 		private System.Windows.Forms.Label Dlabel;	
 		private System.Windows.Forms.MainMenu mainMenu1;
-		private System.Windows.Forms.TabControl c;
+		private System.Windows.Forms.TabControl DateTimeTabControl;
 					
 		private System.Windows.Forms.TextBox SeparatorBox;
 		private System.Windows.Forms.ComboBox DateFormatComboBox;
@@ -115,7 +115,7 @@ namespace PlugSettings
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.c = new System.Windows.Forms.TabControl();
+			this.DateTimeTabControl = new System.Windows.Forms.TabControl();
 			this.TimeTabPage = new System.Windows.Forms.TabPage();
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.TimePropMainLabel = new System.Windows.Forms.Label();
@@ -160,23 +160,23 @@ namespace PlugSettings
 			this.menuItemCancel = new System.Windows.Forms.MenuItem();
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.menuItemOK = new System.Windows.Forms.MenuItem();
-			this.c.SuspendLayout();
+			this.DateTimeTabControl.SuspendLayout();
 			this.TimeTabPage.SuspendLayout();
 			this.DateTabPage.SuspendLayout();
 			this.DateFormatInfoPanel.SuspendLayout();
 			this.DateFormatInfoClientPanel.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// c
+			// DateTimeTabControl
 			// 
-			this.c.Controls.Add(this.TimeTabPage);
-			this.c.Controls.Add(this.DateTabPage);
-			this.c.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.c.Location = new System.Drawing.Point(0, 0);
-			this.c.Name = "c";
-			this.c.SelectedIndex = 0;
-			this.c.Size = new System.Drawing.Size(240, 268);
-			this.c.TabIndex = 0;
+			this.DateTimeTabControl.Controls.Add(this.TimeTabPage);
+			this.DateTimeTabControl.Controls.Add(this.DateTabPage);
+			this.DateTimeTabControl.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.DateTimeTabControl.Location = new System.Drawing.Point(0, 0);
+			this.DateTimeTabControl.Name = "DateTimeTabControl";
+			this.DateTimeTabControl.SelectedIndex = 0;
+			this.DateTimeTabControl.Size = new System.Drawing.Size(240, 268);
+			this.DateTimeTabControl.TabIndex = 0;
 			// 
 			// TimeTabPage
 			// 
@@ -586,14 +586,14 @@ namespace PlugSettings
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.AutoScroll = true;
 			this.ClientSize = new System.Drawing.Size(240, 268);
-			this.Controls.Add(this.c);
+			this.Controls.Add(this.DateTimeTabControl);
 			this.Menu = this.mainMenu1;
 			this.MinimizeBox = false;
 			this.Name = "DateTimeSettings";
 			this.Text = "Date/Time";
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.DateTimeSettings_Closing);
 			this.Load += new System.EventHandler(this.DateTimeSettings_Load);
-			this.c.ResumeLayout(false);
+			this.DateTimeTabControl.ResumeLayout(false);
 			this.TimeTabPage.ResumeLayout(false);
 			this.DateTabPage.ResumeLayout(false);
 			this.DateFormatInfoPanel.ResumeLayout(false);

@@ -27,7 +27,7 @@ namespace PlugSettings
 		string RegCity;
 		string RegCityCode;
 		bool SaveSettings=true;
-		private System.Windows.Forms.TabControl c;
+		private System.Windows.Forms.TabControl WeatherTabControl;
 		private System.Windows.Forms.TabPage LocationTabPage;
 		private System.Windows.Forms.Panel panel1;
 		private System.Windows.Forms.Label LocationPropMainLabel;
@@ -70,7 +70,7 @@ namespace PlugSettings
 		#region Windows Form Designer generated code
 		private void InitializeComponent()
 		{
-			this.c = new System.Windows.Forms.TabControl();
+			this.WeatherTabControl = new System.Windows.Forms.TabControl();
 			this.LocationTabPage = new System.Windows.Forms.TabPage();
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.LocationPropMainLabel = new System.Windows.Forms.Label();
@@ -83,19 +83,19 @@ namespace PlugSettings
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.menuItemCancel = new System.Windows.Forms.MenuItem();
 			this.menuItemOK = new System.Windows.Forms.MenuItem();
-			this.c.SuspendLayout();
+			this.WeatherTabControl.SuspendLayout();
 			this.LocationTabPage.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// c
+			// WeatherTabControl
 			// 
-			this.c.Controls.Add(this.LocationTabPage);
-			this.c.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.c.Location = new System.Drawing.Point(0, 0);
-			this.c.Name = "c";
-			this.c.SelectedIndex = 0;
-			this.c.Size = new System.Drawing.Size(240, 268);
-			this.c.TabIndex = 0;
+			this.WeatherTabControl.Controls.Add(this.LocationTabPage);
+			this.WeatherTabControl.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.WeatherTabControl.Location = new System.Drawing.Point(0, 0);
+			this.WeatherTabControl.Name = "WeatherTabControl";
+			this.WeatherTabControl.SelectedIndex = 0;
+			this.WeatherTabControl.Size = new System.Drawing.Size(240, 268);
+			this.WeatherTabControl.TabIndex = 0;
 			// 
 			// LocationTabPage
 			// 
@@ -197,14 +197,14 @@ namespace PlugSettings
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
 			this.AutoScroll = true;
 			this.ClientSize = new System.Drawing.Size(240, 268);
-			this.Controls.Add(this.c);
+			this.Controls.Add(this.WeatherTabControl);
 			this.Menu = this.mainMenu1;
 			this.MinimizeBox = false;
 			this.Name = "WeatherSettings";
 			this.Text = "Weather";
 			this.Closing += new System.ComponentModel.CancelEventHandler(this.WeatherSettings_Closing);
 			this.Load += new System.EventHandler(this.WeatherSettings_Load);
-			this.c.ResumeLayout(false);
+			this.WeatherTabControl.ResumeLayout(false);
 			this.LocationTabPage.ResumeLayout(false);
 			this.ResumeLayout(false);
 
