@@ -213,12 +213,12 @@ namespace PlugSettings
 			// menuItemCancel
 			// 
 			this.menuItemCancel.Text = "Cancel";
-			this.menuItemCancel.Click += new System.EventHandler(this.menuItem1_Click);
+			this.menuItemCancel.Click += new System.EventHandler(this.menuItemCancel_Click);
 			// 
 			// menuItemOK
 			// 
 			this.menuItemOK.Text = "OK";
-			this.menuItemOK.Click += new System.EventHandler(this.menuItem2_Click);
+			this.menuItemOK.Click += new System.EventHandler(this.menuItemOK_Click);
 			// 
 			// SkinMainLabel
 			// 
@@ -622,14 +622,14 @@ namespace PlugSettings
         #endregion
         #region Event Handlers
 
-        private void menuItem1_Click(object sender, System.EventArgs e)
+        private void menuItemCancel_Click(object sender, System.EventArgs e)
 		{
             // Cancel clears the flag before Close, so the Closing handler skips saving.
             SaveSettings = false;
 			this.Close();
 		}
 
-		private void menuItem2_Click(object sender, System.EventArgs e)
+		private void menuItemOK_Click(object sender, System.EventArgs e)
 		{
             SaveSettings = true;
 			this.Close();
