@@ -130,7 +130,7 @@ namespace PlugSettings
 			menuItemCancel.Text = StartupClass.Localizator.TryTranslate("menuItemCancel", "Cancel");
 			// The trackbar's minimum and starting value are both 5, so the label opens showing 5
 			// seconds.
-			IACLabel.Text = (5) + " " + StartupClass.Localizator.TryTranslate("Sec", "sec");
+			IACLabel.Text = 5 + " " + StartupClass.Localizator.TryTranslate("Sec", "sec");
 
 			TouchPluginAboutControl.ComponentTitle = "Touch Plugin";
 			EnvironmentConfig.DataValue.ProductInfo siteInfo = MivaTroSuiteEnviroments.CreateSuiteInfo();
@@ -598,12 +598,12 @@ namespace PlugSettings
             MivaTroSuiteEnviroments.UpdateCurrentLanguage(lang);
             ReloadLocalization();
             // The "More Skins..." entry is always the last combo item.
-            SkinComboBox.Items[SkinComboBox.Items.Count - 1] = (StartupClass.Localizator.TryTranslate("MoreSkins",
-                "More Skins..."));
-            this.TabsListView.Items[0].Text = (StartupClass.Localizator.TryTranslate("Home", "Home"));
-            this.TabsListView.Items[1].Text = (StartupClass.Localizator.TryTranslate("Weather", "Weather"));
-            this.TabsListView.Items[2].Text = (StartupClass.Localizator.TryTranslate("Launcher", "Launcher"));
-            this.TabsListView.Items[3].Text = (StartupClass.Localizator.TryTranslate("Player", "Player"));
+            SkinComboBox.Items[SkinComboBox.Items.Count - 1] = StartupClass.Localizator.TryTranslate("MoreSkins",
+                "More Skins...");
+            this.TabsListView.Items[0].Text = StartupClass.Localizator.TryTranslate("Home", "Home");
+            this.TabsListView.Items[1].Text = StartupClass.Localizator.TryTranslate("Weather", "Weather");
+            this.TabsListView.Items[2].Text = StartupClass.Localizator.TryTranslate("Launcher", "Launcher");
+            this.TabsListView.Items[3].Text = StartupClass.Localizator.TryTranslate("Player", "Player");
             // Translated page names change the main page list, so it is rebuilt from the checked
             // pages and the current index is applied again.
             MainPageComboBox.Items.Clear();
@@ -649,7 +649,7 @@ namespace PlugSettings
 				// items except the final "More Skins..." entry; a selection that is no skin (none,
 				// or that entry when the stored skin is not installed) keeps the stored skin.
 				bool isSkin = SkinComboBox.SelectedIndex >= 0 && SkinComboBox.SelectedIndex < SInfo.Length;
-				SkinName = isSkin ? (string)SkinComboBox.Text : RegSkinName;
+				SkinName = isSkin ? SkinComboBox.Text : RegSkinName;
                 Microsoft.Win32.RegistryKey rk;
                 rk = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\JalnoVex\MivaTro\Plugin\General");
 				rk.SetValue("SkinName",SkinName);
@@ -725,7 +725,7 @@ namespace PlugSettings
 			EnvironmentConfig.DataValue.ProductInfo productInfo = new EnvironmentConfig.DataValue.ProductInfo();
 
 			productInfo.Title = "TouchPlugin";
-			productInfo.ApplicationPath = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName.ToString();
+			productInfo.ApplicationPath = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
 			productInfo.IconFilePath = productInfo.ApplicationPath;
 			productInfo.Version = new Version(Properties.Resources.VersionName);
 			productInfo.BuildDate = EnvironmentConfig.DataValue.ProductInfo.PasreBuildDate(Properties.Resources.VersionDate);
@@ -770,12 +770,11 @@ namespace PlugSettings
             rk = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\JalnoVex\MivaTro\Plugin\General",true);
 			if (rk != null)
 			{
-				byte[] b = (byte[])rk.GetValue("TabsVisibility");
-				RegTabsVisibility = b;
+				RegTabsVisibility = (byte[])rk.GetValue("TabsVisibility");
 				// A key made without the page visibility value keeps the pages as they are.
-				if (b != null)
+				if (RegTabsVisibility != null)
 					for (i=0;i<this.TabsListView.Items.Count;i++)
-						TabsListView.Items[i].Checked = Convert.ToBoolean(1 & b[0] >> i);
+						TabsListView.Items[i].Checked = Convert.ToBoolean(1 & RegTabsVisibility[0] >> i);
 				// Each value is read in its own try, so a missing or mistyped value keeps the
 				// field default without skipping the rest.
 				try
@@ -794,7 +793,7 @@ namespace PlugSettings
 				try
 				{
 					// UseLuminosity is saved as a DWord 0 or 1, so the text "1" means enabled.
-					UseLuminosity = (rk.GetValue("UseLuminosity").ToString() == "1")&&true;
+					UseLuminosity = rk.GetValue("UseLuminosity").ToString() == "1";
 					RegLuminosityMode = UseLuminosity;
 					LuminosityCheckBox.Checked = UseLuminosity;
 				}
@@ -821,14 +820,14 @@ namespace PlugSettings
 				catch{}
 				try
 				{
-					RegAfterOver = ((rk.GetValue("AfterOver").ToString() == "1")&&true);
+					RegAfterOver = (rk.GetValue("AfterOver").ToString() == "1");
 					AfterOver = RegAfterOver;
 					AfterOverCheckBox.Checked = AfterOver;
 				}
 				catch{}
 				try
 				{
-					RegAfterHib = ((rk.GetValue("AfterHib").ToString() == "1")&&true);
+					RegAfterHib = (rk.GetValue("AfterHib").ToString() == "1");
 					AfterHib = RegAfterHib;
 					AfterHibCheckBox.Checked = AfterHib;
 				}
@@ -1057,7 +1056,7 @@ namespace PlugSettings
 			// and opens the gallery in the browser instead of previewing.
 			if (SkinComboBox.SelectedIndex != SkinComboBox.Items.Count - 1)
 			{
-				SkinName = (string)SkinComboBox.Text;
+				SkinName = SkinComboBox.Text;
 				Bitmap _Foreground;
 				try
 				{
