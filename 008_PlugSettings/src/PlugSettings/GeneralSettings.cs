@@ -924,17 +924,17 @@ namespace PlugSettings
 		{
 			if (TabsListView.FocusedItem != null)
 			{
-				int n;
+				int offset;
 				bool Moveit = false;
 				if (Up)
 				{
 					Moveit = (TabsListView.FocusedItem.Index > 0);
-					n = -1;
+					offset = -1;
 				}
 				else
 				{
 					Moveit = (TabsListView.FocusedItem.Index < TabsListView.Items.Count-1);
-					n = 1;
+					offset = 1;
 				}
 				if (Moveit)
 				{
@@ -942,22 +942,22 @@ namespace PlugSettings
 					Item.Tag = TabsListView.FocusedItem.Tag;
 					Item.Checked = TabsListView.FocusedItem.Checked;
 					TabsListView.FocusedItem.Text = TabsListView.
-						Items[TabsListView.FocusedItem.Index + n].Text;
+						Items[TabsListView.FocusedItem.Index + offset].Text;
 					TabsListView.FocusedItem.Tag = TabsListView.
-						Items[TabsListView.FocusedItem.Index + n].Tag;
+						Items[TabsListView.FocusedItem.Index + offset].Tag;
 					TabsListView.FocusedItem.Checked = TabsListView.
-						Items[TabsListView.FocusedItem.Index + n].Checked;
+						Items[TabsListView.FocusedItem.Index + offset].Checked;
 					
-					TabsListView.Items[TabsListView.FocusedItem.Index + n].Text = Item.Text;
-					TabsListView.Items[TabsListView.FocusedItem.Index + n].Tag = Item.Tag;
-					TabsListView.Items[TabsListView.FocusedItem.Index + n].Checked = Item.Checked;
+					TabsListView.Items[TabsListView.FocusedItem.Index + offset].Text = Item.Text;
+					TabsListView.Items[TabsListView.FocusedItem.Index + offset].Tag = Item.Tag;
+					TabsListView.Items[TabsListView.FocusedItem.Index + offset].Checked = Item.Checked;
 					
 					// Focus is moved last: the index expressions above and here read
 					// FocusedItem.Index, and moving focus earlier would shift them to the wrong
 					// item.
 					TabsListView.FocusedItem.Selected = false;
-					TabsListView.Items[TabsListView.FocusedItem.Index + n].Selected = true;
-					TabsListView.Items[TabsListView.FocusedItem.Index + n].Focused = true;
+					TabsListView.Items[TabsListView.FocusedItem.Index + offset].Selected = true;
+					TabsListView.Items[TabsListView.FocusedItem.Index + offset].Focused = true;
 				}
 			}
 		}
