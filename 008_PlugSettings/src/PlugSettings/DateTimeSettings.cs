@@ -613,8 +613,7 @@ namespace PlugSettings
 					// Each value is read in its own try block, so a missing or malformed entry
 					// keeps only that control's default. A missing value gives null, which throws
 					// on ToString.
-					string s=key.GetValue("TF24").ToString();
-					TF24RadioBtn.Checked= (s=="1");
+					TF24RadioBtn.Checked= (key.GetValue("TF24").ToString()=="1");
 					TF12RadioBtn.Checked= !TF24RadioBtn.Checked;
 					RegTF24=TF24RadioBtn.Checked;
 				}
@@ -680,18 +679,18 @@ namespace PlugSettings
 			// A zero interval is how "no blinking" is stored; the load step reads 0 back as an
 			// unchecked box.
 			if(!ColonBlinkingCheckBox.Checked)ColonBlinkingInterval=0;
-			key.SetValue("ColonBlinkingInterval",(int)ColonBlinkingInterval);
+			key.SetValue("ColonBlinkingInterval",ColonBlinkingInterval);
 			key.SetValue("DateFormat",DateFormat);
 			key.SetValue("Separator",SeparatorBox.Text);
 			key.Close();
 			int flags=0;
 			// Each flag records a difference from the values read at load time.
-			if((TF24RadioBtn.Checked && !RegTF24) || (TF12RadioBtn.Checked && RegTF24)) flags|=((int)DateTimeSettingsFlags.dtsTimeFormatChanged);
-			if(RegColonBlinkingInterval!=ColonBlinkingInterval) flags|=((int)DateTimeSettingsFlags.dtsColonBlinkingChanged);
+			if((TF24RadioBtn.Checked && !RegTF24) || (TF12RadioBtn.Checked && RegTF24)) flags|=(int)DateTimeSettingsFlags.dtsTimeFormatChanged;
+			if(RegColonBlinkingInterval!=ColonBlinkingInterval) flags|=(int)DateTimeSettingsFlags.dtsColonBlinkingChanged;
 			// The old separator is compared as text with the box, so changing only the separator
 			// still counts as a date format change.
-			if(DateFormat!=RegDateFormat || Separator.ToString()!=SeparatorBox.Text) flags|=((int)DateTimeSettingsFlags.dtsDateFormatChanged);
-			StartupClass.PostMessage(StartupClass.Handle,StartupClass.WM_DATETIME_SETTINGS_ACCEPTION,0,(flags));
+			if(DateFormat!=RegDateFormat || Separator.ToString()!=SeparatorBox.Text) flags|=(int)DateTimeSettingsFlags.dtsDateFormatChanged;
+			StartupClass.PostMessage(StartupClass.Handle,StartupClass.WM_DATETIME_SETTINGS_ACCEPTION,0,flags);
 		}
 
 		private void ColonBlinkingCheckBox_CheckStateChanged(object sender, System.EventArgs e)

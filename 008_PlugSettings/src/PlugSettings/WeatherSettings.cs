@@ -290,8 +290,8 @@ namespace PlugSettings
 			key.SetValue("CityCode",city.Code);
 			key.Close();
 			int flags=0;
-			if(city.Code!=RegCityCode) flags|=((int)WeatherSettingsFlags.wsCityChanged);
-			StartupClass.PostMessage(StartupClass.Handle,StartupClass.WM_WEATHER_SETTINGS_ACCEPTION,0,(flags));
+			if(city.Code!=RegCityCode) flags|=(int)WeatherSettingsFlags.wsCityChanged;
+			StartupClass.PostMessage(StartupClass.Handle,StartupClass.WM_WEATHER_SETTINGS_ACCEPTION,0,flags);
 		}
 	}
 }
