@@ -233,12 +233,12 @@ namespace PlugSettings
 				key.Close();
 			}
 			// A stored country or city that the codes do not hold gives the first one.
-			int country=(RegCountry==null)?-1:CountryComboBox.Items.IndexOf(RegCountry);
+			int countryIndex=(RegCountry==null)?-1:CountryComboBox.Items.IndexOf(RegCountry);
 			if (CountryComboBox.Items.Count>0)
-				CountryComboBox.SelectedIndex=(country<0)?0:country;
-			int city=(RegCity==null)?-1:CityComboBox.Items.IndexOf(RegCity);
-			if (city>=0)
-				CityComboBox.SelectedIndex=city;
+				CountryComboBox.SelectedIndex=(countryIndex<0)?0:countryIndex;
+			int cityIndex=(RegCity==null)?-1:CityComboBox.Items.IndexOf(RegCity);
+			if (cityIndex>=0)
+				CityComboBox.SelectedIndex=cityIndex;
 		}
 
 		private void CountryComboBox_SelectedIndexChanged(object sender, System.EventArgs e)
