@@ -147,7 +147,7 @@ namespace CommonDialog.Activation
             this.btnEditOwner.Size = new System.Drawing.Size(69, 21);
             this.btnEditOwner.TabIndex = 34;
             this.btnEditOwner.Text = "Edit";
-            this.btnEditOwner.Click += new System.EventHandler(this.btnEditOwner_Click_1);
+            this.btnEditOwner.Click += new System.EventHandler(this.btnEditOwner_Click);
             // 
             // tbActivationCode
             // 
@@ -245,7 +245,7 @@ namespace CommonDialog.Activation
             this.DialogResult = DialogResult.Cancel;
         }
 
-        private void btnEditOwner_Click_1(object sender, System.EventArgs e)
+        private void btnEditOwner_Click(object sender, System.EventArgs e)
         {
             // Opens the Control Panel applet so the user can change the owner name shown as the
             // device identifier.

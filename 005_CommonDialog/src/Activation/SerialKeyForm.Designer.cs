@@ -3,14 +3,13 @@ using l10n;
 using System.Windows.Forms;
 using EnvironmentConfig.License;
 using EnvironmentConfig.DataValue;
-using ILocker = EnvironmentConfig.License.ILocker;
 
 namespace CommonDialog.Activation
 {
     public class SerialKeyForm : Form
     {
         private System.ComponentModel.IContainer components;
-        private MainMenu mainMenu1;
+        private MainMenu mainMenu;
         private StandartFooterPanel headTitlePanel;
         private MenuItem menuItemCancel;
         private MenuItem menuItemOk;
@@ -25,7 +24,7 @@ namespace CommonDialog.Activation
         private MenuItem menuItemClear;
         private ContextMenu ctxMenuDeviceId;
         private MenuItem menuItemCopyToClipBoard;
-        private MenuItem menuItem1;
+        private MenuItem menuItemSeparator;
         private MenuItem menuItemKeyInfo;
         private ActivationController activationController;
         private ILocker locker;
@@ -58,7 +57,7 @@ namespace CommonDialog.Activation
 
         private void InitializeComponent()
         {
-            this.mainMenu1 = new MainMenu();
+            this.mainMenu = new MainMenu();
             this.menuItemCancel = new MenuItem();
             this.menuItemOk = new MenuItem();
             this.tbSerialNumber = new TextBox();
@@ -66,7 +65,7 @@ namespace CommonDialog.Activation
             this.menuItemPasteFromClipboard = new MenuItem();
             this.menuItemCopySerialToClipBoard = new MenuItem();
             this.menuItemClear = new MenuItem();
-            this.menuItem1 = new MenuItem();
+            this.menuItemSeparator = new MenuItem();
             this.menuItemKeyInfo = new MenuItem();
             this.labelEnterRegKey = new Label();
             this.btnEditOwner = new Button();
@@ -77,20 +76,20 @@ namespace CommonDialog.Activation
             this.headTitlePanel = new StandartFooterPanel();
             this.SuspendLayout();
             // 
-            // mainMenu1
+            // mainMenu
             // 
-            this.mainMenu1.MenuItems.Add(this.menuItemCancel);
-            this.mainMenu1.MenuItems.Add(this.menuItemOk);
+            this.mainMenu.MenuItems.Add(this.menuItemCancel);
+            this.mainMenu.MenuItems.Add(this.menuItemOk);
             // 
             // menuItemCancel
             // 
             this.menuItemCancel.Text = "Back";
-            this.menuItemCancel.Click += new System.EventHandler(this.menuItem1_Click);
+            this.menuItemCancel.Click += new System.EventHandler(this.menuItemCancel_Click);
             // 
             // menuItemOk
             // 
             this.menuItemOk.Text = "Activate";
-            this.menuItemOk.Click += new System.EventHandler(this.menuItem2_Click);
+            this.menuItemOk.Click += new System.EventHandler(this.menuItemOk_Click);
             // 
             // tbSerialNumber
             // 
@@ -107,7 +106,7 @@ namespace CommonDialog.Activation
             this.ctxMenuSerial.MenuItems.Add(this.menuItemPasteFromClipboard);
             this.ctxMenuSerial.MenuItems.Add(this.menuItemCopySerialToClipBoard);
             this.ctxMenuSerial.MenuItems.Add(this.menuItemClear);
-            this.ctxMenuSerial.MenuItems.Add(this.menuItem1);
+            this.ctxMenuSerial.MenuItems.Add(this.menuItemSeparator);
             this.ctxMenuSerial.MenuItems.Add(this.menuItemKeyInfo);
             // 
             // menuItemPasteFromClipboard
@@ -125,9 +124,9 @@ namespace CommonDialog.Activation
             this.menuItemClear.Text = "Clear";
             this.menuItemClear.Click += new System.EventHandler(this.menuItemClear_Click);
             // 
-            // menuItem1
+            // menuItemSeparator
             // 
-            this.menuItem1.Text = "-";
+            this.menuItemSeparator.Text = "-";
             // 
             // menuItemKeyInfo
             // 
@@ -153,7 +152,7 @@ namespace CommonDialog.Activation
             this.btnEditOwner.Size = new System.Drawing.Size(64, 21);
             this.btnEditOwner.TabIndex = 39;
             this.btnEditOwner.Text = "Edit";
-            this.btnEditOwner.Click += new System.EventHandler(this.btnEditOwner_Click_1);
+            this.btnEditOwner.Click += new System.EventHandler(this.btnEditOwner_Click);
             // 
             // tbActivationCode
             // 
@@ -207,7 +206,7 @@ namespace CommonDialog.Activation
             this.Controls.Add(this.tbActivationCode);
             this.Controls.Add(this.headTitlePanel);
             this.Controls.Add(this.labelDiscription);
-            this.Menu = this.mainMenu1;
+            this.Menu = this.mainMenu;
             this.Name = "SerialKeyForm";
             this.Text = "Registration";
             this.ResumeLayout(false);
@@ -277,7 +276,7 @@ namespace CommonDialog.Activation
 
 
 
-        private void btnEditOwner_Click_1(object sender, System.EventArgs e)
+        private void btnEditOwner_Click(object sender, System.EventArgs e)
         {
             System.Diagnostics.Process.Start(@"\windows\ctlpnl.exe", "cplmain.cpl,2");
         }
@@ -292,12 +291,12 @@ namespace CommonDialog.Activation
 
         private void menuItemPasteSerial_Click(object sender, EventArgs e)
         {
-            IDataObject clp = Clipboard.GetDataObject();
+            IDataObject dataObject = Clipboard.GetDataObject();
 
-            if (clp == null)
+            if (dataObject == null)
                 return;
 
-            string data = clp.GetData(DataFormats.Text) as string;
+            string data = dataObject.GetData(DataFormats.Text) as string;
 
             if (!string.IsNullOrEmpty(data))
             {
@@ -323,12 +322,12 @@ namespace CommonDialog.Activation
             this.tbSerialNumber.Text = "";
         }
 
-        private void menuItem2_Click(object sender, EventArgs e)
+        private void menuItemOk_Click(object sender, EventArgs e)
         {
             Register();
         }
 
-        private void menuItem1_Click(object sender, EventArgs e)
+        private void menuItemCancel_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.Cancel;
         }
