@@ -47,7 +47,7 @@ namespace CommonDialog
 		private ContextMenu ctxMenuDeviceId;
 		private MenuItem menuItemCopyToClipBoard;
 		private MenuItem menuItemCopySerialToClipBoard;
-		private Panel panel1;
+		private Panel panelLine;
         public Label labelSuiteTitle;
         private PictureBox pbSuiteIcon;
         public Label labelSuiteVersion;
@@ -95,7 +95,7 @@ namespace CommonDialog
 			this.menuItemCopySerialToClipBoard = new System.Windows.Forms.MenuItem();
 			this.menuItemClear = new System.Windows.Forms.MenuItem();
 			this.labelEdTitle = new System.Windows.Forms.Label();
-			this.panel1 = new System.Windows.Forms.Panel();
+			this.panelLine = new System.Windows.Forms.Panel();
 			this.labelSuiteTitle = new System.Windows.Forms.Label();
 			this.pbSuiteIcon = new System.Windows.Forms.PictureBox();
 			this.labelSuiteVersion = new System.Windows.Forms.Label();
@@ -111,7 +111,7 @@ namespace CommonDialog
 			// menuItemCancel
 			// 
 			this.menuItemCancel.Text = "Close";
-			this.menuItemCancel.Click += new System.EventHandler(this.menuItem2_Click);
+			this.menuItemCancel.Click += new System.EventHandler(this.menuItemCancel_Click);
 			// 
 			// menuItemReg
 			// 
@@ -137,7 +137,7 @@ namespace CommonDialog
 			// menuItemCopyToClipBoard
 			// 
 			this.menuItemCopyToClipBoard.Text = "Copy to clipboard";
-			this.menuItemCopyToClipBoard.Click += new System.EventHandler(this.menuItem4_Click);
+			this.menuItemCopyToClipBoard.Click += new System.EventHandler(this.menuItemCopyActiveCode_Click);
 			// 
 			// labelOwnerName
 			// 
@@ -189,7 +189,7 @@ namespace CommonDialog
 			this.linkLabelWebLink.TabIndex = 4;
 			this.linkLabelWebLink.Text = "www.product-site.example";
 			this.linkLabelWebLink.TextAlign = System.Drawing.ContentAlignment.TopCenter;
-			this.linkLabelWebLink.Click += new System.EventHandler(this.linkLabel1_Click);
+			this.linkLabelWebLink.Click += new System.EventHandler(this.linkLabelWebLink_Click);
 			// 
 			// tbSerialNumber
 			// 
@@ -212,17 +212,17 @@ namespace CommonDialog
 			// menuItemPasteFromClipboard
 			// 
 			this.menuItemPasteFromClipboard.Text = "Paste from clipboard";
-			this.menuItemPasteFromClipboard.Click += new System.EventHandler(this.menuItem3_Click);
+			this.menuItemPasteFromClipboard.Click += new System.EventHandler(this.menuItemPasteSerial_Click);
 			// 
 			// menuItemCopySerialToClipBoard
 			// 
 			this.menuItemCopySerialToClipBoard.Text = "Copy to clipboard";
-			this.menuItemCopySerialToClipBoard.Click += new System.EventHandler(this.menuItem2_Click_1);
+			this.menuItemCopySerialToClipBoard.Click += new System.EventHandler(this.menuItemCopySerial_Click);
 			// 
 			// menuItemClear
 			// 
 			this.menuItemClear.Text = "Clear";
-			this.menuItemClear.Click += new System.EventHandler(this.menuItem1_Click_1);
+			this.menuItemClear.Click += new System.EventHandler(this.menuItemClear_Click);
 			// 
 			// labelEdTitle
 			// 
@@ -236,14 +236,14 @@ namespace CommonDialog
 			this.labelEdTitle.Text = "EVALUATION VERSION";
 			this.labelEdTitle.TextAlign = System.Drawing.ContentAlignment.TopCenter;
 			// 
-			// panel1
+			// panelLine
 			// 
-			this.panel1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+			this.panelLine.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-			this.panel1.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(127)), ((System.Byte)(0)));
-			this.panel1.Location = new System.Drawing.Point(10, 38);
-			this.panel1.Name = "panel1";
-			this.panel1.Size = new System.Drawing.Size(219, 2);
+			this.panelLine.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(255)), ((System.Byte)(127)), ((System.Byte)(0)));
+			this.panelLine.Location = new System.Drawing.Point(10, 38);
+			this.panelLine.Name = "panelLine";
+			this.panelLine.Size = new System.Drawing.Size(219, 2);
 			// 
 			// labelSuiteTitle
 			// 
@@ -300,7 +300,7 @@ namespace CommonDialog
 			this.ClientSize = new System.Drawing.Size(240, 268);
 			this.ControlBox = false;
 			this.Controls.Add(this.btnEditOwner);
-			this.Controls.Add(this.panel1);
+			this.Controls.Add(this.panelLine);
 			this.Controls.Add(this.pbSuiteIcon);
 			this.Controls.Add(this.tbActivationCode);
 			this.Controls.Add(this.labelEdTitle);
@@ -558,12 +558,12 @@ namespace CommonDialog
             return false;
         }
 
-		private void menuItem2_Click(object sender, EventArgs e)
+		private void menuItemCancel_Click(object sender, EventArgs e)
 		{
 			this.DialogResult = DialogResult.Cancel;
 		}
 
-		private void linkLabel1_Click(object sender, EventArgs e)
+		private void linkLabelWebLink_Click(object sender, EventArgs e)
 		{
             // The link text holds only the host, so the scheme is added here.
             Process.Start("http://"+linkLabelWebLink.Text,string.Empty);
@@ -590,7 +590,7 @@ namespace CommonDialog
 		{
 		}
 
-		private void menuItem4_Click(object sender, EventArgs e)
+		private void menuItemCopyActiveCode_Click(object sender, EventArgs e)
 		{
 			if(!string.IsNullOrEmpty(tbActivationCode.Text))
 			{
@@ -598,7 +598,7 @@ namespace CommonDialog
 			}
 		}
 
-		private void menuItem3_Click(object sender, EventArgs e)
+		private void menuItemPasteSerial_Click(object sender, EventArgs e)
 		{
             IDataObject data = Clipboard.GetDataObject();
             if( data == null ) return;
@@ -612,7 +612,7 @@ namespace CommonDialog
 
 		}
 
-		private void menuItem2_Click_1(object sender, EventArgs e)
+		private void menuItemCopySerial_Click(object sender, EventArgs e)
 		{
             if(!string.IsNullOrEmpty(tbSerialNumber.Text))
 			{
@@ -620,7 +620,7 @@ namespace CommonDialog
 			}
 		}
 
-		private void menuItem1_Click_1(object sender, EventArgs e)
+		private void menuItemClear_Click(object sender, EventArgs e)
 		{
 			// Clearing raises TextChanged, so a trial version's menu goes back to "Continue".
 			tbSerialNumber.Text = "";
