@@ -97,8 +97,7 @@ namespace l10n
             {
                 if (field.FieldType == typeof(string) && field.IsDefined(typeof(TranslatableItemAttribute), false))
                 {
-                    FieldInfo target = field;
-                    Translate(type, field.Name, (string)field.GetValue(null), delegate(string text) { target.SetValue(null, text); });
+                    Translate(type, field.Name, (string)field.GetValue(null), delegate(string text) { field.SetValue(null, text); });
                 }
             }
         }
@@ -115,7 +114,6 @@ namespace l10n
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    FieldInfo target = field;
                     if (typeof(MenuItem).IsAssignableFrom(field.FieldType))
                     {
                         MenuItem menuItem = (MenuItem)field.GetValue(control);
@@ -126,7 +124,7 @@ namespace l10n
                     }
                     else if (field.FieldType == typeof(string) && field.IsDefined(typeof(TranslatableItemAttribute), false))
                     {
-                        Translate(control, field.Name, (string)field.GetValue(control), delegate(string text) { target.SetValue(control, text); });
+                        Translate(control, field.Name, (string)field.GetValue(control), delegate(string text) { field.SetValue(control, text); });
                     }
                 }
             }
