@@ -23,7 +23,7 @@ namespace CommonDialog.Activation
 
         [TranslatableItem]
         protected string RegistrationDescription =
-                "To purchase not the time-limited version license for version {0}, please open  from your PC the page below " + @":";
+                "To purchase not the time-limited version license for version {0}, please open  from your PC the page below :";
 
         private Panel panelContens;
         private Button btnEditOwner;
@@ -194,7 +194,7 @@ namespace CommonDialog.Activation
             // 
             // OnlinePurshaseForm
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF((float)(96F), (float)(96F));
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 268);

@@ -196,7 +196,7 @@ namespace CommonDialog.Activation
             // 
             // SerialKeyForm
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF((float)(96F), (float)(96F));
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 268);
