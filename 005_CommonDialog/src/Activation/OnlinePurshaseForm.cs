@@ -23,7 +23,7 @@ namespace CommonDialog.Activation
 
         [TranslatableItem]
         protected string RegistrationDescription =
-                "To purchase not the time-limited version license for version {0}, please open  from your PC the page below " + @":";
+                "To purchase not the time-limited version license for version {0}, please open  from your PC the page below :";
 
         private Panel panelContens;
         private Button btnEditOwner;
@@ -147,7 +147,7 @@ namespace CommonDialog.Activation
             this.btnEditOwner.Size = new System.Drawing.Size(69, 21);
             this.btnEditOwner.TabIndex = 34;
             this.btnEditOwner.Text = "Edit";
-            this.btnEditOwner.Click += new System.EventHandler(this.btnEditOwner_Click_1);
+            this.btnEditOwner.Click += new System.EventHandler(this.btnEditOwner_Click);
             // 
             // tbActivationCode
             // 
@@ -194,7 +194,7 @@ namespace CommonDialog.Activation
             // 
             // OnlinePurshaseForm
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF((float)(96F), (float)(96F));
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoScroll = true;
             this.ClientSize = new System.Drawing.Size(240, 268);
@@ -245,7 +245,7 @@ namespace CommonDialog.Activation
             this.DialogResult = DialogResult.Cancel;
         }
 
-        private void btnEditOwner_Click_1(object sender, System.EventArgs e)
+        private void btnEditOwner_Click(object sender, System.EventArgs e)
         {
             // Opens the Control Panel applet so the user can change the owner name shown as the
             // device identifier.
