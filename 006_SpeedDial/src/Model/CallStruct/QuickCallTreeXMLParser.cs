@@ -517,9 +517,9 @@ namespace SpeedDial.Model.CallStruct
                 {
                     // The id attribute must be read before ReadStartElement moves the reader off
                     // the element.
-                    int k = ReadTreeNodeKey(XML_CONTACT_NODE_TAG, xmlReader);
+                    int id = ReadTreeNodeKey(XML_CONTACT_NODE_TAG, xmlReader);
 
-                    ContactInf cInf = contactInfDataSource.FindContactInf(k);
+                    ContactInf cInf = contactInfDataSource.FindContactInf(id);
 
                     DataValue.ContactTreeItem contactTreeItem = new SpeedDial.DataValue.ContactTreeItem(cInf);
                     
@@ -542,9 +542,9 @@ namespace SpeedDial.Model.CallStruct
                 }
                 else if (xmlReader.Name == XML_APPLICATION_NODE_TAG)
                 {
-                    int k = ReadTreeNodeKey(XML_APPLICATION_NODE_TAG, xmlReader);
+                    int id = ReadTreeNodeKey(XML_APPLICATION_NODE_TAG, xmlReader);
 
-                    SpeedDial.DataValue.ShellItemInf appInf = appInfDataSource.FindAppInf(k);
+                    SpeedDial.DataValue.ShellItemInf appInf = appInfDataSource.FindAppInf(id);
 
                     DataValue.ShellCallTreeNode applicationTreeNode = new SpeedDial.DataValue.ShellCallTreeNode(appInf);
 
@@ -585,32 +585,32 @@ namespace SpeedDial.Model.CallStruct
 
             xmlReader.ReadStartElement(XML_XPosition_TAG);
 
-            string tmp = xmlReader.ReadString();
+            string xText = xmlReader.ReadString();
 
             xmlReader.ReadEndElement();
 
             xmlReader.ReadStartElement(XML_YPosition_TAG);
 
-            string tmp2 = xmlReader.ReadString();
+            string yText = xmlReader.ReadString();
 
             xmlReader.ReadEndElement();
 
             // Parsing uses the current culture and throws on non-numeric text; the writer also
             // uses the current culture, so both match on one device.
-            planarInfo.X = int.Parse(tmp);
+            planarInfo.X = int.Parse(xText);
 
-            planarInfo.Y = int.Parse(tmp2);
+            planarInfo.Y = int.Parse(yText);
 
             // эти данные записываются не всегда
             if (xmlReader.Name == XML_XMax_TAG)
             {
                 xmlReader.ReadStartElement(XML_XMax_TAG);
 
-                string tmp3 = xmlReader.ReadString();
+                string subMaxXText = xmlReader.ReadString();
 
                 xmlReader.ReadEndElement();
 
-                planarInfo.SubMaxX = int.Parse(tmp3);
+                planarInfo.SubMaxX = int.Parse(subMaxXText);
             }
 
             // эти данные записываются не всегда
@@ -618,11 +618,11 @@ namespace SpeedDial.Model.CallStruct
             {
                 xmlReader.ReadStartElement(XML_YMax_TAG);
 
-                string tmp4 = xmlReader.ReadString();
+                string subMaxYText = xmlReader.ReadString();
 
                 xmlReader.ReadEndElement();
 
-                planarInfo.SubMaxY = int.Parse(tmp4);
+                planarInfo.SubMaxY = int.Parse(subMaxYText);
             }
 
             xmlReader.ReadEndElement();
@@ -674,9 +674,9 @@ namespace SpeedDial.Model.CallStruct
 
                 string val = xmlReader.ReadString();
 
-                object textOption = Enum.Parse(typeof(ShowingImageOption), val, true);
+                object imageOption = Enum.Parse(typeof(ShowingImageOption), val, true);
 
-                appereance.TargetImageOption = (ShowingImageOption)textOption;
+                appereance.TargetImageOption = (ShowingImageOption)imageOption;
 
                 xmlReader.ReadEndElement();
             }

@@ -31,24 +31,24 @@ namespace SpeedDial.Model.ContactCallInf
 
         public static void SaveContractsInf(string fileName, ContactItemInfList contactInfList, int id_counter)
         {
-            XmlWriter r = XmlWriter.Create(fileName);
+            XmlWriter xmlWriter = XmlWriter.Create(fileName);
             try
             {
-                r.WriteStartElement(XML_ROOT_TAG);
-                WriteGenerator(id_counter, r);
-                r.WriteStartElement(XML_ITEMS_TAG);
-                for (int itree = 0; itree < contactInfList.Count; itree++)
+                xmlWriter.WriteStartElement(XML_ROOT_TAG);
+                WriteGenerator(id_counter, xmlWriter);
+                xmlWriter.WriteStartElement(XML_ITEMS_TAG);
+                for (int i = 0; i < contactInfList.Count; i++)
                 {
-                    SpeedDial.Shell.DataValue.ContactInf ci = contactInfList[itree];
-                    WriteContactInf(r,ci);
+                    SpeedDial.Shell.DataValue.ContactInf contactInf = contactInfList[i];
+                    WriteContactInf(xmlWriter,contactInf);
                 }
-                r.WriteEndElement();
+                xmlWriter.WriteEndElement();
             }
             finally
             {
-                r.Close();
+                xmlWriter.Close();
             }
-            r = null;
+            xmlWriter = null;
         }
 
         /// <summary>

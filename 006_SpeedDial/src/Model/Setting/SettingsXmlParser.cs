@@ -261,7 +261,7 @@ namespace SpeedDial.Model.Setting
             {
                 // A fresh object, so a name absent from the file is left at its default rather
                 // than at the previous setting.
-                var ss = new BackGroundImageSettings();
+                var imageSettings = new BackGroundImageSettings();
                 xmlReader.ReadStartElement(XML_BACKGROUNDIMAGE_TAG);
                 // Without a default name the custom File comes first.
                 if (xmlReader.Name == XML_BGIMG_DEFAULT_TAG || xmlReader.Name == XML_BGIMG_TAG)
@@ -269,23 +269,23 @@ namespace SpeedDial.Model.Setting
                     if (xmlReader.Name == XML_BGIMG_DEFAULT_TAG)
                     {
                         xmlReader.ReadStartElement(XML_BGIMG_DEFAULT_TAG);
-                        ss.DefaultImageFileName = xmlReader.ReadString();
+                        imageSettings.DefaultImageFileName = xmlReader.ReadString();
                         xmlReader.ReadEndElement();
                     }
                     if (xmlReader.Name == XML_BGIMG_TAG)
                     {
                         xmlReader.ReadStartElement(XML_BGIMG_TAG);
-                        ss.ImageFileName = xmlReader.ReadString();
+                        imageSettings.ImageFileName = xmlReader.ReadString();
                         xmlReader.ReadEndElement();
                     }
                 }
                 else
                 {
-                    ss.DefaultImageFileName = xmlReader.ReadString();
+                    imageSettings.DefaultImageFileName = xmlReader.ReadString();
                 }
 
                 xmlReader.ReadEndElement();
-                SettingsProvider.GridBackGroundImageSettings = ss;
+                SettingsProvider.GridBackGroundImageSettings = imageSettings;
             }
         }
 
@@ -331,17 +331,17 @@ namespace SpeedDial.Model.Setting
 
                 // HexNumber takes digits only, with no "0x" prefix. Eight digits with the top bit
                 // set, such as FFFF0000, give a negative int, which FromArgb accepts.
-                const System.Globalization.NumberStyles hxSt = System.Globalization.NumberStyles.HexNumber;
+                const System.Globalization.NumberStyles hexStyle = System.Globalization.NumberStyles.HexNumber;
                 
                 
                 xmlReader.ReadStartElement(XML_BACKGROUNDCOLOR_TAG);
-                var bgColor = int.Parse(xmlReader.ReadString(), hxSt);
+                var bgColor = int.Parse(xmlReader.ReadString(), hexStyle);
                 // get grid's backgruond color
                 SettingsProvider.GridBackGroundColor = System.Drawing.Color.FromArgb(bgColor);
                 xmlReader.ReadEndElement();
 
                 xmlReader.ReadStartElement(XML_GRIDLINECOLOR_TAG);
-                var gridLine = int.Parse(xmlReader.ReadString(), hxSt);
+                var gridLine = int.Parse(xmlReader.ReadString(), hexStyle);
                 // get grid's line color
                 SettingsProvider.GridLineColor = System.Drawing.Color.FromArgb(gridLine);
                 xmlReader.ReadEndElement();
@@ -350,14 +350,13 @@ namespace SpeedDial.Model.Setting
                 if (xmlReader.Name == XML_GRIDCELLOVERCOLOR_TAG)
                 {
                     xmlReader.ReadStartElement(XML_GRIDCELLOVERCOLOR_TAG);
-                    var cellOverColor = int.Parse(xmlReader.ReadString(), hxSt);
+                    var cellOverColor = int.Parse(xmlReader.ReadString(), hexStyle);
                     SettingsProvider.GridCellOverColor = System.Drawing.Color.FromArgb(cellOverColor);
                     xmlReader.ReadEndElement();
                 }
 
                 xmlReader.ReadStartElement(XML_TEXTCOLOR_TAG);
-                string s = xmlReader.ReadString();
-                int gridTextColor = int.Parse(s, hxSt);
+                int gridTextColor = int.Parse(xmlReader.ReadString(), hexStyle);
                 SettingsProvider.GridTextColor = System.Drawing.Color.FromArgb(gridTextColor);
                 xmlReader.ReadEndElement();
 
@@ -401,8 +400,8 @@ namespace SpeedDial.Model.Setting
                 if (xmlReader.Name == XML_MIVATROAUTORUN_TAG)
                 {
                     xmlReader.ReadStartElement(XML_MIVATROAUTORUN_TAG);
-                    var v = xmlReader.ReadString();
-                    SettingsProvider.PreloadTC = (v == true.ToString());
+                    var autoRun = xmlReader.ReadString();
+                    SettingsProvider.PreloadTC = (autoRun == true.ToString());
                     xmlReader.ReadEndElement();
                 }
 

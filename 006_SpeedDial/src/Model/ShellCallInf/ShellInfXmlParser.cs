@@ -89,8 +89,8 @@ namespace SpeedDial.Model.ShellCallInf
         /// Сохранение контактов в XML формат
         /// </summary>
         /// <param name="fileName">Файл, в который сохраняем контакты</param>
-        /// <param name="contects">Список контактов</param>
-        public static void Save(string fileName, ShellItemInfList contects, int currentGenValue)
+        /// <param name="list">Список контактов</param>
+        public static void Save(string fileName, ShellItemInfList list, int currentGenValue)
         {
             string sDir = System.IO.Path.GetDirectoryName(fileName);
             if (!System.IO.Directory.Exists(sDir))
@@ -112,9 +112,9 @@ namespace SpeedDial.Model.ShellCallInf
                  WriteGeneratorValue(currentGenValue, xmlWriter);
                 
                  xmlWriter.WriteStartElement(XML_ITEMS_TAG);
-                     for (int i = 0; i < contects.Count; i++)
+                     for (int i = 0; i < list.Count; i++)
                      {
-                         WriteApplicationInf(xmlWriter, contects[i]);
+                         WriteApplicationInf(xmlWriter, list[i]);
                      }
                  xmlWriter.WriteEndElement();
             xmlWriter.WriteEndElement();
