@@ -53,8 +53,8 @@ namespace SpeedDial.DataValue {
         /// A value of -1 means unset. It is then taken from the nearest ancestor that has one. For
         /// example, SubMaxX -1 under a parent with 4 gives 4. A root with no PlanarInfo gives -1.
         /// </summary>
-        public int MaxPlanarX { get { int x = PlanarInfo == null ? -1 : PlanarInfo.SubMaxX; if (x == -1 && ParentItem != null) { return ParentItem.MaxPlanarX; } return x; } }
-        public int MaxPlanarY { get { int x = PlanarInfo == null ? -1 : PlanarInfo.SubMaxY; if (x == -1 && ParentItem != null) { return ParentItem.MaxPlanarY; } return x; } }
+        public int MaxPlanarX { get { int subMax = PlanarInfo == null ? -1 : PlanarInfo.SubMaxX; if (subMax == -1 && ParentItem != null) { return ParentItem.MaxPlanarX; } return subMax; } }
+        public int MaxPlanarY { get { int subMax = PlanarInfo == null ? -1 : PlanarInfo.SubMaxY; if (subMax == -1 && ParentItem != null) { return ParentItem.MaxPlanarY; } return subMax; } }
         #endregion
         #region virtual
         public abstract object Clone();

@@ -48,9 +48,9 @@ namespace SpeedDial.DataValue
 			container.Clear();
 		}
 
-		internal void Remove(AbstractTreeItem appInf)
+		internal void Remove(AbstractTreeItem item)
 		{
-			container.Remove(appInf);
+			container.Remove(item);
 		}
 
 		/// <summary>
@@ -58,10 +58,10 @@ namespace SpeedDial.DataValue
 		/// </summary>
 		public object Clone()
 		{
-			AbstractTreeItemList c = new AbstractTreeItemList();
+			AbstractTreeItemList list = new AbstractTreeItemList();
 			for (int i = 0; i < Count; i++)
-				c.Add((AbstractTreeItem)this[i].Clone());
-			return c;
+				list.Add((AbstractTreeItem)this[i].Clone());
+			return list;
 		}
 	}
 }

@@ -75,22 +75,22 @@ namespace SpeedDial.DataValue
 
         public override object Clone()
         {
-            ContactTreeItem c = new ContactTreeItem((ContactInf)_contactInf.Clone());
+            ContactTreeItem contactTreeItem = new ContactTreeItem((ContactInf)_contactInf.Clone());
             // The parent is shared, not cloned, so the copy points into the same tree.
             if (_parentItem != null)
-                c._parentItem = _parentItem;
+                contactTreeItem._parentItem = _parentItem;
             
             if (_planarInfo != null)
-                c._planarInfo = (PlanarInfo)_planarInfo.Clone();
+                contactTreeItem._planarInfo = (PlanarInfo)_planarInfo.Clone();
 
             if (_appearanceTreeItem != null)
-                c._appearanceTreeItem = (AppearanceAbstractTreeItem)_appearanceTreeItem.Clone();
+                contactTreeItem._appearanceTreeItem = (AppearanceAbstractTreeItem)_appearanceTreeItem.Clone();
             
             // Clones the contact a second time, replacing the copy made by the constructor.
             if (_contactInf != null)
-                c._contactInf = (ContactInf)_contactInf.Clone();
+                contactTreeItem._contactInf = (ContactInf)_contactInf.Clone();
 
-            return c;
+            return contactTreeItem;
         }
 
         public override bool CanHasChild

@@ -77,21 +77,21 @@ namespace SpeedDial.DataValue
 		{
             // The default constructor makes an empty ShellItemInf, which the clone of appInf
             // replaces when appInf is set.
-            ShellCallTreeNode c = new ShellCallTreeNode();
+            ShellCallTreeNode node = new ShellCallTreeNode();
 			// The parent is shared, not cloned; planar and appearance data are deep-copied.
 			if (_parentItem != null)
-				c._parentItem = _parentItem;
+				node._parentItem = _parentItem;
 			
 			if (_planarInfo != null)
-				c._planarInfo = (PlanarInfo)_planarInfo.Clone();
+				node._planarInfo = (PlanarInfo)_planarInfo.Clone();
 			
 			if (_appearanceTreeItem != null)
-				c._appearanceTreeItem = (AppearanceAbstractTreeItem)_appearanceTreeItem.Clone();
+				node._appearanceTreeItem = (AppearanceAbstractTreeItem)_appearanceTreeItem.Clone();
 			
 			if (appInf != null)
-                c.appInf = (ShellItemInf)appInf.Clone();
+                node.appInf = (ShellItemInf)appInf.Clone();
 
-			return c;
+			return node;
 		}
 		
 		public override bool CanHasChild

@@ -219,11 +219,9 @@ namespace SpeedDial.Shell
             }
             else
             {
-                AbstractTreeItem bcurrent = contactTree;
-
-                for (int i = 0; i < bcurrent.Childs.Count; i++)
+                for (int i = 0; i < contactTree.Childs.Count; i++)
                 {
-                    AbstractTreeItem absctractTreeItem = Find(bcurrent.Childs[i], findAbstractTreeItemHandler);
+                    AbstractTreeItem absctractTreeItem = Find(contactTree.Childs[i], findAbstractTreeItemHandler);
                     if (absctractTreeItem != null)
                     {
                         return absctractTreeItem;
@@ -249,12 +247,11 @@ namespace SpeedDial.Shell
                 return abstractTreeItem;
             }
             
-            AbstractTreeItem absctractTreeItem1 = abstractTreeItem;
-            if (absctractTreeItem1.HasChild)
+            if (abstractTreeItem.HasChild)
             {
-                for (int i = 0; i < absctractTreeItem1.Childs.Count; i++)
+                for (int i = 0; i < abstractTreeItem.Childs.Count; i++)
                 {
-                    findItem = Find(absctractTreeItem1.Childs[i], findAbstractTreeItemHandler);
+                    findItem = Find(abstractTreeItem.Childs[i], findAbstractTreeItemHandler);
                     if (findItem != null)
                     {
                         return findItem;
