@@ -10,13 +10,12 @@ namespace SpeedDial.Shell
     {
         public static void SetAsStartUp(string targetPath, string nameLnk)
         {
-            string m_path = targetPath;
-            string m_linkName = NameLnkToFullStartUpPath(nameLnk);
+            string linkName = NameLnkToFullStartUpPath(nameLnk);
 
             // The old shortcut is deleted first, so it is recreated with the current target.
-            if (File.Exists(m_linkName))
-                File.Delete(m_linkName);
-            CoreShellUnManagmentExtension.SHCreateShortcut(m_linkName, m_path);
+            if (File.Exists(linkName))
+                File.Delete(linkName);
+            CoreShellUnManagmentExtension.SHCreateShortcut(linkName, targetPath);
         }
 
         public static void RemoveAppFromStartUp(string nameLnk)
@@ -47,11 +46,11 @@ namespace SpeedDial.Shell
 
         internal static string MivaTroTargetPath()
         {
-            string m_path = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName.ToString();
+            string path = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName.ToString();
             // The path is quoted so spaces survive, and the key follows the closing quote
             // directly, e.g. "\Program Files\App\App.exe"-justLoad.
-            m_path = "\"" + m_path + "\"" + StartingKeys.JustLoad;
-            return m_path;
+            path = "\"" + path + "\"" + StartingKeys.JustLoad;
+            return path;
         }
 
         internal static string MivaTroLinkName()

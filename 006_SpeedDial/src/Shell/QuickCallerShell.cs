@@ -119,7 +119,7 @@ namespace SpeedDial.Shell
 
             #region Load PhoneProvider
             phoneProvider = new PhoneProvider();
-            ((PhoneProvider)phoneProvider).Phoned +=new PhoneHandler(OnPhoned);
+            phoneProvider.Phoned +=new PhoneHandler(OnPhoned);
            
             drawerFactory = new Shell.Imaging.DrawerFactory();
             thumbManager = new ThumbnalManager(drawerFactory);
@@ -311,8 +311,8 @@ namespace SpeedDial.Shell
             {
                 hklmRunstateKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HKLM_RUNSTATERKEY);
 
-                Object oTemp = hklmRunstateKey == null ? (Object)0 : (Object)hklmRunstateKey.GetValue(RunValueKeyName, 0);
-                storedBootCount = (int)oTemp;
+                Object storedValue = hklmRunstateKey == null ? (Object)0 : hklmRunstateKey.GetValue(RunValueKeyName, 0);
+                storedBootCount = (int)storedValue;
             }
             catch (Exception)
             {

@@ -19,9 +19,7 @@ namespace SpeedDial.Model.CallStruct
         {
             // The tree is cloned so a saved snapshot is not changed by later edits to the live
             // tree.
-            QuickCallTreeSaveInf tmp = new QuickCallTreeSaveInf((QuickCallTree)quickCallTree.Clone());
-
-            return tmp;
+            return new QuickCallTreeSaveInf((QuickCallTree)quickCallTree.Clone());
         }
     }
 }

@@ -949,9 +949,7 @@ namespace SpeedDial.Model.CallStruct
         protected static int ReadTreeNodeKey(string tag_name, XmlReader xmlReader)
         {
             // A missing IdInf attribute gives null and int.Parse throws.
-            int ret = int.Parse(ReadCurrentElementKeyAsString(xmlReader));
-
-            return ret;
+            return int.Parse(ReadCurrentElementKeyAsString(xmlReader));
         }
 
         /// <summary>Возвращает идентификатор текущего элемента <c>xmlReader</c></summary>

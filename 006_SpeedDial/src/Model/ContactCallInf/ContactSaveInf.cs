@@ -26,10 +26,9 @@ namespace SpeedDial.Model.ContactCallInf
         /// </summary>
         public object Clone()
         {
-            ContactSaveInf ret = new ContactSaveInf(
+            return new ContactSaveInf(
                 ((ContactItemInfList)contactItemInfList.Clone()),
                 GenratorValue);
-            return ret;
         }
 
         #endregion

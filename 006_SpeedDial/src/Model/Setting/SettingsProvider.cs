@@ -69,7 +69,7 @@ namespace SpeedDial.Model.Setting
                 {
                     return;
                 }
-                _sweetSettings = value as SweetSettings;
+                _sweetSettings = value;
                 _sweetSettings.HasChanged = true;
             }
 
@@ -341,7 +341,6 @@ namespace SpeedDial.Model.Setting
         {
             try
             {
-                string file = SettingsProvider.thumbInfFileName;
                 File.Delete(SettingsProvider.thumbInfFileName + ".Removed");
                 File.Move(SettingsProvider.thumbInfFileName, SettingsProvider.thumbInfFileName + ".Removed");
             }

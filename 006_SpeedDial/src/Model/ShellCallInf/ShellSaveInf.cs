@@ -26,9 +26,7 @@ namespace SpeedDial.Model.ShellCallInf
         public object Clone()
         {
             // The list is cloned, so the copy does not share the list with the original.
-            ShellSaveInf tmp = new ShellSaveInf((ShellItemInfList)ShellItemInfList.Clone(), GenratorValue);
-
-            return tmp;
+            return new ShellSaveInf((ShellItemInfList)ShellItemInfList.Clone(), GenratorValue);
         }
     }
 }

@@ -89,13 +89,10 @@ namespace SpeedDial.Shell.Imaging
             phycRect.top = scrRect.Y;
             phycRect.bottom = scrRect.Y + scrRect.Height;
 
-            double sclX = scaleX;
-            double sclY = scaleY;
-
-            phycRect.left = (int)(phycRect.left * sclX);
-            phycRect.top = (int)(phycRect.top * sclY);
-            phycRect.right = (int)(phycRect.right * sclX);
-            phycRect.bottom = (int)(phycRect.bottom * sclY);
+            phycRect.left = (int)(phycRect.left * scaleX);
+            phycRect.top = (int)(phycRect.top * scaleY);
+            phycRect.right = (int)(phycRect.right * scaleX);
+            phycRect.bottom = (int)(phycRect.bottom * scaleY);
 
             return phycRect;
         }
