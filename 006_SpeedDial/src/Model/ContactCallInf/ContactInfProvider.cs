@@ -191,14 +191,14 @@ namespace SpeedDial.Model.ContactCallInf
             Microsoft.WindowsMobile.PocketOutlook.Contact cnt = GetStdContactByContactInf(contactInf.ExternalId);
 
             // Modify the contact
-            ((Microsoft.WindowsMobile.PocketOutlook.PimItem)cnt).ShowDialog();
+            cnt.ShowDialog();
             UpdateContactInfByStdContact(cnt, contactInf);
-            bool res = oldContactInf.IsEqualContactAdressInf(contactInf);
-            if (!res)
+            bool unchanged = oldContactInf.IsEqualContactAdressInf(contactInf);
+            if (!unchanged)
             {
                 Update();
             }
-            return !res;            
+            return !unchanged;            
         }
 
         /// <summary>
@@ -210,12 +210,12 @@ namespace SpeedDial.Model.ContactCallInf
             ContactInf oldContactInf = (ContactInf)contactInf.Clone();
             Microsoft.WindowsMobile.PocketOutlook.Contact cnt = GetStdContactByContactInf(contactInf.ExternalId);
             UpdateContactInfByStdContact(cnt, contactInf);
-            bool res = oldContactInf.IsEqualContactAdressInf(contactInf);
-            if (!res)
+            bool unchanged = oldContactInf.IsEqualContactAdressInf(contactInf);
+            if (!unchanged)
             {
                 Update();
             }
-            return !res;
+            return !unchanged;
         }
 
         /// <summary>
@@ -241,16 +241,16 @@ namespace SpeedDial.Model.ContactCallInf
         /// </summary>
         protected ContactInf CreateContactInfByOutlookContact(Microsoft.WindowsMobile.PocketOutlook.Contact  contact)
         {
-            ContactInf  res = new ContactInf();
+            ContactInf  contactInf = new ContactInf();
             string key = null;
             // CreateThumb from Outlook contact
             if (contact.Picture != null)
             {
                 key = thumbRegister.RegisterThumb(contact.Picture, true);
             }
-            res.AvatarKey = key;
-            UpdateContactInfByStdContact(contact, res);
-            return res;
+            contactInf.AvatarKey = key;
+            UpdateContactInfByStdContact(contact, contactInf);
+            return contactInf;
         }
 
         /// <summary>
