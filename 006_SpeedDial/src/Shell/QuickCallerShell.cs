@@ -436,7 +436,7 @@ namespace SpeedDial.Shell
                 // Sized for all children, so entries for children without an ImageKey stay null at
                 // the end of the array.
                 String[] keys = new String[parent.Childs.Count];
-                int j = 0;
+                int keyCount = 0;
 
                 for (int i = 0; i < parent.Childs.Count; i++)
                 {
@@ -444,7 +444,7 @@ namespace SpeedDial.Shell
 
                     if (!String.IsNullOrEmpty(child.ImageKey))
                     {
-                        keys[j++] = child.ImageKey;
+                        keys[keyCount++] = child.ImageKey;
                     }
                 }
 
