@@ -36,9 +36,9 @@ namespace SpeedDial.DataValue
 		}
 
 		/// <summary>
-		/// Returns the first match despite the name, or -1 when the item is absent.
+		/// Returns the first match, or -1 when the item is absent.
 		/// </summary>
-		public int LastIndexOf(AbstractTreeItem item)
+		public int IndexOf(AbstractTreeItem item)
 		{
 			return container.IndexOf(item);
 		}

@@ -460,7 +460,7 @@ namespace SpeedDial.Shell
 
                 // Items present in both levels stay active; suspending them would stop items that
                 // are on screen.
-                if (parent.Childs.LastIndexOf(child) < 0)
+                if (parent.Childs.IndexOf(child) < 0)
                 {
                     child.Suspend();
                 }

@@ -72,7 +72,7 @@ namespace SpeedDial.View.Page
             }
             if (shown != null && currentIndx > -1)
             {
-                currentIndx = viewer.Browser.RootItem.Childs.LastIndexOf(shown);
+                currentIndx = viewer.Browser.RootItem.Childs.IndexOf(shown);
             }
         }
 
@@ -83,9 +83,9 @@ namespace SpeedDial.View.Page
         {
             if (viewer.Browser.RootItem.HasChild)
             {
-                return viewer.Browser.RootItem.Childs.LastIndexOf(item) > -1;
+                return viewer.Browser.RootItem.Childs.IndexOf(item) > -1;
             }
-            return viewer.Browser.RootItem.Childs.LastIndexOf(item) > -1;
+            return viewer.Browser.RootItem.Childs.IndexOf(item) > -1;
         }
     }
 }
