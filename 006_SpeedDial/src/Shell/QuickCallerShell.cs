@@ -119,7 +119,7 @@ namespace SpeedDial.Shell
 
             #region Load PhoneProvider
             phoneProvider = new PhoneProvider();
-            ((PhoneProvider)phoneProvider).Phoned +=new PhoneHandler(OnPhoned);
+            phoneProvider.Phoned +=new PhoneHandler(OnPhoned);
            
             drawerFactory = new Shell.Imaging.DrawerFactory();
             thumbManager = new ThumbnalManager(drawerFactory);
@@ -311,8 +311,8 @@ namespace SpeedDial.Shell
             {
                 hklmRunstateKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(HKLM_RUNSTATERKEY);
 
-                Object oTemp = hklmRunstateKey == null ? (Object)0 : (Object)hklmRunstateKey.GetValue(RunValueKeyName, 0);
-                storedBootCount = (int)oTemp;
+                Object storedValue = hklmRunstateKey == null ? (Object)0 : hklmRunstateKey.GetValue(RunValueKeyName, 0);
+                storedBootCount = (int)storedValue;
             }
             catch (Exception)
             {
@@ -436,7 +436,7 @@ namespace SpeedDial.Shell
                 // Sized for all children, so entries for children without an ImageKey stay null at
                 // the end of the array.
                 String[] keys = new String[parent.Childs.Count];
-                int j = 0;
+                int keyCount = 0;
 
                 for (int i = 0; i < parent.Childs.Count; i++)
                 {
@@ -444,7 +444,7 @@ namespace SpeedDial.Shell
 
                     if (!String.IsNullOrEmpty(child.ImageKey))
                     {
-                        keys[j++] = child.ImageKey;
+                        keys[keyCount++] = child.ImageKey;
                     }
                 }
 
@@ -460,7 +460,7 @@ namespace SpeedDial.Shell
 
                 // Items present in both levels stay active; suspending them would stop items that
                 // are on screen.
-                if (parent.Childs.LastIndexOf(child) < 0)
+                if (parent.Childs.IndexOf(child) < 0)
                 {
                     child.Suspend();
                 }
