@@ -31,7 +31,7 @@ namespace EnvironmentConfig
         /// This is the directory of this helper's own module. The companion programs are expected
         /// to sit beside it.
         /// </summary>
-        protected static string defaultDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName.ToString());
+        protected static string defaultDirectory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName);
       
         protected static string defaultDownUpApp = defaultDirectory + "\\MivaTro.exe";
         protected static string defaultUpDownApp = defaultDirectory + "\\SlideMinimize.exe";
@@ -72,19 +72,16 @@ namespace EnvironmentConfig
 			{
 				FTouchFloAppPath = key.GetValue(regAppPathVName, defaultAppFileName) as string;
 				fTouchFloConfigPath = key.GetValue(regCgfPathVName, defaultConfigFileName) as string;
-				string cgfAttached = "cgfAttached";
 				int val = (int)key.GetValue(regTouchCommCgfPathVName, 0);
 				string tcCgf = key.GetValue(regCgfPathVName, "FTouchFloConfig.TC.txt") as string;
 				
 				// The settings are rewritten on every construction, not only on first use.
 				MergingConfig(fTouchFloConfigPath, tcCgf);
-				key.SetValue(cgfAttached, 1);
+				key.SetValue("cgfAttached", 1);
 
 			}
 			else
 			{
-                key = null;
-                
                 // On first use, the install directory recorded for the tool is preferred.
                 // Otherwise the Program Files\MivaTro folder is assumed. Either way the
                 // paths are saved, so later runs take the branch above.
@@ -162,11 +159,6 @@ namespace EnvironmentConfig
             try
             {
                 fileStream = new FileStream(targetCgf, FileMode.Open);
-                BinaryReader reader = new BinaryReader(fileStream);
-
-                string duApp = downUpAppPath;
-                string udApp = upDownAppPath;
-
                 StreamReader sreader = new StreamReader(fileStream);
                 while(!sreader.EndOfStream)
                 {
@@ -176,11 +168,11 @@ namespace EnvironmentConfig
                     // path. A line holding both keys gets the up-down value.
                     if(line.ToLower().IndexOf("updownapp:") != -1)
                     {
-                        line = "UpDownApp:"+udApp;
+                        line = "UpDownApp:"+upDownAppPath;
                     }
                     else if(line.ToLower().IndexOf("downupapp:") != -1)
                     {
-                        line = "DownUpApp:"+duApp;
+                        line = "DownUpApp:"+downUpAppPath;
                     }
 
                     newFile.Add(line);
@@ -276,10 +268,7 @@ namespace EnvironmentConfig
 
         public void SetAsStartUp() 
         {
-            string lnkname = FTouchFloLnk;
-            string ftfPath = this.FTouchFloAppPath;
-
-			string startupLnk = Folders.StartUpFolder() + "\\" + lnkname;
+			string startupLnk = Folders.StartUpFolder() + "\\" + FTouchFloLnk;
 
             // Any old shortcut is removed first, so the new one uses the current app path.
             if(File.Exists(startupLnk))
@@ -288,7 +277,7 @@ namespace EnvironmentConfig
             }
 
 			// The path is quoted so that paths with spaces stay one target.
-			string arg = "\"" + ftfPath + "\"";
+			string arg = "\"" + this.FTouchFloAppPath + "\"";
             // create a shortcut using system api
             CoreShellUnManagmentExtension.SHCreateShortcut(startupLnk, arg);
         }
@@ -330,8 +319,7 @@ namespace EnvironmentConfig
 		/// </summary>
 		public void RemoveAsStartUp()
 		{
-			string lnkname = FTouchFloLnk;
-			string startupLnk = Folders.StartUpFolder() + "\\" + lnkname;
+			string startupLnk = Folders.StartUpFolder() + "\\" + FTouchFloLnk;
 
 			// File.Delete does not throw when the shortcut is already absent.
 			File.Delete(startupLnk);
