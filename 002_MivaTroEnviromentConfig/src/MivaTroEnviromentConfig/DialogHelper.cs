@@ -28,9 +28,9 @@ namespace MivaTroEnviromentConfig
 
             // The using block disposes the form once the modal dialog closes, so a new form is
             // built on each call.
-            using (RegisterForm RegisterForm = new RegisterForm(MivaTroSuiteEnviroments.CreateSuiteInfo(), Locker.Instance))
+            using (RegisterForm registerForm = new RegisterForm(MivaTroSuiteEnviroments.CreateSuiteInfo(), Locker.Instance))
             {
-                result = RegisterForm.ShowDialog();
+                result = registerForm.ShowDialog();
             }
 
             return result;
