@@ -46,7 +46,7 @@ namespace SpeedDial.Shell
 
         internal static string MivaTroTargetPath()
         {
-            string path = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName.ToString();
+            string path = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
             // The path is quoted so spaces survive, and the key follows the closing quote
             // directly, e.g. "\Program Files\App\App.exe"-justLoad.
             path = "\"" + path + "\"" + StartingKeys.JustLoad;
@@ -55,7 +55,7 @@ namespace SpeedDial.Shell
 
         internal static string MivaTroLinkName()
         {
-            string fileName = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName.ToString();
+            string fileName = System.Reflection.Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
             string lnkName = System.IO.Path.GetFileNameWithoutExtension(fileName);
             // The link name comes from the executable's name, e.g. App.exe gives App.lnk. After a
             // rename, the remove and check methods no longer find an older shortcut.

@@ -89,7 +89,7 @@ namespace SpeedDial.Model.ShellCallInf
         /// Сохранение контактов в XML формат
         /// </summary>
         /// <param name="fileName">Файл, в который сохраняем контакты</param>
-        /// <param name="list">Список контактов</param>
+        /// <param name="list">Список программ и ссылок</param>
         public static void Save(string fileName, ShellItemInfList list, int currentGenValue)
         {
             string sDir = System.IO.Path.GetDirectoryName(fileName);
